@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// Singleton bridge to an Android SDK class; Initialize runs in Awake so the SDK is set up before
+/// any Start. Login is only usable on Android, where mJavaClass is set.
+/// </summary>
+public class AnZhi : MonoBehaviour {
+	public static AnZhi self;
+	private AndroidJavaClass mJavaClass = null;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	void Awake()
+	{
+		self = this;
+		this.Initialize ();
+	}
+
+	public void Initialize()
+	{
+		if (Application.platform == RuntimePlatform.Android) { 
+			Debug.Log ("anzhi Initialize");
+			mJavaClass = new AndroidJavaClass ("com.quatanex.anzhisdk.AnZhiSDK");
+			// The SDK init takes the current Unity activity; both Java handles are disposed after
+			// the call.
+			using (AndroidJavaClass androidJavaClass = new AndroidJavaClass ("com.unity3d.player.UnityPlayer")) {
+				using (AndroidJavaObject jo2 = androidJavaClass.GetStatic<AndroidJavaObject> ("currentActivity")) {
+					mJavaClass.CallStatic ("init", jo2);
+				}
+			}
+		}
+	}
+
+	public void Login()
+	{
+		mJavaClass.CallStatic ("login");
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Holds no members; it only names a type.
+/// </summary>
+public class Defines
+{
+}

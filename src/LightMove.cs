@@ -1,0 +1,41 @@
+using System;
+using DG.Tweening;
+using UnityEngine;
+public class LightMove : MonoBehaviour
+{
+    [NonSerialized]
+    public Vector3 OriPos;
+    public Transform LightTF;
+    private Tweener tweener;
+    public float IntervalTime;
+    /// <summary>
+    /// Holds five points: the start, its mirrors across the y axis, the origin and the x axis, then
+    /// the start again to close the loop.
+    /// </summary>
+    private Vector3[] ThreePos = new Vector3[5];
+
+    void OnEnable()
+    {
+        GetPos();
+        LightTF.localPosition = ThreePos[0];
+        LightTF.gameObject.SetActive(true);
+        // The path loops forever; each lap takes IntervalTime seconds.
+        LightTF.DOLocalPath(ThreePos, IntervalTime, PathType.Linear).SetLoops(-1, LoopType.Restart);
+    }
+
+    private void GetPos()
+    {
+        ThreePos[0] = OriPos;
+        ThreePos[1] = OriPos;
+        ThreePos[1].x = -OriPos.x;
+        ThreePos[2] = -OriPos;
+        ThreePos[3] = OriPos;
+        ThreePos[3].y = -OriPos.y;
+        ThreePos[4] = OriPos;
+    }
+
+    public void ShowLight()
+    {
+        gameObject.SetActive(true);
+    }
+}
