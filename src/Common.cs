@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.IO;
-using SceneData;
-using IsRoute;
 using LitJson;
 using System.Text;
 using System;

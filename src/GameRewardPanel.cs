@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using System;
-using Data;
 using DG.Tweening;
 
 /// <summary>公共奖励界面(碎片、钻石，美人鱼号，卷轴卡，超级宝箱)</summary>
@@ -83,7 +82,7 @@ public class GameRewardPanel : MonoBehaviour
     }
 
     /// <summary>碎片</summary>
-    public void setSuiPianReward(Temp_SP type)
+    public void setSuiPianReward(Data.Temp_SP type)
     {
         setInit();
         gamerewardTF.gameObject.SetActive(true);
@@ -202,7 +201,7 @@ public class GameRewardPanel : MonoBehaviour
         setInit();
         // setInit runs first so the ht animation starts from a clean panel; OnEnable then closes
         // it after 1.7s via GBHTAni.
-        Data.Data.self.SetPlaySpeakAC(sound_ht);//声音
+        Data.self.SetPlaySpeakAC(sound_ht);//声音
         ani_htTF.gameObject.SetActive(true);
         action = _action;
     }

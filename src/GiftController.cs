@@ -1,5 +1,4 @@
 using System;
-using Data;
 using UnityEngine;
 
 public class GiftController : MonoBehaviour
@@ -140,31 +139,31 @@ public class GiftController : MonoBehaviour
         switch (giftType)
         {
             case GiftType.XSLB:
-                buied = Data.Data.self.saveYiMao;
+                buied = Data.self.saveYiMao;
                 break;
             case GiftType.THLB:
-                buied = Data.Data.self.saveBuyThLib;
+                buied = Data.self.saveBuyThLib;
                 break;
             case GiftType.CZLB:
-                buied = Data.Data.self.saveBuyCzLib;
+                buied = Data.self.saveBuyCzLib;
                 break;
             case GiftType.ZZVIP:
-                buied = Data.Data.self.saveIsVip3;
+                buied = Data.self.saveIsVip3;
                 break;
             case GiftType.SQTZ:
-                buied = Data.Data.self.saveWeaponBag;
+                buied = Data.self.saveWeaponBag;
                 break;
             case GiftType.XCWZLB:
-                buied = Data.Data.self.saveXiangchengBag;
+                buied = Data.self.saveXiangchengBag;
                 break;
             case GiftType.XGTHLB:
-                buied = Data.Data.self.saveXiaoguoBag;
+                buied = Data.self.saveXiaoguoBag;
                 break;
             case GiftType.CWLB:
-                buied = Data.Data.self.savePetBag;
+                buied = Data.self.savePetBag;
                 break;
             case GiftType.RWDLB:
-                buied = Data.Data.self.saveSuperbigBag;
+                buied = Data.self.saveSuperbigBag;
                 break;
             // Unknown types count as bought so they are never shown.
             default:

@@ -1,6 +1,5 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
-using UnityEngine.sdk;
 
 /// <summary>毛铲商店</summary>
 public class MaoPanel : MonoBehaviour
@@ -30,7 +29,7 @@ public class MaoPanel : MonoBehaviour
         {
             // The voice line only plays when the panel is opened directly, not when popped by
             // GiftController.
-            Data.Data.self.SetPlaySpeakAC(MaoAudioClip);//声音
+            Data.self.SetPlaySpeakAC(MaoAudioClip);//声音
         }
     }
 
@@ -54,11 +53,11 @@ public class MaoPanel : MonoBehaviour
     {
         // Buying grants weapon 1 of player 0, 1000 coins, 20 diamonds and marks the pack bought
         // before saving once.
-        Data.Data.self._savePlayers[0].saveWeapons[1].isHave = true;
-        Data.Data.self.saveCoin += 1000;
-        Data.Data.self.saveDiamond += 20;
-        Data.Data.self.saveYiMao = true;
-        Data.Data.self.SetSaveData();
+        Data.self._savePlayers[0].saveWeapons[1].isHave = true;
+        Data.self.saveCoin += 1000;
+        Data.self.saveDiamond += 20;
+        Data.self.saveYiMao = true;
+        Data.self.SetSaveData();
         gameObject.SetActive(false);
         // Refreshes whichever selection screen is open so its pack buttons reflect the purchase.
         if (UiMgr.Self.roleSelectPanel.gameObject.activeSelf)
@@ -72,7 +71,7 @@ public class MaoPanel : MonoBehaviour
     {
         gameObject.SetActive(false);
         if (UiMgr.Self.roleSelectPanel.gameObject.activeSelf && isPopOther)
-			Data.Data.self.SetPlaySpeakAC(UiMgr.Self.SelectAudioClip);//声音
+			Data.self.SetPlaySpeakAC(UiMgr.Self.SelectAudioClip);//声音
         // When popped by GiftController, closing chains to the next eligible gift.
         if (isPopOther)
             UiMgr.Self.ShowGift(false);

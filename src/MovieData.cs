@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Data;
 using System.Collections;
 using CodeStage.AntiCheat.ObscuredTypes;
 

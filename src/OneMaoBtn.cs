@@ -14,7 +14,7 @@ public class OneMaoBtn : MonoBehaviour
     {
         // Once bought the button stays visible with the Buied mark only in the mall; anywhere else
         // it hides itself.
-        if (Data.Data.self.saveYiMao)
+        if (Data.self.saveYiMao)
         {
             if (UiMgr.Self.mallCenter.gameObject.activeSelf)
             {
@@ -34,7 +34,7 @@ public class OneMaoBtn : MonoBehaviour
     private void OpenMaoPanel(GameObject _listener, object _args, params object[] _params)
     {
         // false marks a direct open, so the voice plays and closing does not chain to other gifts.
-        if (!Data.Data.self.saveYiMao)
+        if (!Data.self.saveYiMao)
             UiMgr.Self.maoPanel.openPanel(false);
     }
 }

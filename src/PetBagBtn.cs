@@ -12,10 +12,10 @@ public class PetBagBtn : MonoBehaviour
     void OnEnable()
     {
         // Owning every pet counts as having bought the pet pack and is saved as such.
-        if (!Data.Data.self.savePetBag&&CheckBuyAllPet())
+        if (!Data.self.savePetBag&&CheckBuyAllPet())
         {
-            Data.Data.self.savePetBag = true;
-            Data.Data.self.SetSaveData();
+            Data.self.savePetBag = true;
+            Data.self.SetSaveData();
         }
     }
 
@@ -23,7 +23,7 @@ public class PetBagBtn : MonoBehaviour
     {
         // The live check hides the button as soon as all pets are owned, even before OnEnable
         // saves the flag.
-        if (Data.Data.self.savePetBag||CheckBuyAllPet())
+        if (Data.self.savePetBag||CheckBuyAllPet())
         {
             if (UiMgr.Self.mallCenter.gameObject.activeSelf)
             {
@@ -43,9 +43,9 @@ public class PetBagBtn : MonoBehaviour
     bool CheckBuyAllPet()
     {
         // Any pet at level 0 or below means not owned; an empty level array counts as all owned.
-        for (int i = 0; i < Data.Data.self.savePetLevels.Length; i++)
+        for (int i = 0; i < Data.self.savePetLevels.Length; i++)
         {
-            if (Data.Data.self.savePetLevels[i] <= 0)
+            if (Data.self.savePetLevels[i] <= 0)
                 return false;
         }
         return true;
@@ -53,7 +53,7 @@ public class PetBagBtn : MonoBehaviour
 
     private void OpenPetBagPanel(GameObject _listener, object _args, params object[] _params)
     {
-        if (!Data.Data.self.savePetBag)
+        if (!Data.self.savePetBag)
         {
             UiMgr.Self.petBagPanel.OpenPanel(false);
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventSenderModel;
 using DG.Tweening;
 using UnityEngine.UI;
 

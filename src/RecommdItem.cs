@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventSenderModel;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,0 +1,33 @@
+// The start: loads the first scene and reads the player's commands, one a line, from standard input.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+static class Program
+{
+    static void Main()
+    {
+        Driver.Start("Movie");
+        string line;
+        while (!Driver.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            int space = line.IndexOf(' ');
+            string command = space < 0 ? line : line.Substring(0, space), arg = space < 0 ? "" : line.Substring(space + 1).Trim();
+            switch (command)
+            {
+                case "tap": Driver.Tap(arg); break;
+                case "key": Driver.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); break;
+                case "drag":
+                    int last = arg.LastIndexOf(' ');
+                    Driver.Drag(arg.Substring(0, last), float.Parse(arg.Substring(last + 1), CultureInfo.InvariantCulture));
+                    break;
+                case "wait": Driver.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+                case "screen": foreach (string shown in Driver.Screen()) Console.WriteLine(shown); break;
+                case "quit": return;
+                case "": break;
+                default: Console.WriteLine("Commands: tap PATH, key NAME, drag PATH DX, wait SECONDS, screen, quit"); break;
+            }
+        }
+    }
+}

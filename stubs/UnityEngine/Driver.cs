@@ -1,0 +1,107 @@
+// The host's driver, not a Unity API: starts the first scene, runs frames, plays a player's touches and keys, shows the screen, resets everything.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace UnityEngine
+{
+    public static class Driver
+    {
+        internal static bool quit;
+        public static bool QuitRequested { get { return quit; } }
+
+        // Empties the engine; the save stays unless clearSave.
+        public static void Reset(bool clearSave)
+        {
+            Engine.Reset();
+            quit = false;
+            PlayerPrefs.Forget();
+            if (clearSave) PlayerPrefs.DeleteAll();
+            PlayerPrefs.Flush();
+        }
+
+        // Loads the first scene (Awake and OnEnable run) and runs one frame.
+        public static void Start(string firstScene)
+        {
+            Engine.LoadSceneNow(firstScene);
+            Frame();
+        }
+
+        public static void Frame() { Engine.Frame(); }
+
+        public static void Run(float seconds)
+        {
+            for (int n = (int)Math.Ceiling(seconds / Engine.FrameLength - 0.001); n > 0; n--) Engine.Frame();
+        }
+
+        public static GameObject Find(string path) { return Engine.FindAnywhere(path); }
+
+        static Vector2 ScreenPoint(GameObject go) { Vector3 p = go.transform.position; return new Vector2(p.x, p.y); }
+
+        static bool Shown(string path, out GameObject go)
+        {
+            go = Find(path);
+            if (go != null && go.activeInHierarchy) return true;
+            Debug.Log("Not on screen: " + path);
+            return false;
+        }
+
+        // A touch on the object: pointer down, up and click on it, in the next frame.
+        public static bool Tap(string path)
+        {
+            if (!Shown(path, out GameObject go)) return false;
+            var data = new PointerEventData(EventSystem.current) { position = ScreenPoint(go), pressPosition = ScreenPoint(go), pointerPress = go, clickCount = 1 };
+            var input = new Input.FrameInput { touch = new Touch { position = data.position, phase = TouchPhase.Ended, tapCount = 1 } };
+            input.pointer.Add((go, "down", data));
+            input.pointer.Add((go, "up", data));
+            input.pointer.Add((go, "click", data));
+            Input.queued.Enqueue(input);
+            Frame();
+            return true;
+        }
+
+        // A swipe of dx pixels across the object: press, one move, release, over three frames.
+        public static bool Drag(string path, float dx)
+        {
+            if (!Shown(path, out GameObject go)) return false;
+            Vector2 start = ScreenPoint(go), end = start + new Vector2(dx, 0);
+            var data = new PointerEventData(EventSystem.current) { position = start, pressPosition = start, pointerPress = go };
+            var down = new Input.FrameInput { touch = new Touch { position = start, phase = TouchPhase.Began } };
+            down.pointer.Add((go, "down", data));
+            down.pointer.Add((go, "beginDrag", data));
+            var move = new Input.FrameInput { touch = new Touch { position = end, deltaPosition = end - start, phase = TouchPhase.Moved } };
+            move.pointer.Add((go, "drag", new PointerEventData(EventSystem.current) { position = end, delta = end - start, pressPosition = start }));
+            var up = new Input.FrameInput { touch = new Touch { position = end, phase = TouchPhase.Ended } };
+            up.pointer.Add((go, "endDrag", data));
+            up.pointer.Add((go, "up", data));
+            foreach (var f in new[] { down, move, up }) { Input.queued.Enqueue(f); Frame(); }
+            return true;
+        }
+
+        // A key held and pressed for the next frame (Escape is the phone's back key).
+        public static void Key(KeyCode key)
+        {
+            var input = new Input.FrameInput();
+            input.keys.Add(key);
+            Input.queued.Enqueue(input);
+            Frame();
+        }
+
+        // The screen as text: every active object's path, with its Text where it has one.
+        public static List<string> Screen()
+        {
+            var lines = new List<string>();
+            foreach (GameObject root in Engine.roots.ToList()) Print(root.transform, lines);
+            return lines;
+        }
+        static void Print(Transform t, List<string> lines)
+        {
+            if (!t.go.activeInHierarchy) return;
+            Text text = t.go.components.OfType<Text>().FirstOrDefault();
+            lines.Add(Engine.PathOf(t.go) + (text != null && !string.IsNullOrEmpty(text.text) ? ": " + text.text : ""));
+            foreach (Transform c in t.children.ToList()) Print(c, lines);
+        }
+    }
+}
