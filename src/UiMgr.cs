@@ -420,7 +420,7 @@ public class UiMgr : MonoBehaviour
     /// single "0". Negative numbers are not supported: the minus sign makes the length one too
     /// long, and % gives negative indexes.
     /// </summary>
-    public void SetImageNumber(int number, Image[] images, NumSpriteEnum numSpriteEnum, bool isCell, bool isShowZero)
+    public void SetImageNumber(int number, Image[] images, NumSpriteEnum numSpriteEnum, bool isCell = false, bool isShowZero = false)
     {
         int numLength = number.ToString().Length;
         int[] nums = new int[numLength];
@@ -753,7 +753,7 @@ public class UiMgr : MonoBehaviour
         return ret;
     }
 
-    public void ShowGift(bool isStart)
+    public void ShowGift(bool isStart = true)
     {
         if (UiPos.Count <= 0) { return; }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening.Plugins.Core.PathCore;
 
 public class ropeMove : MonoBehaviour {
 	public bool willSlow;

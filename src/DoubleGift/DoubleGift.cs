@@ -43,7 +43,7 @@ namespace DoubleGift
             // Only the first config entry matching the topmost UI screen is used.
             for (int i = 0; i < AldeniaManager.self.doubleGift.Count; ++i)
             {
-                if (UiMgr.Self.UiPos[UiMgr.Self.UiPos.Count - 1] == (UiMgr.UI_TYPE)AldeniaManager.self.doubleGift[i].two)
+                if (UiMgr.Self.UiPos[UiMgr.Self.UiPos.Count - 1] == (LogUiPos)AldeniaManager.self.doubleGift[i].two)
                 {
                     // Never shown to payers or owners of the bundle, nor once this session's show
                     // count passes field four.

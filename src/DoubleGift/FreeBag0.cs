@@ -22,7 +22,7 @@ namespace DoubleGift
             {
                 // Must match the same entry DoubleGift used to open, or the reward and follow-up
                 // are skipped.
-                if (UiMgr.Self.UiPos[UiMgr.Self.UiPos.Count - 1] == (UiMgr.UI_TYPE)AldeniaManager.self.doubleGift[i].two)
+                if (UiMgr.Self.UiPos[UiMgr.Self.UiPos.Count - 1] == (LogUiPos)AldeniaManager.self.doubleGift[i].two)
                 {
                     Data.self.saveCoin += 100;
                     Data.self.saveDiamond += 2;
