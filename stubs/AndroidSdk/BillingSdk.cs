@@ -9,11 +9,12 @@ namespace com.quatanex.billingsdk.api
         // Only a test's own code sets this; the game, its scenes and its start never do.
         public static bool answerPaid;
 
+        // The SDK's payment dialog stays open for a second before it answers.
         public static void pay(int sdkId)
         {
             string answer = answerPaid ? "paid" : "unpaid";
             Debug.Log("BillingSDKAPI.pay " + sdkId + " " + answer);
-            UnityPlayer.UnitySendMessage("Payment", "OnPayResult", answer);
+            Engine.Post(1, () => UnityPlayer.UnitySendMessage("Payment", "OnPayResult", answer));
         }
     }
 }

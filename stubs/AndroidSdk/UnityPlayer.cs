@@ -7,11 +7,15 @@ namespace com.unity3d.player
     {
         public static readonly object currentActivity = "UnityPlayerActivity";
 
+        // Delivered on the main thread on a later frame, as on the phone.
         public static void UnitySendMessage(string gameObjectName, string methodName, string message)
         {
-            GameObject target = GameObject.Find(gameObjectName);
-            if (target == null) Debug.LogError("UnitySendMessage: no object " + gameObjectName);
-            else target.SendMessage(methodName, message);
+            Engine.Post(0, () =>
+            {
+                GameObject target = GameObject.Find(gameObjectName);
+                if (target == null) Debug.LogError("UnitySendMessage: no object " + gameObjectName);
+                else target.SendMessage(methodName, message);
+            });
         }
     }
 }

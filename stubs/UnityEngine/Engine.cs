@@ -15,6 +15,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Object> destroyQueue = new List<Object>();
         static readonly List<KeyValuePair<float, Object>> timedDestroy = new List<KeyValuePair<float, Object>>();
+        static readonly List<KeyValuePair<float, Action>> posted = new List<KeyValuePair<float, Action>>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static int suspended;
         internal static string pendingScene;
@@ -28,7 +29,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             foreach (GameObject g in roots.ToList()) DestroyNow(g);
-            roots.Clear(); all.Clear(); coroutines.Clear(); destroyQueue.Clear(); timedDestroy.Clear();
+            roots.Clear(); all.Clear(); coroutines.Clear(); destroyQueue.Clear(); timedDestroy.Clear(); posted.Clear();
             suspended = 0; pendingScene = null; pendingOperation = null; sceneName = ""; fixedAccumulator = 0;
             Time.Reset();
             Input.Reset();
@@ -128,10 +129,21 @@ namespace UnityEngine
 
         // ---- the frame ----------------------------------------------------------------------
 
+        // For the Java side's messages to the game (stubs/AndroidSdk): they arrive on the main thread on a later frame.
+        internal static void Post(float delay, Action action)
+        {
+            posted.Add(new KeyValuePair<float, Action>(Time.unscaledTime + delay, action));
+        }
+
         internal static void Frame()
         {
             Time.Advance(FrameLength);
             Input.BeginFrame();
+            foreach (var due in posted.Where(p => p.Key <= Time.unscaledTime).ToList())
+            {
+                posted.Remove(due);
+                due.Value();
+            }
             CallStarts();
             fixedAccumulator += Time.deltaTime;
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0)
