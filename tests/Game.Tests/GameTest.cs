@@ -11,7 +11,7 @@ using Xunit;
 // Each test starts from a reset engine and an empty save, and reads what the game logged.
 public abstract class GameTest : IDisposable
 {
-    static readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-save");
+    static readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-save-" + Environment.ProcessId);
     readonly TextWriter console = Console.Out;
     protected readonly StringWriter log = new StringWriter();
 
@@ -29,7 +29,8 @@ public abstract class GameTest : IDisposable
     {
         Console.SetOut(console);
         Driver.Reset(true);
-        Assert.DoesNotContain("Exception: ", log.ToString());
+        foreach (string line in log.ToString().Split('\n'))
+            Assert.False(line.StartsWith("Exception: "), line);
     }
 
     // A launch as the player makes it: the first scene, then the given seconds.
