@@ -1,0 +1,356 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using com.quatanex.billingsdk.api;
+using UnityEngine;
+using Xunit;
+
+// C1-C3, G4 (the dead screen), G9, G10, S8: choosing a chapter, playing it to its end, leaving it.
+public class ChapterTests : GameTest
+{
+    const string StartBtn = "UiRoot/startPanel/StartBtn/Button";
+    const string Chapters = "UiRoot/CapterPanelTF/capterTF/";
+    const string Boss = Chapters + "bossChapter/";
+
+    // Runs until the hero has come on stage and the player has control.
+    static void WaitForControl()
+    {
+        for (int i = 0; i < 300 && (Player.self == null || !Player.self.robotTF.gameObject.activeSelf || Player.self.IsDisControl); i++)
+            Driver.Frame();
+        Assert.False(Player.self.IsDisControl);
+    }
+
+    // Enters a chapter from the chapter screen, as the weapon screen's next button opens it.
+    static void Enter(int chapter)
+    {
+        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
+        Tap(Chapters + "chapter" + chapter);
+        WaitForControl();
+    }
+
+    static void Win()
+    {
+        Player.self.myTF.position = GameObject.Find("WinPoint").transform.position;
+        Driver.Run(4);
+        Assert.True(Shown("UiRoot/GameWinPanelTF"));
+    }
+
+    // Runs while the data update downloads (the download runs on its own thread).
+    static void WaitForDownload()
+    {
+        for (int i = 0; i < 1000 && Shown("UiRoot/CapterPanelTF/updateGame"); i++) { Thread.Sleep(5); Driver.Frame(); }
+    }
+
+    static void Kill() { Player.self.SetReceiveAttack(100000, Vector3.zero, false, hurtEffectType.Normal, DeBuff.Null); }
+
+    [Fact]
+    public void ChapterScreenShowsTheUnlockedChaptersAndEnteringSpendsStamina()
+    {
+        Saved("savePassChapterI", 0);
+        Saved("saveIsPlayerUp", 1);
+        Launch();
+        Tap(StartBtn);
+        Tap("UiRoot/roleSelectPanel/next");
+        Assert.True(Shown("UiRoot/CapterPanelTF"));
+        Assert.True(Shown(Chapters + "chapter1"));
+        Assert.False(Shown(Chapters + "chapter2"));
+
+        Tap(Chapters + "chapter1");
+        Driver.Run(0.2f);
+        Assert.Equal(15, Data.self.saveStrength);
+        Assert.Equal(1, Data.self.curChapterI);
+        Assert.False(Shown("UiRoot/CapterPanelTF"));
+        Assert.True(Shown("UiRoot/gamePanel"));
+        Assert.NotNull(GameObject.Find("WinPoint"));
+    }
+
+    [Fact]
+    public void ChapterRunStartsWithTheGoalTheStartDialogueAndTheEntrance()
+    {
+        Saved("savePetI", 0);
+        Saved("savePetLevels0", 1);
+        Launch();
+        Tap(StartBtn);
+        Driver.Frame();
+        Tap("UiRoot/teachPanel/next");
+        Driver.Run(0.5f);
+        Assert.Equal(Vector3.zero, Player.self.myTF.position);
+        Assert.Equal(Vector3.zero, Pet.self.transform.position);
+        Assert.True(Shown("UiRoot/gamePanel/chapterGoal/reachEnd"));
+        Assert.True(Shown("UiRoot/dialogueTF/AllTF"));
+        Assert.Equal(0, Time.timeScale);
+        Assert.False(Shown("UiRoot/gamePanel/chuChang"));
+
+        Driver.Run(3);
+        Assert.False(Shown("UiRoot/dialogueTF"));
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(Shown("UiRoot/gamePanel/chuChang"));
+        Assert.True(Player.self.IsDisControl);
+        Assert.False(Pet.self.bodyTF.gameObject.activeSelf);
+        WaitForControl();
+        Assert.False(Shown("UiRoot/gamePanel/chuChang"));
+        Assert.True(Player.self.robotTF.gameObject.activeSelf && Pet.self.bodyTF.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ReachingTheWinPointSavesTheWinAndLeadsBackToTheHeroScreen()
+    {
+        Saved("_savePlayers0.saveWeapons0.isTempUse", 1);
+        Launch();
+        Tap(StartBtn);
+        Driver.Frame();
+        Tap("UiRoot/teachPanel/next");
+        Driver.Run(16);
+        Assert.True(Data.self.isGameWin);
+        Assert.True(Shown("UiRoot/GameWinPanelTF"));
+        Assert.False(Shown("UiRoot/gamePanel"));
+        Driver.Run(6);
+        Assert.Equal("100", TextOf("UiRoot/GameWinPanelTF/dropedThings/coin/num"));
+        Assert.Equal("10", TextOf("UiRoot/GameWinPanelTF/dropedThings/diamond/num"));
+        Tap("UiRoot/GameWinPanelTF/goNextBtn");
+        Driver.Run(0.1f);
+        Assert.True(Shown("UiRoot/roleSelectPanel"));
+        Assert.False(Shown("UiRoot/GameWinPanelTF"));
+        Assert.Null(GameObject.Find("WinPoint"));
+
+        Restart();
+        Data d = Data.self;
+        Assert.Equal((0, 3, 100, 10), ((int)d.savePassChapterI, (int)d.saveMissions[0], (int)d.saveCoin, (int)d.saveDiamond));
+        Assert.False(d._savePlayers[0].saveWeapons[0].isTempUse);
+    }
+
+    [Fact]
+    public void AtZeroHpTheDeadScreenShowsAndGivingUpLeadsBackToTheHeroScreen()
+    {
+        Saved("savePassChapterI", 1);
+        Launch();
+        Enter(1);
+        Kill();
+        Driver.Run(1.2f);
+        Assert.True(Shown("UiRoot/deadTop"));
+        Assert.Equal(0, Time.timeScale);
+        Tap("UiRoot/deadTop/giveUp");
+        Driver.Run(0.1f);
+        Assert.True(Shown("UiRoot/roleSelectPanel"));
+        Assert.False(Shown("UiRoot/deadTop") || Shown("UiRoot/gamePanel"));
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(1, (int)Data.self.savePassChapterI);
+    }
+
+    [Fact]
+    public void RevivePetRevivesTheHeroOnceThenTheDeadScreenShows()
+    {
+        Saved("savePassChapterI", 1);
+        Saved("savePetI", 4);
+        Saved("savePetLevels4", 1);
+        Launch();
+        Enter(1);
+        Assert.Equal(1, Data.self.curVipReviveNum);
+        Kill();
+        Driver.Run(1.2f);
+        Assert.False(Shown("UiRoot/deadTop"));
+        Assert.True(Shown("UiRoot/gamePanel/vipReliveTF"));
+        Assert.Equal((0, 1), (Data.self.curVipReviveNum, Data.self.curReviveNum));
+        Assert.Equal(Player.self.maxHp, Player.self.curHp);
+        Driver.Run(9);  // the revive's shield lasts 8 s
+        Kill();
+        Driver.Run(1.2f);
+        Assert.True(Shown("UiRoot/deadTop"));
+    }
+
+    [Fact]
+    public void PauseStopsTheRunUntilItIsResumed()
+    {
+        Saved("savePassChapterI", 1);
+        Launch();
+        Enter(1);
+        Tap("UiRoot/gamePanel/stopBtn");
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Shown("UiRoot/gamePanel/pausePanel"));
+        Assert.Equal(LogUiPos.gamePause, Page);
+        Driver.Key(KeyCode.Escape);
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(Shown("UiRoot/gamePanel/pausePanel"));
+        Tap("UiRoot/gamePanel/stopBtn");
+        Tap("UiRoot/gamePanel/pausePanel/continueBtn");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(LogUiPos.gamePanel, Page);
+    }
+
+    [Fact]
+    public void BossChapterSweepsAPassedChapterOffersAPetAndEnters()
+    {
+        Saved("savePassChapterI", 3);
+        Saved("saveDiamond", 30);
+        for (int w = 1; w < 4; w++) Saved("_savePlayers0.saveWeapons" + w + ".isHave", 1);
+        Launch();
+        UiMgr.Self.petSelectPanel.PetSdkId = new[] { 20, 21, 22, 23, 24 };  // the pet screen's products
+        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
+        Tap(Chapters + "chapter3");
+        Assert.True(Shown(Boss));
+        Assert.Equal("第4关", TextOf(Boss + "theChapterNum"));
+        Assert.Equal("10", TextOf(Boss + "sweepText"));
+
+        Tap(Boss + "sweepBtn/sweep");
+        Assert.Equal((20, 300, 4), ((int)Data.self.saveDiamond, (int)Data.self.saveCoin, (int)Data.self.savePetFood));
+        Assert.Equal("+300", TextOf("UiRoot/achievePanel/coin/num"));
+        Assert.Equal("+4", TextOf("UiRoot/achievePanel/petFood/num"));
+        Assert.False(Shown("UiRoot/achievePanel/diamond"));
+
+        Assert.Equal("6元", TextOf(Boss + "moneyText"));
+        Tap(Boss + "buy");
+        Driver.Run(1.5f);
+        Assert.Equal(0, (int)Data.self.savePetLevels[0]);
+        BillingSDKAPI.answerPaid = true;
+        Tap(Boss + "buy");
+        Driver.Run(1.5f);
+        Assert.Equal(1, (int)Data.self.savePetLevels[0]);
+        Assert.True(Shown(Boss + "Buied"));
+
+        Tap(Boss + "start");
+        Driver.Run(0.2f);
+        Assert.Equal(15, Data.self.saveStrength);
+        Assert.False(Shown(Boss) || Shown("UiRoot/CapterPanelTF"));
+        Assert.NotNull(GameObject.Find("Boss"));
+    }
+
+    [Fact]
+    public void ChapterNeedingTheDataUpdateDownloadsItFirstThenEntersWithItsCountdown()
+    {
+        string package = Path.Combine(Path.GetTempPath(), "update.unity3d");
+        File.WriteAllBytes(package, new byte[20000]);
+        Saved("savePassChapterI", 4);
+        Launch();
+        Data.self.UpdateAddress = new Uri(package).AbsoluteUri;
+        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
+        Tap(Chapters + "chapter4");
+        Assert.True(Shown("UiRoot/tipMessage"));
+        Tap("UiRoot/tipMessage/diamond");
+        Assert.True(Shown("UiRoot/CapterPanelTF/updateGame"));
+        WaitForDownload();
+        Assert.False(Shown("UiRoot/CapterPanelTF/updateGame"));
+        Assert.Equal(1, (int)Data.self.saveUpdateVersion);
+        Assert.Equal(20, Data.self.saveStrength);
+
+        Tap(Chapters + "chapter4");
+        Driver.Run(0.2f);
+        Assert.Equal(4, Data.self.curChapterI);
+        Assert.Equal("(01", TextOf("UiRoot/gamePanel/chapterGoal/m"));
+        Assert.Equal("29)", TextOf("UiRoot/gamePanel/chapterGoal/s"));
+        Restart();
+        Assert.Equal(1, (int)Data.self.saveUpdateVersion);
+    }
+
+    [Fact]
+    public void MarsTutorialLeadsFromTheHeroScreenIntoTheMarsChapter()
+    {
+        Saved("savePassChapterI", 4);
+        Saved("saveUpdateVersion", 1);
+        Launch();
+        Tap(StartBtn);
+        Driver.Frame();
+        Assert.Equal(TeachPanel.TeachEnum.TeachMars, UiMgr.Self.teachPanel.curTeachEnum);
+        Tap("UiRoot/teachPanel/next");
+        Assert.True(Shown("UiRoot/CapterPanelTF"));
+        Tap(Chapters + "chapter5");
+        Driver.Run(0.2f);
+        Assert.False(UiMgr.Self.teachPanel.isTeaching);
+        Assert.Same(UiMgr.Self.roleSelectPanel.transform, UiMgr.Self.roleSelectPanel.next.transform.parent);
+        Assert.Equal(3, Player.self.id);
+        Assert.Equal(3, (int)Data.self._savePlayers[3].weaponI);
+    }
+
+    [Theory]
+    [InlineData(-1, 1)]
+    [InlineData(2, 4)]
+    [InlineData(5, 6)]
+    public void ChapterScreenShowsEveryPassedChapterAndTheNextOne(int passed, int shown)
+    {
+        Saved("savePassChapterI", passed);
+        Launch();
+        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
+        for (int i = 0; i < 6; i++)
+            Assert.Equal(i < shown, Shown(Chapters + "chapter" + i));
+    }
+
+    [Fact]
+    public void WithoutEnoughStaminaTheChapterOffersStaminaForDiamonds()
+    {
+        Saved("savePassChapterI", 1);
+        Saved("saveStrength", 3);
+        Saved("saveDiamond", 25);
+        Launch();
+        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
+        Tap(Chapters + "chapter1");
+        Driver.Run(0.2f);
+        Assert.True(Shown("UiRoot/secondSurePanel"));
+        Assert.Equal(3, Data.self.saveStrength);
+        Assert.Null(GameObject.Find("WinPoint"));
+
+        Tap("UiRoot/secondSurePanel/sure");
+        Driver.Run(0.2f);
+        Assert.Equal((5, 18), ((int)Data.self.saveDiamond, Data.self.saveStrength));
+        Assert.NotNull(GameObject.Find("WinPoint"));
+    }
+
+    [Theory]
+    [InlineData(3, true, 2, 3)]    // a worse run keeps the best
+    [InlineData(1, false, 3, 3)]   // a better run replaces it
+    public void StarsOfAChapterKeepTheirBest(int saved, bool hit, int stars, int kept)
+    {
+        Saved("savePassChapterI", 1);
+        Saved("saveMissions1", saved);
+        Launch();
+        Enter(1);
+        if (hit) Player.self.SetReceiveAttack(10, Vector3.zero, false, hurtEffectType.Normal, DeBuff.Null);
+        Win();
+        Assert.Equal(stars, UiMgr.Self.gamePanel.taskShow.starNum);
+        Assert.Equal(kept, (int)Data.self.saveMissions[1]);
+    }
+
+    [Fact]
+    public void FirstClearGivesItsFirstClearGainsAndReplaysDoNot()
+    {
+        Saved("savePassChapterI", 0);
+        Launch();
+        Enter(1);
+        Win();
+        Driver.Run(6);
+        Assert.Equal((1, 10), ((int)Data.self.savePassChapterI, (int)Data.self.saveDiamond));
+        Assert.InRange((int)Data.self.saveCoin, 150, 200);
+        Tap("UiRoot/GameWinPanelTF/goNextBtn");
+        Driver.Run(0.1f);
+
+        Enter(1);
+        Win();
+        Driver.Run(6);
+        Assert.Equal(10, (int)Data.self.saveDiamond);
+        Assert.InRange((int)Data.self.saveCoin, 300, 400);
+    }
+
+    [Fact]
+    public void FailedDownloadHidesTheUpdaterAndKeepsTheVersionWhileAskingAgainShowsItsProgress()
+    {
+        var server = new TcpListener(IPAddress.Loopback, 0);   // takes the request and never answers
+        server.Start();
+        Saved("savePassChapterI", 4);
+        Launch();
+        Data.self.UpdateAddress = "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/update.unity3d";
+        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
+        Tap(Chapters + "chapter4");
+        Tap("UiRoot/tipMessage/diamond");
+        Driver.Run(0.5f);
+        Tap(Chapters + "chapter4");
+        Tap("UiRoot/tipMessage/diamond");
+        Assert.Equal("更新包正在下载中,已下载0%", TextOf("UiRoot/tipPanel/tipText"));
+
+        server.AcceptTcpClient().Close();
+        server.Stop();
+        WaitForDownload();
+        Assert.False(Shown("UiRoot/CapterPanelTF/updateGame"));
+        Assert.Equal(0, (int)Data.self.saveUpdateVersion);
+        Assert.Equal(20, Data.self.saveStrength);
+    }
+}
