@@ -161,11 +161,21 @@ public class ChapterTests : GameTest
     }
 
     [Fact]
-    public void PauseStopsTheRunUntilItIsResumed()
+    public void StoryDialogueAndPauseStopTheRunUntilTheyEnd()
     {
-        Saved("savePassChapterI", 1);
+        Saved("savePassChapterI", 0);
         Launch();
-        Enter(1);
+        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
+        Tap(Chapters + "chapter1");
+        Driver.Run(1);
+        Assert.Equal("拿起武器，跟我来！", TextOf("UiRoot/dialogueTF/dialogueText"));
+        Assert.Equal(0, Time.timeScale);
+        Tap("UiRoot/dialogueTF/AllTF");
+        Tap("UiRoot/dialogueTF/AllTF");
+        Assert.False(Shown("UiRoot/dialogueTF"));
+        Assert.Equal(1, Time.timeScale);
+
+        WaitForControl();
         Tap("UiRoot/gamePanel/stopBtn");
         Assert.Equal(0, Time.timeScale);
         Assert.True(Shown("UiRoot/gamePanel/pausePanel"));
