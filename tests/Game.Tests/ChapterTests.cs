@@ -76,6 +76,8 @@ public class ChapterTests : GameTest
         Driver.Frame();
         Tap("UiRoot/teachPanel/next");
         Driver.Run(0.5f);
+        Assert.False(UiMgr.Self.teachPanel.isTeaching);
+        Assert.Same(UiMgr.Self.roleSelectPanel.transform, UiMgr.Self.roleSelectPanel.next.transform.parent);
         Assert.Equal(Vector3.zero, Player.self.myTF.position);
         Assert.Equal(Vector3.zero, Pet.self.transform.position);
         Assert.True(Shown("UiRoot/gamePanel/chapterGoal/reachEnd"));
@@ -254,22 +256,20 @@ public class ChapterTests : GameTest
     }
 
     [Fact]
-    public void MarsTutorialLeadsFromTheHeroScreenIntoTheMarsChapter()
+    public void EndlessChapterSpawnsTheLentMarsAtItsStartPoint()
     {
         Saved("savePassChapterI", 4);
         Saved("saveUpdateVersion", 1);
         Launch();
         Tap(StartBtn);
-        Driver.Frame();
-        Assert.Equal(TeachPanel.TeachEnum.TeachMars, UiMgr.Self.teachPanel.curTeachEnum);
-        Tap("UiRoot/teachPanel/next");
-        Assert.True(Shown("UiRoot/CapterPanelTF"));
+        Tap("UiRoot/roleSelectPanel/next");
         Tap(Chapters + "chapter5");
-        Driver.Run(0.2f);
-        Assert.False(UiMgr.Self.teachPanel.isTeaching);
-        Assert.Same(UiMgr.Self.roleSelectPanel.transform, UiMgr.Self.roleSelectPanel.next.transform.parent);
+        WaitForControl();
         Assert.Equal(3, Player.self.id);
-        Assert.Equal(3, (int)Data.self._savePlayers[3].weaponI);
+        Assert.Single(Driver.Screen(), shown => shown == "Hero3(Clone)");
+        Assert.Equal(GameObject.Find("StartPoint").transform.position, Player.self.myTF.position);
+        Assert.True(Shown("UiRoot/gamePanel/chapterGoal/wave"));
+        Assert.Equal("(0/3)", TextOf("UiRoot/gamePanel/chapterGoal/goal"));
     }
 
     [Theory]
