@@ -56,6 +56,7 @@ public class ChapterTests : GameTest
         Assert.True(Shown("UiRoot/CapterPanelTF"));
         Assert.True(Shown(Chapters + "chapter1"));
         Assert.False(Shown(Chapters + "chapter2"));
+        Assert.True(Shown("UiRoot/CapterPanelTF/gbzsBtn/gbBtn"));
 
         Tap(Chapters + "chapter1");
         Driver.Run(0.2f);
@@ -204,6 +205,7 @@ public class ChapterTests : GameTest
         Assert.True(Shown(Boss));
         Assert.Equal("第4关", TextOf(Boss + "theChapterNum"));
         Assert.Equal("10", TextOf(Boss + "sweepText"));
+        Assert.True(Shown(Boss + "avilableGet2"));
 
         Tap(Boss + "sweepBtn/sweep");
         Assert.Equal((20, 300, 4), ((int)Data.self.saveDiamond, (int)Data.self.saveCoin, (int)Data.self.savePetFood));
@@ -302,6 +304,27 @@ public class ChapterTests : GameTest
         Tap("UiRoot/secondSurePanel/sure");
         Driver.Run(0.2f);
         Assert.Equal((5, 18), ((int)Data.self.saveDiamond, Data.self.saveStrength));
+        Assert.NotNull(GameObject.Find("WinPoint"));
+    }
+
+    [Fact]
+    public void WithoutDiamondsForStaminaTheDiamondPackIsBoughtThroughBillingFirst()
+    {
+        Saved("savePassChapterI", 1);
+        Saved("saveStrength", 3);
+        Launch();
+        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
+        Tap(Chapters + "chapter1");
+        Tap("UiRoot/secondSurePanel/sure");
+        Driver.Run(1.5f);
+        Assert.Equal((0, 3), ((int)Data.self.saveDiamond, Data.self.saveStrength));
+        Assert.Null(GameObject.Find("WinPoint"));
+
+        BillingSDKAPI.answerPaid = true;
+        Tap(Chapters + "chapter1");
+        Tap("UiRoot/secondSurePanel/sure");
+        Driver.Run(1.5f);
+        Assert.Equal((0, 18), ((int)Data.self.saveDiamond, Data.self.saveStrength));
         Assert.NotNull(GameObject.Find("WinPoint"));
     }
 
