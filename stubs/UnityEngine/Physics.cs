@@ -178,13 +178,16 @@ namespace UnityEngine
         // One fixed step: rigidbodies move, then overlaps that begin or end send their messages.
         internal static void Step(float dt)
         {
+            List<Collider> colliders = Colliders();
             foreach (Rigidbody rb in Engine.AllComponents().OfType<Rigidbody>().ToList())
             {
                 if (rb.isKinematic) continue;
                 if (rb.useGravity) rb.velocity += gravity * dt;
                 rb.transform.position += rb.velocity * dt;
+                foreach (Collider c in colliders.Where(x => !x.isTrigger && x.attachedRigidbody == rb))
+                    foreach (Collider wall in colliders.Where(x => !x.isTrigger && x.attachedRigidbody == null))
+                        PushOut(rb, c.bounds, wall.bounds);
             }
-            List<Collider> colliders = Colliders();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
@@ -198,6 +201,23 @@ namespace UnityEngine
             foreach (var (a, b) in touching.Where(p => !now.Contains(p) && p.Item1.Live && p.Item2.Live).ToList()) Contact(a, b, false);
             touching.Clear();
             touching.UnionWith(now);
+        }
+
+        // A body stands on and is stopped by solid colliders without a rigidbody: it is moved out along the axis of
+        // least overlap, and its velocity into them is dropped.
+        static void PushOut(Rigidbody rb, Bounds a, Bounds b)
+        {
+            if (!a.Intersects(b)) return;
+            Vector3 up = new Vector3(0, b.max.y - a.min.y, 0), down = new Vector3(0, b.min.y - a.max.y, 0);
+            Vector3 right = new Vector3(b.max.x - a.min.x, 0, 0), left = new Vector3(b.min.x - a.max.x, 0, 0);
+            Vector3 front = new Vector3(0, 0, b.max.z - a.min.z), back = new Vector3(0, 0, b.min.z - a.max.z);
+            Vector3 push = new[] { up, down, right, left, front, back }.OrderBy(p => p.sqrMagnitude).First();
+            rb.transform.position += push;
+            Vector3 v = rb.velocity;
+            if (push.x * v.x < 0) v.x = 0;
+            if (push.y * v.y < 0) v.y = 0;
+            if (push.z * v.z < 0) v.z = 0;
+            rb.velocity = v;
         }
 
         static void Contact(Collider a, Collider b, bool enter)

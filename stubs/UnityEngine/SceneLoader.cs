@@ -186,7 +186,7 @@ namespace UnityEngine
                 string path = v.GetString();
                 deferred.Add(() =>
                 {
-                    GameObject found = Engine.FindAnywhere(path);
+                    GameObject found = InPrefab(owner, path) ?? Engine.FindAnywhere(path);
                     if (found == null) { Debug.LogWarning("Scene: no object at " + path); return; }
                     set(t == typeof(GameObject) ? found : (object)found.GetComponent(t));
                 });
@@ -214,6 +214,15 @@ namespace UnityEngine
                 return;
             }
             set(Value(v, t, owner, name, depth));
+        }
+
+        // Inside a prefab, a path that starts with the prefab's name points into the prefab itself.
+        static GameObject InPrefab(GameObject owner, string path)
+        {
+            Transform root = owner == null ? null : owner.transform.root;
+            if (root == null || !root.gameObject.asset || !path.StartsWith(root.gameObject.name + "/")) return null;
+            Transform found = Engine.FindPath(root, path.Substring(root.gameObject.name.Length + 1), false);
+            return found == null ? null : found.gameObject;
         }
 
         static object Value(JsonElement v, Type t, GameObject owner, string name, int depth)
