@@ -86,6 +86,7 @@ public class AttackEndlessMgr : MonoBehaviour {
 		if (isChapterOver || Data.self.isGameOver || Player.self.curStateType == Player.StateEnum.ChangeBody || Data.self.curAttackModeEnemyNum >= ChapterMgr.self.maxEnemyNum) return;
 		if(curWaitTime <= Tool.time) //如果可以生成怪物
 		{
+			Data.self.curWaveI = curWaveI; //已过的波数
 			// Past the last wave the chapter index advances, clamped to the last chapter, and
 			// spawning stops for good because isChapterOver is never reset here.
 			if(curWaveI >= attackEndlessChapters[curChapterI].waves.Length) //时候当前章节生成波数大于等于最大波数

@@ -2700,6 +2700,10 @@ public class Player : Biont
                             break;
                         case DeBuff.Arp:
                             ArpReducingValue = thisDebuffEffects[i].reducingNum;
+                            if (curDebuffType == DeBuff.Forzen)
+                            {
+                                RelieveFrozen();
+                            }
                             break;
                     }
                     DebuffTFObj = Data.self.objectPool.SetSpawn(debuffObj, new Vector3(bodyCenterV3.x+ bodyRadius,

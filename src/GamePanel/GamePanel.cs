@@ -49,6 +49,8 @@ namespace GamePanel
         public Image[] skillImages;     //技能图标，1、2随武器变化
         public Image[] skillCdImages;   //冷却遮罩
         public float[] skillCdTimes;    //各技能冷却时间
+        public GameObject beStrongBtn;  //强化键：用掉一个强化道具（Data.saveBeStrongNum）
+        public Text beStrongNumText;
 
         public GameObject stopBtn;
         public Transform pausePanel;
@@ -105,6 +107,7 @@ namespace GamePanel
             {
                 EventTriggerListener.Get(skillBtns[i]).SetEventHandle(EnumTouchEventType.OnClick, SetReleaseSkills, i);
             }
+            EventTriggerListener.Get(beStrongBtn).SetEventHandle(EnumTouchEventType.OnClick, SetBeStrong);
             EventTriggerListener.Get(stopBtn).SetEventHandle(EnumTouchEventType.OnClick, SetPause);
             EventTriggerListener.Get(continueBtn).SetEventHandle(EnumTouchEventType.OnClick, SetContinue);
         }
@@ -204,6 +207,7 @@ namespace GamePanel
             SetControl();
             hpImage.fillAmount = (float)Player.self.curHp / Player.self.maxHp;
             comboText.text = Data.self.curComboNum.ToString();
+            beStrongNumText.text = Data.self.saveBeStrongNum.ToString();
             CheckFreeUseTime();
             CheckChapterGoal();
         }
@@ -279,6 +283,20 @@ namespace GamePanel
                 skillIsInCD[skillI] = skillCdTimes[skillI];
                 Data.self.SetPlayEffectAC(UiMgr.Self.UseSkillAudioClip);
             }
+        }
+
+        /// <summary>
+        /// 强化键：有强化道具且不在强化中时用掉一个，主角强化（Player.setBeStrong）。
+        /// </summary>
+        void SetBeStrong(GameObject _listener, object _args, params object[] _params)
+        {
+            if (Data.self.saveBeStrongNum <= 0 || Player.self.isBeStrong)
+            {
+                return;
+            }
+            Data.self.saveBeStrongNum--;
+            Data.self.SetSaveData();
+            Player.self.setBeStrong();
         }
 
         public void reSetSkillCd()

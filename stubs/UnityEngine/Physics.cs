@@ -217,6 +217,7 @@ namespace UnityEngine
             if (push.x * v.x < 0) v.x = 0;
             if (push.y * v.y < 0) v.y = 0;
             if (push.z * v.z < 0) v.z = 0;
+            if (push.y > 0) { v.x = 0; v.z = 0; }   // standing on it: friction stops the slide
             rb.velocity = v;
         }
 
