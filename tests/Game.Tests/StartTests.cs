@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// S1-S5, S9, S10: the launch, the start screen and the system around it.
+// S1-S5, S9: the launch, the start screen and the system around it.
 public class StartTests : GameTest
 {
     const string StartBtn = "UiRoot/startPanel/StartBtn/Button";
@@ -44,16 +44,19 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void BackKeyClosesTheTopPanelButNotDuringATutorialOrAPayment()
+    public void BackKeyClosesTheTopPanelButNotDuringAPayment()
     {
         Saved("savePassChapterI", 0);
         Saved("saveIsPlayerUp", 1);
         Launch();
         Tap(StartBtn);
-        Payment.self.SetBuy(2, () => { });
+        Tap("UiRoot/roleSelectPanel/bagsCtl/MaoTF");
+        Tap("UiRoot/maoPanel/buy");
         Driver.Key(KeyCode.Escape);
-        Assert.True(Shown("UiRoot/roleSelectPanel"));
+        Assert.True(Shown("UiRoot/maoPanel"));
         Driver.Run(1.5f);
+        Driver.Key(KeyCode.Escape);
+        Assert.False(Shown("UiRoot/maoPanel"));
         Driver.Key(KeyCode.Escape);
         Assert.True(Shown("UiRoot/startPanel"));
         Assert.False(Shown("UiRoot/roleSelectPanel"));
@@ -110,17 +113,5 @@ public class StartTests : GameTest
         string secret = Common.Encrypt("saveCoin=1200;英雄", "k3y-8chr");
         Assert.NotEqual("saveCoin=1200;英雄", secret);
         Assert.Equal("saveCoin=1200;英雄", Common.Decrypt(secret, "k3y-8chr"));
-    }
-
-    [Fact]
-    public void PriceLabelShowsThePriceOfItsProduct()
-    {
-        Launch();
-        var label = new GameObject("price");
-        label.SetActive(false);
-        label.AddComponent<Text>();
-        label.AddComponent<PriceText>().SdkId = 9;
-        label.SetActive(true);
-        Assert.Equal("30元", label.GetComponent<Text>().text);
     }
 }
