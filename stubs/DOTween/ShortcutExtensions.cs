@@ -61,13 +61,7 @@ namespace DG.Tweening
                 lengths[i] = MathF.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
                 total += lengths[i];
             }
-            Vector3 first = points[0], last = points[points.Length - 1];
-            return TweenManager.Create(target, duration, p =>
-            {
-                float laps = MathF.Floor(p);    // above 1 only on Incremental loops: each lap shifts by last - first
-                Vector3 pos = PointAt(points, lengths, total, p - laps);
-                target.localPosition = Lerp(pos, pos + last - first, laps);
-            });
+            return TweenManager.Create(target, duration, p => target.localPosition = PointAt(points, lengths, total, p));
         }
 
         public static int DOKill(this Component target, bool complete = false)

@@ -5,13 +5,13 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum Ease { Linear, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InQuart }
+    public enum Ease { Linear, OutQuad, InCubic, OutCubic, InQuart }
 
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart, Yoyo }
 
-    public enum PathType { Linear, CatmullRom }
+    public enum PathType { Linear }
 
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+    public enum PathMode { Full3D }
 
     public delegate void TweenCallback();
 
@@ -19,7 +19,7 @@ namespace DG.Tweening
     {
         internal UnityEngine.Object target;   // typed as UnityEngine.Object so `target == null` is Unity's "destroyed" check
         internal float duration;
-        internal Action<float> setter;        // writes the value for an eased progress: 0 = start, 1 = end (n + x on the n-th Incremental loop)
+        internal Action<float> setter;        // writes the value for an eased progress: 0 = start, 1 = end
         internal Ease ease = Ease.OutQuad;    // DOTween's default ease
         internal int loops = 1;               // -1 = forever
         internal LoopType loopType = LoopType.Restart;
@@ -69,8 +69,6 @@ namespace DG.Tweening
         {
             bool backwards = loopType == LoopType.Yoyo && loop % 2 == 1;
             float p = Evaluate(ease, backwards ? 1f - t : t);
-            if (loopType == LoopType.Incremental)
-                p += loop;
             setter(p);
         }
 
@@ -78,9 +76,7 @@ namespace DG.Tweening
         {
             switch (ease)
             {
-                case Ease.InQuad: return t * t;
                 case Ease.OutQuad: return 1f - (1f - t) * (1f - t);
-                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
                 case Ease.InCubic: return t * t * t;
                 case Ease.OutCubic: return 1f - (1f - t) * (1f - t) * (1f - t);
                 case Ease.InQuart: return t * t * t * t;
