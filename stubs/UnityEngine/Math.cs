@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): vectors, quaternions, colours, rects, bounds, Mathf and Random.
+// Stand-in for the Unity engine (UnityEngine): vectors, quaternions, colours, Mathf, Random, rays, layer masks and bounds.
 using System;
 using System.Globalization;
 
