@@ -48,8 +48,6 @@ namespace UnityEngine
 
         public void CallStatic(string methodName, params object[] args) { Invoke(methodName, null, args); }
         public T CallStatic<T>(string methodName, params object[] args) { return Wrap<T>(Invoke(methodName, null, args)); }
-        public void Call(string methodName, params object[] args) { Invoke(methodName, instance, args); }
-        public T Call<T>(string methodName, params object[] args) { return Wrap<T>(Invoke(methodName, instance, args)); }
         public T GetStatic<T>(string fieldName)
         {
             FieldInfo f = type.GetField(fieldName, BindingFlags.Public | BindingFlags.Static);

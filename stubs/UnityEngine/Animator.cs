@@ -9,8 +9,6 @@ namespace UnityEngine
     {
         internal string stateName;
         public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
-        public bool loop { get; internal set; }
         public bool IsName(string name) { return stateName == name; }
     }
 
@@ -47,10 +45,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { Set(name, value); }
         public void SetBool(string name, bool value) { Set(name, value ? 1 : 0); }
         public void SetTrigger(string name) { triggers.Add(name); Set(name, 1); }
-        public void ResetTrigger(string name) { triggers.Remove(name); parameters.Remove(name); }
-        public int GetInteger(string name) { return (int)Get(name); }
-        public float GetFloat(string name) { return Get(name); }
-        public bool GetBool(string name) { return Get(name) != 0; }
         float Get(string name) { return parameters.TryGetValue(name, out float v) ? v : 0; }
 
         void Set(string name, float value)
@@ -80,7 +74,7 @@ namespace UnityEngine
         {
             State s = Current;
             if (s == null) return new AnimatorStateInfo { stateName = "" };
-            return new AnimatorStateInfo { stateName = s.name, length = s.length, loop = s.loop, normalizedTime = s.length > 0 ? time / s.length : 0 };
+            return new AnimatorStateInfo { stateName = s.name, normalizedTime = s.length > 0 ? time / s.length : 0 };
         }
 
         internal void Advance(float deltaTime)

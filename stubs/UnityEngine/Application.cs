@@ -12,12 +12,9 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; private set; }
-        internal static float levelLoadTime;
 
         internal static void Advance(float frame)
         {
@@ -29,7 +26,7 @@ namespace UnityEngine
         }
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = levelLoadTime = 0;
+            time = deltaTime = unscaledTime = unscaledDeltaTime = 0;
             frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f;
         }
     }
@@ -70,22 +67,15 @@ namespace UnityEngine
         static void Set(string key, object value) { Values[key] = JsonSerializer.SerializeToElement(value); dirty = true; }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
         public static int GetInt(string key, int defaultValue = 0)
         {
             return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (int)e.GetDouble() : defaultValue;
         }
-        public static float GetFloat(string key, float defaultValue = 0)
-        {
-            return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (float)e.GetDouble() : defaultValue;
-        }
         public static string GetString(string key, string defaultValue = "")
         {
             return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
         }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { dirty |= Values.Remove(key); }
         public static void DeleteAll() { Values.Clear(); dirty = true; }
         public static void Save() { dirty = true; Flush(); }
 
@@ -99,12 +89,11 @@ namespace UnityEngine
         internal static void Forget() { Flush(); values = null; }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { WindowsEditor = 7, Android = 11 }
 
     public static class Application
     {
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isPlaying { get { return true; } }
         public static string persistentDataPath
         {
             get
@@ -113,7 +102,6 @@ namespace UnityEngine
                 return string.IsNullOrEmpty(env) ? Path.Combine(AppContext.BaseDirectory, "save") : env;
             }
         }
-        public static string loadedLevelName { get { return Engine.sceneName; } }
         public static void LoadLevel(string name) { Engine.pendingScene = name; }
         public static AsyncOperation LoadLevelAsync(string name)
         {
@@ -133,10 +121,9 @@ namespace UnityEngine
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
-    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+    public enum FullScreenMovieControlMode { CancelOnInput, Hidden }
 
     public static class Handheld
     {
@@ -151,15 +138,9 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return Application.LoadLevelAsync(sceneName); }
-        public static Scene GetActiveScene() { return new Scene { name = Engine.sceneName }; }
     }
 }

@@ -52,8 +52,8 @@ namespace UnityEngine
         public static bool Tap(string path)
         {
             if (!Shown(path, out GameObject go)) return false;
-            var data = new PointerEventData(EventSystem.current) { position = ScreenPoint(go), pressPosition = ScreenPoint(go), pointerPress = go, clickCount = 1 };
-            var input = new Input.FrameInput { touch = new Touch { position = data.position, phase = TouchPhase.Ended, tapCount = 1 } };
+            var data = new PointerEventData(EventSystem.current) { position = ScreenPoint(go) };
+            var input = new Input.FrameInput { touch = new Touch { position = data.position } };
             input.pointer.Add((go, "down", data));
             input.pointer.Add((go, "up", data));
             input.pointer.Add((go, "click", data));
@@ -67,13 +67,13 @@ namespace UnityEngine
         {
             if (!Shown(path, out GameObject go)) return false;
             Vector2 start = ScreenPoint(go), end = start + new Vector2(dx, 0);
-            var data = new PointerEventData(EventSystem.current) { position = start, pressPosition = start, pointerPress = go };
-            var down = new Input.FrameInput { touch = new Touch { position = start, phase = TouchPhase.Began } };
+            var data = new PointerEventData(EventSystem.current) { position = start };
+            var down = new Input.FrameInput { touch = new Touch { position = start } };
             down.pointer.Add((go, "down", data));
             down.pointer.Add((go, "beginDrag", data));
-            var move = new Input.FrameInput { touch = new Touch { position = end, deltaPosition = end - start, phase = TouchPhase.Moved } };
-            move.pointer.Add((go, "drag", new PointerEventData(EventSystem.current) { position = end, delta = end - start, pressPosition = start }));
-            var up = new Input.FrameInput { touch = new Touch { position = end, phase = TouchPhase.Ended } };
+            var move = new Input.FrameInput { touch = new Touch { position = end } };
+            move.pointer.Add((go, "drag", new PointerEventData(EventSystem.current) { position = end }));
+            var up = new Input.FrameInput { touch = new Touch { position = end } };
             up.pointer.Add((go, "endDrag", data));
             up.pointer.Add((go, "up", data));
             foreach (var f in new[] { down, move, up }) { Input.queued.Enqueue(f); Frame(); }

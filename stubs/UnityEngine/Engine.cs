@@ -14,13 +14,11 @@ namespace UnityEngine
         static readonly List<Component> all = new List<Component>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Object> destroyQueue = new List<Object>();
-        static readonly List<KeyValuePair<float, Object>> timedDestroy = new List<KeyValuePair<float, Object>>();
         static readonly List<KeyValuePair<float, Action>> posted = new List<KeyValuePair<float, Action>>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static int suspended;
         internal static string pendingScene;
         internal static AsyncOperation pendingOperation;
-        internal static string sceneName = "";
         static float fixedAccumulator;
 
         internal static IEnumerable<Component> AllComponents() { return all.Where(c => !c.destroyed && c.go.activeInHierarchy); }
@@ -29,8 +27,8 @@ namespace UnityEngine
         internal static void Reset()
         {
             foreach (GameObject g in roots.ToList()) DestroyNow(g);
-            roots.Clear(); all.Clear(); coroutines.Clear(); destroyQueue.Clear(); timedDestroy.Clear(); posted.Clear();
-            suspended = 0; pendingScene = null; pendingOperation = null; sceneName = ""; fixedAccumulator = 0;
+            roots.Clear(); all.Clear(); coroutines.Clear(); destroyQueue.Clear(); posted.Clear();
+            suspended = 0; pendingScene = null; pendingOperation = null; fixedAccumulator = 0;
             Time.Reset();
             Input.Reset();
             Physics.Reset();
@@ -159,11 +157,6 @@ namespace UnityEngine
             Resume(null);
             foreach (Animator a in AllComponents().OfType<Animator>().ToList()) a.Advance(Time.deltaTime);
             CallAll("LateUpdate");
-            foreach (var pair in timedDestroy.Where(p => p.Key <= Time.time).ToList())
-            {
-                timedDestroy.Remove(pair);
-                destroyQueue.Add(pair.Value);
-            }
             Resume(typeof(WaitForEndOfFrame));
             EndOfFrame();
             Input.EndFrame();
@@ -192,18 +185,15 @@ namespace UnityEngine
         {
             foreach (GameObject g in roots.ToList()) if (!g.keep) DestroyNow(g);
             List<GameObject> loaded = SceneLoader.Load(name);
-            sceneName = name;
-            Time.levelLoadTime = Time.time;
             foreach (GameObject g in loaded) if (!g.destroyed) Refresh(g);
         }
 
         // ---- destruction --------------------------------------------------------------------
 
-        internal static void Destroy(Object obj, float delay)
+        internal static void Destroy(Object obj)
         {
             if (obj == null) return;
-            if (delay > 0) timedDestroy.Add(new KeyValuePair<float, Object>(Time.time + delay, obj));
-            else if (!destroyQueue.Contains(obj)) destroyQueue.Add(obj);
+            if (!destroyQueue.Contains(obj)) destroyQueue.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -251,7 +241,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, routine = routine };
+            var co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             coroutines.Add(co);
             Step(co);
@@ -274,7 +264,7 @@ namespace UnityEngine
                     continue;
                 }
                 object y = top.Current;
-                if (y is IEnumerator inner && !(y is CustomYieldInstruction)) { co.stack.Push(inner); continue; }
+                if (y is IEnumerator inner) { co.stack.Push(inner); continue; }
                 if (y is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
                 co.waitFor = y;
                 return;

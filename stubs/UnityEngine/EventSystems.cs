@@ -11,8 +11,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (UnityAction a in listeners.ToList()) a(); }
     }
 }
@@ -37,11 +35,7 @@ namespace UnityEngine.EventSystems
         public static EventSystem current;
     }
 
-    public abstract class AbstractEventData
-    {
-        public bool used { get; private set; }
-        public void Use() { used = true; }
-    }
+    public abstract class AbstractEventData { }
 
     public class BaseEventData : AbstractEventData
     {
@@ -52,13 +46,9 @@ namespace UnityEngine.EventSystems
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public GameObject pointerPress { get; set; }
-        public int clickCount { get; set; }
     }
 
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
+    public enum EventTriggerType { PointerDown, PointerUp, PointerClick, Drag, BeginDrag, EndDrag }
 
     // The editor's event wiring: each entry calls a public method by name on the object at a scene path.
     public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler, IBeginDragHandler, IDragHandler, IEndDragHandler

@@ -6,21 +6,14 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52, Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319, Mouse0 = 323
+        Escape = 27, Space = 32,
+        Alpha1 = 49, Alpha2 = 50, Alpha3 = 51,
+        A = 97, D = 100, J = 106
     }
-
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
@@ -43,10 +36,6 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return touches[index]; }
         public static bool GetKey(KeyCode key) { return current.keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return current.keys.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool GetMouseButton(int button) { return button == 0 && current.touch.HasValue && current.touch.Value.phase != TouchPhase.Ended; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && current.touch.HasValue && current.touch.Value.phase == TouchPhase.Began; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && current.touch.HasValue && current.touch.Value.phase == TouchPhase.Ended; }
 
         internal static void Reset() { queued.Clear(); current = new FrameInput(); mousePosition = Vector3.zero; multiTouchEnabled = true; }
         internal static void BeginFrame()

@@ -29,17 +29,13 @@ namespace UnityEngine
         public override int GetHashCode() { return id; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        public static void Destroy(Object obj) { Engine.Destroy(obj, 0); }
-        public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
+        public static void Destroy(Object obj) { Engine.Destroy(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.keep = true;
         }
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone.Instantiate(original, null, null, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone.Instantiate(original, parent, null, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone.Instantiate(original, null, position, rotation); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone.Instantiate(original, null, position, rotation); }
         public static T FindObjectOfType<T>() where T : Object { return Engine.AllComponents().OfType<T>().FirstOrDefault(); }
     }
@@ -56,12 +52,7 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] types) : this(name, true)
-        {
-            foreach (Type t in types) AddComponent(t);
-        }
         internal GameObject(string name, bool inScene)
         {
             this.name = name;
@@ -107,7 +98,6 @@ namespace UnityEngine
         }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
         public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
@@ -143,7 +133,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
         public void SendMessage(string methodName, object value)
         {
             bool found = false;
@@ -171,20 +160,14 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go == null ? null : go.tf; } }
         public override string name { get { return go == null ? base.name : go.name; } set { if (go != null) go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public bool CompareTag(string t) { return go.tag == t; }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -203,13 +186,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var m = Engine.FindMethod(GetType(), methodName, 0);
-            return m == null ? null : StartCoroutine((IEnumerator)m.Invoke(this, null));
-        }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
         public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
         public static void print(object message) { Debug.Log(message); }
     }
@@ -219,7 +195,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitFor;
         internal float resumeAt;
@@ -239,19 +214,14 @@ namespace UnityEngine
         public WaitForSecondsRealtime(float time) { until = Time.unscaledTime + time; }
         public override bool keepWaiting { get { return Time.unscaledTime < until; } }
     }
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
     }
 
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1 : 0; } }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }

@@ -44,7 +44,6 @@ namespace UnityEngine
         public Vector3 center;
         public float radius = 0.5f;
         public float height = 2;
-        public int direction = 1;
         public override Bounds bounds
         {
             get
@@ -72,22 +71,17 @@ namespace UnityEngine
                 default: velocity += force; break;
             }
         }
-        public void MovePosition(Vector3 position) { transform.position = position; }
     }
 
     public struct RaycastHit
     {
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Collider collider { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public class Collision
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics
@@ -142,7 +136,7 @@ namespace UnityEngine
                 if (t.HasValue && t.Value <= best)
                 {
                     best = t.Value;
-                    hitInfo = new RaycastHit { point = origin + d * t.Value, distance = t.Value, collider = c };
+                    hitInfo = new RaycastHit { point = origin + d * t.Value };
                     found = true;
                 }
             }

@@ -15,35 +15,27 @@ namespace UnityEngine
     {
         public Texture mainTexture;
         public Vector2 mainTextureOffset;
-        public Color color = Color.white;
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public int sortingOrder;
         public Material[] materials = { new Material() };
         public Material material { get { return materials.Length > 0 ? materials[0] : null; } set { materials = new[] { value }; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
     }
     public class MeshRenderer : Renderer { }
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; } = true;
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
         public void Simulate(float t, bool withChildren, bool restart) { }
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1;
-        public bool loop, mute;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
+        public bool loop;
+        public void Play() { }
+        public void Stop() { }
         public void PlayOneShot(AudioClip oneShot) { }
     }
 
@@ -53,7 +45,6 @@ namespace UnityEngine
     public struct Keyframe
     {
         public float time, value;
-        public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
     // A curve through its keys, straight from key to key.
@@ -109,7 +100,6 @@ namespace UnityEngine
     {
         public Vector3 position;
         public Color32 color;
-        public Vector2 uv0;
     }
 }
 
@@ -124,7 +114,6 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
     public class Image : MaskableGraphic
     {

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         static readonly HttpClient client = new HttpClient();
         readonly string url;
@@ -21,13 +21,9 @@ namespace UnityEngine
 
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
 
-        public bool isDone { get { return done; } }
         public string error { get; private set; }
-        public byte[] bytes { get; private set; }
-        public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
         public float progress { get { return done ? 1 : total > 0 ? (float)received / total : 0; } }
         public override bool keepWaiting { get { return !done; } }
-        public void Dispose() { }
 
         async Task Download()
         {
@@ -48,16 +44,10 @@ namespace UnityEngine
                     source = await response.Content.ReadAsStreamAsync();
                 }
                 using (source)
-                using (var memory = new MemoryStream())
                 {
                     var buffer = new byte[8192];
                     int n;
-                    while ((n = await source.ReadAsync(buffer, 0, buffer.Length)) > 0)
-                    {
-                        memory.Write(buffer, 0, n);
-                        received += n;
-                    }
-                    bytes = memory.ToArray();
+                    while ((n = await source.ReadAsync(buffer, 0, buffer.Length)) > 0) received += n;
                 }
             }
             catch (Exception e) { error = e.Message; }
