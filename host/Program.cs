@@ -17,7 +17,10 @@ static class Program
             switch (command)
             {
                 case "tap": Driver.Tap(arg); break;
-                case "key": Driver.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); break;
+                case "key":
+                    if (Enum.TryParse(arg, true, out KeyCode key)) Driver.Key(key);
+                    else Console.WriteLine("Keys: " + string.Join(", ", Enum.GetNames(typeof(KeyCode))));
+                    break;
                 case "drag":
                     int last = arg.LastIndexOf(' ');
                     Driver.Drag(arg.Substring(0, last), float.Parse(arg.Substring(last + 1), CultureInfo.InvariantCulture));

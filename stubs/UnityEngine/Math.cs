@@ -87,7 +87,6 @@ namespace UnityEngine
         public static Vector3 zero => new Vector3(0f, 0f, 0f);
         public static Vector3 one => new Vector3(1f, 1f, 1f);
         public static Vector3 up => new Vector3(0f, 1f, 0f);
-        public static Vector3 right => new Vector3(1f, 0f, 0f);
         public static Vector3 forward => new Vector3(0f, 0f, 1f);
 
         public float magnitude => (float)System.Math.Sqrt(x * x + y * y + z * z);
@@ -101,11 +100,6 @@ namespace UnityEngine
         }
 
         public static float Dot(Vector3 lhs, Vector3 rhs) => lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
-
-        public static Vector3 Cross(Vector3 lhs, Vector3 rhs) => new Vector3(
-            lhs.y * rhs.z - lhs.z * rhs.y,
-            lhs.z * rhs.x - lhs.x * rhs.z,
-            lhs.x * rhs.y - lhs.y * rhs.x);
 
         public static float Distance(Vector3 a, Vector3 b)
         {
@@ -249,70 +243,6 @@ namespace UnityEngine
 
         public static Quaternion Inverse(Quaternion rotation) => new Quaternion(-rotation.x, -rotation.y, -rotation.z, rotation.w);
 
-        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-
-        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
-        {
-            Vector3 f = forward.normalized;
-            if (f.sqrMagnitude < 1e-12f) return identity;
-            Vector3 r = Vector3.Cross(upwards, f);
-            float rm = r.magnitude;
-            if (rm < 1e-6f)
-            {
-                // Up parallel to forward: pick any vector orthogonal to forward (as Unity does).
-                if (System.Math.Abs(f.z) > 0.70710678f)
-                {
-                    float k = 1f / (float)System.Math.Sqrt(f.y * f.y + f.z * f.z);
-                    r = new Vector3(0f, -f.z * k, f.y * k);
-                }
-                else
-                {
-                    float k = 1f / (float)System.Math.Sqrt(f.x * f.x + f.y * f.y);
-                    r = new Vector3(-f.y * k, f.x * k, 0f);
-                }
-            }
-            else r = r / rm;
-            Vector3 u = Vector3.Cross(f, r);
-            return FromBasis(r, u, f);
-        }
-
-        // Quaternion from an orthonormal basis given as the matrix columns (right, up, forward).
-        static Quaternion FromBasis(Vector3 c0, Vector3 c1, Vector3 c2)
-        {
-            double m00 = c0.x, m10 = c0.y, m20 = c0.z;
-            double m01 = c1.x, m11 = c1.y, m21 = c1.z;
-            double m02 = c2.x, m12 = c2.y, m22 = c2.z;
-            double trace = m00 + m11 + m22;
-            double qx, qy, qz, qw;
-            if (trace > 0)
-            {
-                double s = System.Math.Sqrt(trace + 1.0) * 2.0;
-                qw = 0.25 * s; qx = (m21 - m12) / s; qy = (m02 - m20) / s; qz = (m10 - m01) / s;
-            }
-            else if (m00 > m11 && m00 > m22)
-            {
-                double s = System.Math.Sqrt(1.0 + m00 - m11 - m22) * 2.0;
-                qw = (m21 - m12) / s; qx = 0.25 * s; qy = (m01 + m10) / s; qz = (m02 + m20) / s;
-            }
-            else if (m11 > m22)
-            {
-                double s = System.Math.Sqrt(1.0 + m11 - m00 - m22) * 2.0;
-                qw = (m02 - m20) / s; qx = (m01 + m10) / s; qy = 0.25 * s; qz = (m12 + m21) / s;
-            }
-            else
-            {
-                double s = System.Math.Sqrt(1.0 + m22 - m00 - m11) * 2.0;
-                qw = (m10 - m01) / s; qx = (m02 + m20) / s; qy = (m12 + m21) / s; qz = 0.25 * s;
-            }
-            return Normalize(new Quaternion((float)qx, (float)qy, (float)qz, (float)qw));
-        }
-
-        public static Quaternion Normalize(Quaternion q)
-        {
-            float m = (float)System.Math.Sqrt(Dot(q, q));
-            if (m < Mathf.Epsilon) return identity;
-            return new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
-        }
     }
 
     [Serializable]
