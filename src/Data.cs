@@ -323,10 +323,12 @@ public class Data : MonoBehaviour
         return 0;
     }
 
-    /// <summary>碎片格 type 加一片（调用方自己存档）</summary>
+    /// <summary>碎片格 type 加一片，并用奖励界面弹出这块碎片（调用方自己存档）</summary>
     public void addSP(Temp_SP type)
     {
         saveSuiPian[(int)type]++;
+        UiMgr.Self.gamerewardPanel.setSuiPianReward(type);
+        UiMgr.Self.gamerewardPanel.gameObject.SetActive(true);
     }
 
     #endregion

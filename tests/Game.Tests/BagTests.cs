@@ -105,6 +105,7 @@ public class BagTests : GameTest
         Assert.True(Has("_savePlayers1.isHaveWing") && Has("_savePlayers1.saveWeapons1.isHave"));
         Assert.Equal((1, 1), (PlayerPrefs.GetInt("savePetLevels1"), PlayerPrefs.GetInt("savePetI")));
         Assert.Equal((1, 1), (PlayerPrefs.GetInt("saveSuiPian2"), PlayerPrefs.GetInt("saveSuiPian4")));
+        Assert.True(Shown("UiRoot/gamerewardPanel/reward_itemTF/suipian"));
         Assert.True(Shown(Mall + "xcBtn/Buied"));
     }
 
