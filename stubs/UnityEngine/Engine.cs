@@ -15,7 +15,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Object> destroyQueue = new List<Object>();
         static readonly List<KeyValuePair<float, Action>> posted = new List<KeyValuePair<float, Action>>();
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         internal static int suspended;
         internal static string pendingScene;
         internal static AsyncOperation pendingOperation;
@@ -38,7 +38,7 @@ namespace UnityEngine
 
         internal static MethodInfo FindMethod(Type type, string name, int argCount)
         {
-            var key = (type, name + "/" + argCount);
+            var key = (type, name, argCount);
             if (methods.TryGetValue(key, out MethodInfo found)) return found;
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {

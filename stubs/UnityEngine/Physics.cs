@@ -173,13 +173,15 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             List<Collider> colliders = Colliders();
+            Dictionary<Collider, Rigidbody> body = colliders.ToDictionary(c => c, c => c.attachedRigidbody);
+            List<Collider> walls = colliders.Where(x => !x.isTrigger && body[x] == null).ToList();
             foreach (Rigidbody rb in Engine.AllComponents().OfType<Rigidbody>().ToList())
             {
                 if (rb.isKinematic) continue;
                 if (rb.useGravity) rb.velocity += gravity * dt;
                 rb.transform.position += rb.velocity * dt;
-                foreach (Collider c in colliders.Where(x => !x.isTrigger && x.attachedRigidbody == rb))
-                    foreach (Collider wall in colliders.Where(x => !x.isTrigger && x.attachedRigidbody == null))
+                foreach (Collider c in colliders.Where(x => !x.isTrigger && body[x] == rb))
+                    foreach (Collider wall in walls)
                         PushOut(rb, c.bounds, wall.bounds);
             }
             var now = new HashSet<(Collider, Collider)>();
@@ -187,7 +189,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody ra = body[a], rb = body[b];
                     if ((ra == null && rb == null) || ra == rb) continue;
                     if (Overlap(a, b)) now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
                 }
