@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -232,16 +231,25 @@ public class ChapterTests : GameTest
     [Fact]
     public void ChapterNeedingTheDataUpdateDownloadsItFirstThenEntersWithItsCountdown()
     {
-        string package = Path.Combine(Path.GetTempPath(), "update.unity3d");
-        File.WriteAllBytes(package, new byte[20000]);
+        var server = new TcpListener(IPAddress.Loopback, 0);   // holds the response until the updater is seen
+        server.Start();
         Saved("savePassChapterI", 4);
         Launch();
-        Data.self.UpdateAddress = new Uri(package).AbsoluteUri;
+        Data.self.UpdateAddress = "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/update.unity3d";
         UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
         Tap(Chapters + "chapter4");
         Assert.True(Shown("UiRoot/tipMessage"));
         Tap("UiRoot/tipMessage/diamond");
         Assert.True(Shown("UiRoot/CapterPanelTF/updateGame"));
+        using (TcpClient client = server.AcceptTcpClient())
+        {
+            var stream = client.GetStream();
+            var request = new StreamReader(stream);
+            while (!string.IsNullOrEmpty(request.ReadLine())) { }
+            stream.Write(System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 20000\r\n\r\n"));
+            stream.Write(new byte[20000]);
+        }
+        server.Stop();
         WaitForDownload();
         Assert.False(Shown("UiRoot/CapterPanelTF/updateGame"));
         Assert.Equal(1, (int)Data.self.saveUpdateVersion);
