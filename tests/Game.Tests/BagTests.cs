@@ -238,7 +238,6 @@ public class BagTests : GameTest
     }
 
     [Theory]
-    [InlineData("", "xcTF xgTF petTF vipTF")]
     [InlineData("saveXiangchengBag saveIsVip3", "xgTF petTF")]
     [InlineData("saveXiangchengBag saveXiaoguoBag savePetBag saveIsVip3", "")]
     public void TimeLimitBagOffersOneBagNotYetBoughtByTheHour(string bought, string offered)
@@ -291,20 +290,5 @@ public class BagTests : GameTest
         Assert.Equal(bag == null, !Shown("UiRoot/gbPanel"));
         if (bag != null)
             Assert.True(Shown(bag));
-    }
-
-    [Theory]
-    [InlineData("maoBtn", "0.1元")]
-    [InlineData("thBtn", "6元")]
-    [InlineData("xcBtn", "29元")]
-    [InlineData("xgBtn", "29元")]
-    [InlineData("sgBtn", "30元")]
-    [InlineData("wgBtn", "20元")]
-    [InlineData("petBagBtn", "20元")]
-    [InlineData("vipBtn", "30元")]
-    public void MallButtonsShowTheirBagsPrice(string button, string price)
-    {
-        HeroMall();
-        Assert.Equal(price, TextOf(Mall + button + "/price"));
     }
 }

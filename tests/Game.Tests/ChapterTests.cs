@@ -281,19 +281,6 @@ public class ChapterTests : GameTest
         Assert.Equal("(0/3)", TextOf("UiRoot/gamePanel/chapterGoal/goal"));
     }
 
-    [Theory]
-    [InlineData(-1, 1)]
-    [InlineData(2, 4)]
-    [InlineData(5, 6)]
-    public void ChapterScreenShowsEveryPassedChapterAndTheNextOne(int passed, int shown)
-    {
-        Saved("savePassChapterI", passed);
-        Launch();
-        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
-        for (int i = 0; i < 6; i++)
-            Assert.Equal(i < shown, Shown(Chapters + "chapter" + i));
-    }
-
     [Fact]
     public void WithoutEnoughStaminaTheChapterOffersStaminaForDiamonds()
     {

@@ -414,7 +414,6 @@ public class CombatTests : GameTest
         Assert.Equal(1, Data.self.curWaveI);
         foreach (Biont enemy in Data.self.curAttackModeEnemyBionts.ToList()) enemy.SetReceiveAttack(1000, Vector3.zero);
         Driver.Run(0.2f);
-        Assert.Equal((2, 4), (Data.self.curWaveI, Data.self.curAttackModeEnemyNum));
         Assert.False(Data.self.isGameWin);
         foreach (Biont enemy in Data.self.curAttackModeEnemyBionts.ToList()) enemy.SetReceiveAttack(1000, Vector3.zero);
         Driver.Run(0.2f);

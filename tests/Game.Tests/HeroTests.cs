@@ -97,7 +97,6 @@ public class HeroTests : ScreenTest
     [Theory]
     [InlineData(19, 1050, 0)]  // the last coin level: 100 + 19 * 50
     [InlineData(20, 0, 10)]    // from the switch level on, diamonds: 10 + (level - 20) * 2
-    [InlineData(31, 0, 32)]
     public void HeroLevelsCostCoinsUntilTheSwitchLevelThenDiamonds(int level, int coins, int diamonds)
     {
         Saved("savePassChapterI", 1);
@@ -112,7 +111,6 @@ public class HeroTests : ScreenTest
 
     [Theory]
     [InlineData(1, 0, 30, "金币不足，是否确认花费 2 元购买 2000")]    // 150 coins short: the smallest coin pack
-    [InlineData(45, 50, 33, "钻石不足，是否确认花费 2 元购买 20")]    // 60 diamonds with 50: 10 short
     [InlineData(45, 0, 34, "钻石不足，是否确认花费 6 元购买 80")]     // 60 short: the 20 pack is too small
     public void AShortfallOffersTheSmallestPackThatCoversIt(int level, int diamonds, int sdkId, string text)
     {

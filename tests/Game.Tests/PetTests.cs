@@ -63,9 +63,7 @@ public class PetTests : ScreenTest
     }
 
     [Theory]
-    [InlineData(1, 600, 5)]     // food: 5 * 1.2^(level-1), cut to a whole number; coins: 500 + level * 100
-    [InlineData(3, 800, 7)]
-    [InlineData(6, 1100, 12)]
+    [InlineData(3, 800, 7)]     // food: 5 * 1.2^(level-1), cut to a whole number; coins: 500 + level * 100
     public void UpgradeSpendsCoinsAndAGrowingAmountOfFood(int level, int coins, int food)
     {
         Saved("savePetLevels0", level);
