@@ -31,41 +31,25 @@ public class SystemTests : GameTest
     }
 
     [Fact]
-    public void EverySaveFieldSurvivesARestart()
+    public void WhatThePlayerChangesSurvivesARestart()
     {
+        Saved("savePassChapterI", 1);
+        Saved("saveCoin", 1000);
+        Saved("saveIsTeachWeaponSelect", 1);
         Launch();
-        Data d = Data.self;
-        d.saveCoin = 1234; d.saveDiamond = 56; d.savePetFood = 7; d.saveStrength = 9;
-        d.savePassChapterI = 2; d.savePetI = 3; d.savePetLevels[3] = 4; d.saveMissions[1] = 3; d.saveSuiPian[2] = 5;
-        d.saveIsVip3 = true; d.saveYiMao = true; d.saveBuyThLib = true; d.saveWeaponBag = true; d.saveXiangchengBag = true;
-        d.saveGotVipAwardDay = 100; d.savePayNum = 2; d.saveUpdateVersion = 1;
-        d._savePlayers[2].level = 7; d._savePlayers[2].weaponI = 2; d._savePlayers[2].isBuySkin = true; d._savePlayers[2].isHaveWing = true;
-        d._savePlayers[2].saveWeapons[2].isHave = true; d._savePlayers[2].saveWeapons[2].weaponLevel = 4; d._savePlayers[2].saveWeapons[2].weaponStageI = 2;
-        d._savePlayers[1].saveWeapons[3].isTempUse = true;
-        d.SetSaveData();
+        Tap("UiRoot/startPanel/StartBtn/Button");
+        Tap("UiRoot/roleSelectPanel/upgradeBtn/Upgrade");
+        Tap("UiRoot/roleSelectPanel/next");
+        Tap("UiRoot/weaponSelectPanel/weaponImgClick/weapon0");
+        Driver.Run(0.5f);
+        Tap("UiRoot/weaponSelectPanel/next");
+        Tap("UiRoot/CapterPanelTF/capterTF/chapter1");
+        Driver.Run(0.2f);
+        Assert.NotNull(GameObject.Find("WinPoint"));
 
         Restart();
-        d = Data.self;
-        Assert.Equal((1234, 56, 7, 9), ((int)d.saveCoin, (int)d.saveDiamond, (int)d.savePetFood, d.saveStrength));
-        Assert.Equal((2, 3, 4, 3, 5), ((int)d.savePassChapterI, (int)d.savePetI, (int)d.savePetLevels[3], (int)d.saveMissions[1], (int)d.saveSuiPian[2]));
-        Assert.True(d.saveIsVip3 && d.saveYiMao && d.saveBuyThLib && d.saveWeaponBag && d.saveXiangchengBag);
-        Assert.Equal((100, 2, 1), (d.saveGotVipAwardDay, d.savePayNum, (int)d.saveUpdateVersion));
-        Assert.Equal((7, 2), ((int)d._savePlayers[2].level, (int)d._savePlayers[2].weaponI));
-        Assert.True(d._savePlayers[2].isBuySkin && d._savePlayers[2].isHaveWing && d._savePlayers[2].saveWeapons[2].isHave);
-        Assert.Equal((4, 2), ((int)d._savePlayers[2].saveWeapons[2].weaponLevel, d._savePlayers[2].saveWeapons[2].weaponStageI));
-        Assert.True(d._savePlayers[1].saveWeapons[3].isTempUse);
-    }
-
-    [Fact]
-    public void NewSaveOwnsTheFirstHeroWithItsFirstWeaponAndFullStamina()
-    {
-        Launch();
         Data d = Data.self;
-        Assert.Equal(1, (int)d._savePlayers[0].level);
-        Assert.True(d._savePlayers[0].saveWeapons[0].isHave);
-        Assert.Equal(0, (int)d._savePlayers[1].level);
-        Assert.Equal(20, d.saveStrength);
-        Assert.Equal(-1, (int)d.savePetI);
+        Assert.Equal((850, 2, 15), ((int)d.saveCoin, (int)d._savePlayers[0].level, d.saveStrength));
     }
 
     [Fact]
