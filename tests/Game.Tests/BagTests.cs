@@ -247,19 +247,19 @@ public class BagTests : GameTest
         HeroScreen();
         string[] bags = offered.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         Assert.Equal(bags.Length > 0, Shown(TimeLimit));
-        for (int i = 0; i < bags.Length; i++)
-            Assert.Equal(i == DateTime.Now.Hour % bags.Length, Shown(TimeLimit + "/" + bags[i]));
+        for (int i = 0; i < bags.Length; i++)   // the hour the game read: its countdown runs to that hour's end
+            Assert.Equal(i == DateTime.Now.AddSeconds(SecondsShown() - 1800).Hour % bags.Length, Shown(TimeLimit + "/" + bags[i]));
     }
 
     [Fact]
     public void TimeLimitBagCountsDownToTheNextHour()
     {
         HeroScreen();
-        int left = 3600 - DateTime.Now.Minute * 60 - DateTime.Now.Second;
+        DateTime now = DateTime.Now;
         int shown = SecondsShown();
-        Assert.InRange(shown, left - 3, left);
+        Assert.InRange((3600 - now.Minute * 60 - now.Second - shown) % 3600, 0, 3);   // the hour the game read may have ended since
         Driver.Run(5);
-        Assert.InRange(SecondsShown(), shown - 5, shown - 3);
+        Assert.InRange(SecondsShown(), Math.Max(shown - 5, 0), Math.Max(shown - 3, 0));   // at zero the bag hides
     }
 
     static int SecondsShown()

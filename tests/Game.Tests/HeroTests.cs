@@ -238,9 +238,10 @@ public class HeroTests : ScreenTest
         OpenHeroes();
         Assert.Equal(50, (int)Data.self.saveDiamond);
         Assert.True(Shown(Role + "vipTag/alreadyVip"));
+        int day = Data.self.saveGotVipAwardDay;
         Restart();
         Tap("UiRoot/startPanel/StartBtn/Button");
-        Assert.Equal(50, (int)Data.self.saveDiamond);
+        Assert.Equal(Data.self.saveGotVipAwardDay == day ? 50 : 100, (int)Data.self.saveDiamond);   // the day the game read may have ended since
     }
 
     [Fact]

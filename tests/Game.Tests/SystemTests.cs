@@ -24,10 +24,12 @@ public class SystemTests : GameTest
     [Fact]
     public void StaminaWaitsForTheFullFiveMinutes()
     {
+        long saved = Now - 299;
         Saved("saveStrength", 5);
-        Saved("saveStrengthAddTm", (Now - 299).ToString());
+        Saved("saveStrengthAddTm", saved.ToString());
         Launch(1);
-        Assert.Equal(5, Data.self.saveStrength);
+        long read = Convert.ToInt64((string)Data.self.saveStrengthAddTm);   // the game keeps its reading when it gives a point
+        Assert.Equal(read - saved >= 300 ? 6 : 5, Data.self.saveStrength);
     }
 
     [Fact]
