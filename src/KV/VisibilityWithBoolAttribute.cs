@@ -8,13 +8,8 @@ namespace KV
     [AttributeUsage(AttributeTargets.Field)]
     public class VisibilityWithBoolAttribute : Attribute
     {
-        public readonly string boolName;
-        public readonly bool value;
-
         public VisibilityWithBoolAttribute(string boolName, bool value)
         {
-            this.boolName = boolName;
-            this.value = value;
         }
     }
 }

@@ -12,8 +12,8 @@ namespace UnityEngine
         public bool IsName(string name) { return stateName == name; }
     }
 
-    // Unity's animator controller is not here: a scene may list the states, each a name, a length, whether it
-    // loops, and the parameter values that select it. After a parameter changes, the first state whose values
+    // Unity's animator controller is not here: a scene may list the states, each a name, a length and the
+    // parameter values that select it. After a parameter changes, the first state whose values
     // all hold becomes current. Play(state) makes that state current.
     public class Animator : Behaviour
     {
@@ -28,7 +28,6 @@ namespace UnityEngine
         {
             public string name;
             public float length = 1;
-            public bool loop;
             public Condition[] when = new Condition[0];
         }
 

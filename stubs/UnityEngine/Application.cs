@@ -102,7 +102,6 @@ namespace UnityEngine
                 return string.IsNullOrEmpty(env) ? Path.Combine(AppContext.BaseDirectory, "save") : env;
             }
         }
-        public static void LoadLevel(string name) { Engine.pendingScene = name; }
         public static AsyncOperation LoadLevelAsync(string name)
         {
             Engine.pendingScene = name;
@@ -140,7 +139,5 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return Application.LoadLevelAsync(sceneName); }
     }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine.Events
     public class UnityEvent
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
-        public void AddListener(UnityAction call) { listeners.Add(call); }
         public void Invoke() { foreach (UnityAction a in listeners.ToList()) a(); }
     }
 }

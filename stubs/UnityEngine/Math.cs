@@ -66,10 +66,8 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
 
-        public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
     }
 
@@ -187,8 +185,6 @@ namespace UnityEngine
                 (xz - wy) * point.x + (yz + wx) * point.y + (1f - (xx + yy)) * point.z);
         }
 
-        public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-
         public static Quaternion Euler(float x, float y, float z)
         {
             // Unity applies z, then x, then y: q = qy * qx * qz.
@@ -283,8 +279,6 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random();
-
-        public static void InitState(int seed) { rng = new System.Random(seed); }
 
         // Inclusive of both 0 and 1, like Unity.
         public static float value => rng.Next(0, 16777217) / 16777216f;

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode { Impulse = 1, VelocityChange = 2 }
 
     public abstract class Collider : Component
     {
@@ -59,18 +59,8 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool useGravity = true;
-        public bool isKinematic;
-        public float mass = 1;
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force * (Time.fixedDeltaTime / mass); break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
-        }
+        // A body's mass is 1: an impulse and a change of velocity are the same.
+        public void AddForce(Vector3 force, ForceMode mode) { velocity += force; }
     }
 
     public struct RaycastHit
@@ -177,7 +167,6 @@ namespace UnityEngine
             List<Collider> walls = colliders.Where(x => !x.isTrigger && body[x] == null).ToList();
             foreach (Rigidbody rb in Engine.AllComponents().OfType<Rigidbody>().ToList())
             {
-                if (rb.isKinematic) continue;
                 if (rb.useGravity) rb.velocity += gravity * dt;
                 rb.transform.position += rb.velocity * dt;
                 foreach (Collider c in colliders.Where(x => !x.isTrigger && body[x] == rb))
