@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): plain physics. Colliders are boxes, spheres and capsules placed by their
-// transforms; rigidbodies move by velocity and gravity; trigger and collision messages come from the fixed step; no collision response.
+// transforms; rigidbodies move by velocity and gravity, and a solid collider without a rigidbody pushes them out and stops
+// their velocity into it (and their slide when they stand on it); trigger and collision messages come from the fixed step.
 using System;
 using System.Collections.Generic;
 using System.Linq;
