@@ -25,11 +25,15 @@ static class Program
                     int last = arg.LastIndexOf(' ');
                     Driver.Drag(arg.Substring(0, last), float.Parse(arg.Substring(last + 1), CultureInfo.InvariantCulture));
                     break;
+                case "hold":
+                    int end = arg.LastIndexOf(' ');
+                    Driver.Hold(arg.Substring(0, end), float.Parse(arg.Substring(end + 1), CultureInfo.InvariantCulture));
+                    break;
                 case "wait": Driver.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
                 case "screen": foreach (string shown in Driver.Screen()) Console.WriteLine(shown); break;
                 case "quit": return;
                 case "": break;
-                default: Console.WriteLine("Commands: tap PATH, key NAME, drag PATH DX, wait SECONDS, screen, quit"); break;
+                default: Console.WriteLine("Commands: tap PATH, key NAME, drag PATH DX, hold PATH SECONDS, wait SECONDS, screen, quit"); break;
             }
         }
     }

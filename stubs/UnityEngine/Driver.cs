@@ -1,6 +1,7 @@
 // The host's driver, not a Unity API: starts the first scene, runs frames, plays a player's touches and keys, shows the screen, resets everything.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -62,6 +63,22 @@ namespace UnityEngine
             return true;
         }
 
+        // A finger put on the object, the game run for that many seconds, the finger lifted.
+        public static bool Hold(string path, float seconds)
+        {
+            if (!Shown(path, out GameObject go)) return false;
+            var data = new PointerEventData(EventSystem.current) { position = ScreenPoint(go) };
+            var down = new Input.FrameInput { touch = new Touch { position = data.position } };
+            down.pointer.Add((go, "down", data));
+            Input.queued.Enqueue(down);
+            Run(seconds);
+            var up = new Input.FrameInput { touch = new Touch { position = data.position } };
+            up.pointer.Add((go, "up", data));
+            Input.queued.Enqueue(up);
+            Frame();
+            return true;
+        }
+
         // A swipe of dx pixels across the object: press, one move, release, over three frames.
         public static bool Drag(string path, float dx)
         {
@@ -89,7 +106,7 @@ namespace UnityEngine
             Frame();
         }
 
-        // The screen as text: every active object's path, with its Text where it has one.
+        // The screen as text: every active object's path, with its Text where it has one, an Image's fill amount below 1, a Rigidbody's position.
         public static List<string> Screen()
         {
             var lines = new List<string>();
@@ -100,7 +117,10 @@ namespace UnityEngine
         {
             if (!t.go.activeInHierarchy) return;
             Text text = t.go.components.OfType<Text>().FirstOrDefault();
-            lines.Add(Engine.PathOf(t.go) + (text != null && !string.IsNullOrEmpty(text.text) ? ": " + text.text : ""));
+            Image image = t.go.components.OfType<Image>().FirstOrDefault();
+            lines.Add(Engine.PathOf(t.go) + (text != null && !string.IsNullOrEmpty(text.text) ? ": " + text.text : "")
+                + (image != null && image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "")
+                + (t.go.components.OfType<Rigidbody>().Any() ? " at " + t.position : ""));
             foreach (Transform c in t.children.ToList()) Print(c, lines);
         }
     }

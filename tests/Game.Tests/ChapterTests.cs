@@ -267,7 +267,7 @@ public class ChapterTests : GameTest
         Tap(Chapters + "chapter5");
         WaitForControl();
         Assert.Equal(3, Player.self.id);
-        Assert.Single(Driver.Screen(), shown => shown == "Hero3(Clone)");
+        Assert.Single(Driver.Screen(), shown => shown.StartsWith("Hero3(Clone) at "));
         Assert.True(GameObject.Find("StartPoint").transform.position == Player.self.myTF.position);   // resting on the ground, within float error
         Assert.True(Shown("UiRoot/gamePanel/chapterGoal/wave"));
         Assert.Equal("(0/3)", TextOf("UiRoot/gamePanel/chapterGoal/goal"));
