@@ -106,6 +106,9 @@ namespace CapterPanel
                 return;
             }
 
+            // 体力满时不再恢复：花掉后恢复时间从现在算起
+            if (Data.self.saveStrength >= (Data.self.saveIsVip3 ? 40 : 20))
+                Data.self.saveStrengthAddTm = (DateTime.Now.Ticks / 10000000).ToString();
             Data.self.saveStrength -= cost;
             Data.self.curChapterI = selectChapterI;
             Data.self.SetSaveData();

@@ -50,6 +50,7 @@ public class ChapterTests : GameTest
     {
         Saved("savePassChapterI", 0);
         Saved("saveIsPlayerUp", 1);
+        Saved("saveStrengthAddTm", (Now - 3600).ToString());   // full stamina: the spend restarts the regeneration
         Launch();
         Tap(StartBtn);
         Tap("UiRoot/roleSelectPanel/next");
