@@ -61,7 +61,7 @@ namespace UnityEngine
             try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); }
         }
 
-        // Builds an object: its placement, the component of the field it was made for, other components and children.
+        // Builds an object: its placement, the components listed, then the component of the field it was made for, and children.
         static GameObject Build(JsonElement e, Transform parent, string defaultName, Type fieldType, int depth)
         {
             string name = Str(e, "name") ?? defaultName;
@@ -77,17 +77,17 @@ namespace UnityEngine
             if (e.TryGetProperty("rotation", out JsonElement rot)) go.transform.localRotation = Quaternion.Euler((Vector3)Value(rot, typeof(Vector3), go, "rotation", depth));
             if (e.TryGetProperty("scale", out JsonElement scale)) go.transform.localScale = (Vector3)Value(scale, typeof(Vector3), go, "scale", depth);
 
-            if (fieldType != null && fieldType != typeof(GameObject))
-            {
-                Type t = Str(e, "type") != null ? FindType(Str(e, "type")) : Clone.Concrete(fieldType);
-                Fill(Add(go, t), e, go, depth);
-            }
             if (e.TryGetProperty("components", out JsonElement comps))
                 foreach (JsonProperty c in comps.EnumerateObject())
                 {
                     Type t = FindType(c.Name);
                     Fill(go.components.FirstOrDefault(x => x.GetType() == t) ?? Add(go, t), c.Value, go, depth);
                 }
+            if (fieldType != null && fieldType != typeof(GameObject))
+            {
+                Type t = Str(e, "type") != null ? FindType(Str(e, "type")) : Clone.Concrete(fieldType);
+                Fill(Add(go, t), e, go, depth);
+            }
             if (e.TryGetProperty("children", out JsonElement children))
                 foreach (JsonElement c in children.EnumerateArray()) Build(c, go.transform, "GameObject", null, depth);
             return go;

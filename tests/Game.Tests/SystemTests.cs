@@ -91,6 +91,19 @@ public class SystemTests : GameTest
     }
 
     [Fact]
+    public void MallPopsItsGiftOncePerSession()
+    {
+        Launch();
+        Tap("UiRoot/startPanel/StartBtn/Button");
+        Tap("UiRoot/roleSelectPanel/bagsCtl/mallBtn");
+        Assert.True(Shown("UiRoot/czPanel"));
+        Tap("UiRoot/czPanel/close");
+        Tap("UiRoot/mallCenter/close");
+        Tap("UiRoot/roleSelectPanel/bagsCtl/mallBtn");
+        Assert.False(Shown("UiRoot/czPanel"));
+    }
+
+    [Fact]
     public void BoughtGiftIsNotOffered()
     {
         Saved("saveYiMao", 1);
