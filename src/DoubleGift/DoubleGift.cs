@@ -14,11 +14,6 @@ namespace DoubleGift
         public GameObject smallBag;
         int time;
 
-        void Awake()
-        {
-            time = 0;
-        }
-
         void OnEnable()
         {
             // Back navigation is blocked while the gift is shown and restored on disable.

@@ -125,6 +125,10 @@ public class SystemTests : GameTest
         Tap("UiRoot/doubleGift/freeBag1/get");
         Assert.Equal((300, 7), ((int)Data.self.saveCoin, (int)Data.self.saveDiamond));
         Assert.False(Shown("UiRoot/doubleGift"));
+        Driver.Key(KeyCode.Escape);
+        Driver.Run(3);
+        Tap("UiRoot/startPanel/StartBtn/Button");
+        Assert.False(Shown("UiRoot/doubleGift"));   // the table's cap: once a session
     }
 
     [Fact]
