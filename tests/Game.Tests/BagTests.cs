@@ -81,15 +81,19 @@ public class BagTests : GameTest
     [Fact]
     public void SmallBagEndsTheFreeGiftChain()
     {
-        Saved("savePassChapterI", 1);
+        Saved("savePassChapterI", 2);
         Launch();
-        AldeniaManager.self.doubleGift[0].one = 2;   // the operator's table sends this channel on to the small bag
-        Tap(StartBtn);
+        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
+        Tap("UiRoot/CapterPanelTF/capterTF/chapter2");
+        for (int i = 0; i < 300 && (Player.self == null || Player.self.IsDisControl); i++) Driver.Frame();
+        Player.self.myTF.position = GameObject.Find("WinPoint").transform.position;
+        Driver.Run(11);   // the win panel's offers open after its results
+        (int coin, int diamond) = Money;
         Tap("UiRoot/doubleGift/freeBag0/get");
         Assert.Equal("6元", TextOf("UiRoot/doubleGift/smallBag/price/priceSmall"));
         Assert.False(Shown("UiRoot/doubleGift/smallBag/price/priceBig"));
         Buy("UiRoot/doubleGift/smallBag", 27, () => Has("saveBuyThLib"), "/get");
-        Assert.Equal((100 + 2888, 2 + 20), Money);
+        Assert.Equal((coin + 100 + 2888, diamond + 2 + 20), Money);
         Assert.False(Shown("UiRoot/doubleGift"));
     }
 
