@@ -78,15 +78,10 @@ public class CzPanel : MonoBehaviour
         }
     }
 
-    /// <summary>礼包弹出（GiftController），关闭后接着弹下一个</summary>
+    /// <summary>礼包弹出（GiftController）或点角色界面的超值礼包图标打开，关闭后接着弹下一个</summary>
     public void openPanel()
     {
-        openPanel(true);
-    }
-
-    public void openPanel(bool isPopOther)
-    {
-        this.isPopOther = isPopOther;
+        isPopOther = true;
         PageLog log = new PageLog();
         log.type = 2;
         log.OriPage = UiMgr.Self.GetCurPage();
