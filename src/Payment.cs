@@ -46,7 +46,18 @@ public class Payment : MonoBehaviour
         Action bought = onBought;
         onBought = null;
         if (result == "paid")
+        {
+            // Counts the purchase and its price in yuan; the day's total starts again on a new day.
+            int price = (int)ReadData.self.DicData[buySdkId].Price;
+            if (PlayerPrefs.GetInt("savePayDay") != DateTime.Now.DayOfYear)
+                Data.self.saveDayPayRmbNum = 0;
+            PlayerPrefs.SetInt("savePayDay", DateTime.Now.DayOfYear);
+            Data.self.savePayNum++;
+            Data.self.saveDayPayRmbNum += price;
+            Data.self.saveAllPayRmbNum += price;
+            Data.self.SetSaveData();
             bought();
+        }
     }
 
     public bool GetIsHavaInternet()

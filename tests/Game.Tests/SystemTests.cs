@@ -1,4 +1,5 @@
 using System;
+using com.quatanex.billingsdk.api;
 using UnityEngine;
 using Xunit;
 
@@ -129,6 +130,26 @@ public class SystemTests : GameTest
         Driver.Run(3);
         Tap("UiRoot/startPanel/StartBtn/Button");
         Assert.False(Shown("UiRoot/doubleGift"));   // the table's cap: once a session
+    }
+
+    [Fact]
+    public void PaidBagIsCountedAndTheFreeChainNoLongerShows()
+    {
+        Saved("savePassChapterI", 1);
+        Saved("saveDayPayRmbNum", 6);   // paid on an earlier day
+        Saved("saveAllPayRmbNum", 6);
+        Launch();
+        Tap("UiRoot/startPanel/StartBtn/Button");
+        Tap("UiRoot/doubleGift/freeBag0/get");
+        Tap("UiRoot/doubleGift/freeBag1/get");
+        BillingSDKAPI.answerPaid = true;
+        Tap("UiRoot/roleSelectPanel/bagsCtl/SgTF");
+        Tap("UiRoot/sgPanel/buy");
+        Driver.Run(1.5f);
+        Assert.Equal((1, 30, 36), (Data.self.savePayNum, Data.self.saveDayPayRmbNum, Data.self.saveAllPayRmbNum));
+        Restart();
+        Tap("UiRoot/startPanel/StartBtn/Button");
+        Assert.False(Shown("UiRoot/doubleGift"));
     }
 
     [Fact]
