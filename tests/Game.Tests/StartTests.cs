@@ -99,8 +99,12 @@ public class StartTests : GameTest
     public void SdkBridgesReachTheirSdks()
     {
         Launch();
-        BaiduInit.self.Pause();
-        AnZhi.self.Login();
+        Tap("UiRoot/startPanel/loginBtn");
+        Tap("UiRoot/startPanel/StartBtn/Button");
+        Driver.Frame();
+        Tap("UiRoot/teachPanel/next");
+        Driver.Run(3);
+        Tap("UiRoot/gamePanel/stopBtn");
         SanLiuLing.self.SetLandScape();
         string text = log.ToString();
         foreach (string call in new[] { "BaiDuSDKAPI.init UnityPlayerActivity True", "AnZhiSDK.init", "SDK360API.init", "BaiDuSDKAPI.gamePause", "AnZhiSDK.login", "SDK360API.isLandScapeLogin True" })
