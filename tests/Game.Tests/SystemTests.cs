@@ -3,7 +3,7 @@ using com.quatanex.billingsdk.api;
 using UnityEngine;
 using Xunit;
 
-// S6, S7, S11, S12: stamina, the save, gift pop-ups, fighting power.
+// S6, S7, S11-S13: stamina, the save, gift pop-ups, fighting power, the seven-day panel.
 public class SystemTests : GameTest
 {
     [Theory]
@@ -117,6 +117,7 @@ public class SystemTests : GameTest
     public void FreeGiftChainGivesItsCoinsAndDiamonds()
     {
         Saved("savePassChapterI", 1);
+        Saved("saveSevenLastDay", DateTime.Now.DayOfYear);   // today's seven-day reward taken
         Launch();
         Tap("UiRoot/startPanel/StartBtn/Button");
         Assert.True(Shown("UiRoot/doubleGift/freeBag0"));
@@ -136,6 +137,7 @@ public class SystemTests : GameTest
     public void PaidBagIsCountedAndTheFreeChainNoLongerShows()
     {
         Saved("savePassChapterI", 1);
+        Saved("saveSevenLastDay", DateTime.Now.DayOfYear);
         Saved("saveDayPayRmbNum", 6);   // paid on an earlier day
         Saved("saveAllPayRmbNum", 6);
         Launch();
@@ -150,6 +152,22 @@ public class SystemTests : GameTest
         Restart();
         Tap("UiRoot/startPanel/StartBtn/Button");
         Assert.False(Shown("UiRoot/doubleGift"));
+    }
+
+    [Fact]
+    public void SevenDayPanelOpensOnTheHeroScreenAfterChapterOneAndGivesADaysRewardOnceADay()
+    {
+        Saved("savePassChapterI", 1);
+        Launch();
+        Tap("UiRoot/startPanel/StartBtn/Button");
+        Assert.True(Shown("UiRoot/seven"));
+        Assert.False(Shown("UiRoot/doubleGift"));
+        Tap("UiRoot/seven/get");
+        Assert.Equal(500, (int)Data.self.saveCoin);
+        Assert.False(Shown("UiRoot/seven"));
+        Restart();
+        Tap("UiRoot/startPanel/StartBtn/Button");
+        Assert.False(Shown("UiRoot/seven"));
     }
 
     [Fact]
