@@ -81,10 +81,11 @@ public class BagTests : GameTest
     [Fact]
     public void SmallBagEndsTheFreeGiftChain()
     {
-        Saved("savePassChapterI", 2);
+        Saved("savePassChapterI", 4);
+        Saved("saveUpdateVersion", 1);
         Launch();
         UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
-        Tap("UiRoot/CapterPanelTF/capterTF/chapter2");
+        Tap("UiRoot/CapterPanelTF/capterTF/chapter4");
         for (int i = 0; i < 300 && (Player.self == null || Player.self.IsDisControl); i++) Driver.Frame();
         Player.self.myTF.position = GameObject.Find("WinPoint").transform.position;
         Driver.Run(11);   // the win panel's offers open after its results
