@@ -1,8 +1,9 @@
 using System;
+using com.quatanex.billingsdk.api;
 using UnityEngine;
 using Xunit;
 
-// S6, S7, S11, S12: stamina, the save, gift pop-ups, fighting power.
+// S6, S7, S11-S13: stamina, the save, gift pop-ups, fighting power, the seven-day panel.
 public class SystemTests : GameTest
 {
     [Theory]
@@ -77,6 +78,19 @@ public class SystemTests : GameTest
     }
 
     [Fact]
+    public void MallPopsItsGiftOncePerSession()
+    {
+        Launch();
+        Tap("UiRoot/startPanel/StartBtn/Button");
+        Tap("UiRoot/roleSelectPanel/bagsCtl/mallBtn");
+        Assert.True(Shown("UiRoot/czPanel"));
+        Tap("UiRoot/czPanel/close");
+        Tap("UiRoot/mallCenter/close");
+        Tap("UiRoot/roleSelectPanel/bagsCtl/mallBtn");
+        Assert.False(Shown("UiRoot/czPanel"));
+    }
+
+    [Fact]
     public void BoughtGiftIsNotOffered()
     {
         Saved("saveYiMao", 1);
@@ -89,6 +103,7 @@ public class SystemTests : GameTest
     public void FreeGiftChainGivesItsCoinsAndDiamonds()
     {
         Saved("savePassChapterI", 1);
+        Saved("saveSevenLastDay", DateTime.Now.DayOfYear);   // today's seven-day reward taken
         Launch();
         Tap("UiRoot/startPanel/StartBtn/Button");
         Assert.True(Shown("UiRoot/doubleGift/freeBag0"));
@@ -98,6 +113,47 @@ public class SystemTests : GameTest
         Tap("UiRoot/doubleGift/freeBag1/get");
         Assert.Equal((300, 7), ((int)Data.self.saveCoin, (int)Data.self.saveDiamond));
         Assert.False(Shown("UiRoot/doubleGift"));
+        Driver.Key(KeyCode.Escape);
+        Driver.Run(3);
+        Tap("UiRoot/startPanel/StartBtn/Button");
+        Assert.False(Shown("UiRoot/doubleGift"));   // the table's cap: once a session
+    }
+
+    [Fact]
+    public void PaidBagIsCountedAndTheFreeChainNoLongerShows()
+    {
+        Saved("savePassChapterI", 1);
+        Saved("saveSevenLastDay", DateTime.Now.DayOfYear);
+        Saved("saveDayPayRmbNum", 6);   // paid on an earlier day
+        Saved("saveAllPayRmbNum", 6);
+        Launch();
+        Tap("UiRoot/startPanel/StartBtn/Button");
+        Tap("UiRoot/doubleGift/freeBag0/get");
+        Tap("UiRoot/doubleGift/freeBag1/get");
+        BillingSDKAPI.answerPaid = true;
+        Tap("UiRoot/roleSelectPanel/bagsCtl/SgTF");
+        Tap("UiRoot/sgPanel/buy");
+        Driver.Run(1.5f);
+        Assert.Equal((1, 30, 36), (Data.self.savePayNum, Data.self.saveDayPayRmbNum, Data.self.saveAllPayRmbNum));
+        Restart();
+        Tap("UiRoot/startPanel/StartBtn/Button");
+        Assert.False(Shown("UiRoot/doubleGift"));
+    }
+
+    [Fact]
+    public void SevenDayPanelOpensOnTheHeroScreenAfterChapterOneAndGivesADaysRewardOnceADay()
+    {
+        Saved("savePassChapterI", 1);
+        Launch();
+        Tap("UiRoot/startPanel/StartBtn/Button");
+        Assert.True(Shown("UiRoot/seven"));
+        Assert.False(Shown("UiRoot/doubleGift"));
+        Tap("UiRoot/seven/get");
+        Assert.Equal(500, (int)Data.self.saveCoin);
+        Assert.False(Shown("UiRoot/seven"));
+        Restart();
+        Tap("UiRoot/startPanel/StartBtn/Button");
+        Assert.False(Shown("UiRoot/seven"));
     }
 
     [Fact]
