@@ -70,12 +70,12 @@ public class HeroTests : ScreenTest
         Saved("savePassChapterI", 1);
         Saved("saveCoin", 1000);
         OpenHeroes();
-        Assert.Equal("150", TextOf(Role + "upgradeBtn/NeedText"));
+        Assert.Equal("150", TextOf(Role + "upgradeBtn/Upgrade/NeedText"));
         Tap(Role + "upgradeBtn/Upgrade");
         Assert.Equal((850, 2), ((int)Data.self.saveCoin, (int)Data.self._savePlayers[0].level));
         Assert.True(Shown("UiRoot/upSuccessPanel"));
         Driver.Run(0.5f);
-        Assert.Equal(("2/50", "200"), (TextOf(Role + "pro/level"), TextOf(Role + "upgradeBtn/NeedText")));
+        Assert.Equal(("2/50", "200"), (TextOf(Role + "pro/level"), TextOf(Role + "upgradeBtn/Upgrade/NeedText")));
         Restart();
         Assert.Equal((850, 2), ((int)Data.self.saveCoin, (int)Data.self._savePlayers[0].level));
     }
@@ -107,7 +107,7 @@ public class HeroTests : ScreenTest
         OpenHeroes();
         Tap(Role + "upgradeBtn/Upgrade");
         Assert.Equal((5000 - coins, 100 - diamonds, level + 1), ((int)Data.self.saveCoin, (int)Data.self.saveDiamond, (int)Data.self._savePlayers[0].level));
-        Assert.Equal(level + 1 < 20, Shown(Role + "upgradeBtn/CoinIma"));
+        Assert.Equal(level + 1 < 20, Shown(Role + "upgradeBtn/Upgrade/CoinIma"));
     }
 
     [Theory]
@@ -166,7 +166,7 @@ public class HeroTests : ScreenTest
         Saved("savePassChapterI", 1);
         OpenHeroes();
         ShowHero(3);
-        Assert.Equal("购买<size=33>15</size>元", TextOf(Role + "upgradeBtn/lockCost"));
+        Assert.Equal("购买<size=33>15</size>元", TextOf(Role + "upgradeBtn/Unlock/lockCost"));
         TapAndWait(Role + "upgradeBtn/Unlock", 1.5f);
         Assert.Contains("Payment sdkId 15: unpaid", log.ToString());
         Assert.Equal(0, (int)Data.self._savePlayers[3].level);
@@ -187,7 +187,7 @@ public class HeroTests : ScreenTest
         Saved("savePassChapterI", 1);
         OpenHeroes();
         ShowHero(hero);
-        Assert.Equal("购买<size=33>29</size>元", TextOf(Role + "upgradeBtn/lockCost"));
+        Assert.Equal("购买<size=33>29</size>元", TextOf(Role + "upgradeBtn/Unlock/lockCost"));
         Tap(Role + "upgradeBtn/Unlock");
         Assert.True(Shown(bag));
     }
