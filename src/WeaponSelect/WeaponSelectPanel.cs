@@ -52,7 +52,8 @@ public class WeaponSelectPanel : MonoBehaviour {
 			EventTriggerListener.Get(close).SetEventHandle(EnumTouchEventType.OnClick, Back);
 			// After the weapon tutorial is done, offers the time-limited diamond deal for weapon 2
 			// to player 0 from chapter 5 and to player 1 from chapter 1, if that weapon is neither
-			// owned nor on temporary use.
+			// owned nor on temporary use. It opens one frame later, after OnEnable has pushed this
+			// panel's back action and page, so the deal's own back action sits above them.
 			if(Data.self.saveIsTeachWeaponSelect&&UiMgr.Self.isShowLimitInWeapon)
 			{
 				curPlayerI = Data.self.curPlayerI;
@@ -61,7 +62,7 @@ public class WeaponSelectPanel : MonoBehaviour {
 					if(Data.self.savePassChapterI>=5&&!Data.self._savePlayers[curPlayerI].saveWeapons[2].isTempUse
 						&&!Data.self._savePlayers[curPlayerI].saveWeapons[2].isHave)
 					{
-						UiMgr.Self.timeLimit.ShowDiamond();
+						Tool.SetCoroutine(this, UiMgr.Self.timeLimit.ShowDiamond, 0);
 					}
 				}
 				else if(curPlayerI==1)
@@ -70,7 +71,7 @@ public class WeaponSelectPanel : MonoBehaviour {
 						&&!Data.self._savePlayers[curPlayerI].saveWeapons[2].isTempUse
 						&&!Data.self._savePlayers[curPlayerI].saveWeapons[2].isHave)
 					{
-						UiMgr.Self.timeLimit.ShowDiamond();
+						Tool.SetCoroutine(this, UiMgr.Self.timeLimit.ShowDiamond, 0);
 					}
 				}
 			}
@@ -165,13 +166,14 @@ public class WeaponSelectPanel : MonoBehaviour {
 			});
 			weaponImgClick.gameObject.SetActive(Data.self.curPlayerI<3);
 			weaponImgClickZs.gameObject.SetActive(Data.self.curPlayerI==3);
-			if(!UiMgr.Self.timeLimit.gameObject.activeSelf)
+			// No gift over the time-limited deal, which Awake opens a frame later: the check waits a frame too.
+			Tool.SetCoroutine(this, () =>
 			{
-				if(Data.self.saveIsTeachWeaponSelect)
+				if(!UiMgr.Self.timeLimit.gameObject.activeSelf&&Data.self.saveIsTeachWeaponSelect)
 				{
 					UiMgr.Self.ShowGift(true);
 				}
-			}
+			}, 0);
 		}
 		void OnDisable()
 		{

@@ -185,4 +185,25 @@ public class WeaponTests : ScreenTest
         Assert.True(Data.self._savePlayers[1].saveWeapons[2].isHave);
         Assert.False(Shown("UiRoot/timeLimit"));
     }
+
+    [Fact]
+    public void TheBackKeyClosesTheDealThenTheWeaponScreen()
+    {
+        Saved("savePassChapterI", 1);
+        Saved("_savePlayers1.level", 1);
+        Saved("saveIsTeachWeaponSelect", 1);
+        OpenHeroes();
+        Tap("UiRoot/doubleGift/freeBag0/get");      // the free bags hold the back key while they show
+        Tap("UiRoot/doubleGift/freeBag1/get");
+        ShowHero(1);
+        TapAndWait(Role + "next");
+        Assert.True(Shown("UiRoot/timeLimit"));
+        Assert.Contains("from=武器升级界面 to=限时特惠", log.ToString());
+        Driver.Key(KeyCode.Escape);
+        Assert.False(Shown("UiRoot/timeLimit"));
+        Assert.True(Shown("UiRoot/weaponSelectPanel"));
+        Driver.Key(KeyCode.Escape);
+        Assert.False(Shown("UiRoot/weaponSelectPanel"));
+        Assert.True(Shown("UiRoot/roleSelectPanel"));
+    }
 }
