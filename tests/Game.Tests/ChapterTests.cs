@@ -212,12 +212,12 @@ public class ChapterTests : GameTest
         Assert.Equal("+4", TextOf("UiRoot/achievePanel/petFood/num"));
         Assert.False(Shown("UiRoot/achievePanel/diamond"));
 
-        Assert.Equal("6元", TextOf(Boss + "moneyText"));
-        Tap(Boss + "buy");
+        Assert.Equal("6元", TextOf(Boss + "BuyBtn/moneyText"));
+        Tap(Boss + "BuyBtn/buy");
         Driver.Run(1.5f);
         Assert.Equal(0, (int)Data.self.savePetLevels[0]);
         BillingSDKAPI.answerPaid = true;
-        Tap(Boss + "buy");
+        Tap(Boss + "BuyBtn/buy");
         Driver.Run(1.5f);
         Assert.Equal(1, (int)Data.self.savePetLevels[0]);
         Assert.True(Shown(Boss + "Buied"));
@@ -227,6 +227,29 @@ public class ChapterTests : GameTest
         Assert.Equal(15, Data.self.saveStrength);
         Assert.False(Shown(Boss) || Shown("UiRoot/CapterPanelTF"));
         Assert.NotNull(GameObject.Find("Boss"));
+    }
+
+    [Fact]
+    public void BossChapterOffersAWeaponWithoutPetImagesAndOnceAllIsOwnedHasNoBuyButton()
+    {
+        Saved("savePassChapterI", 3);
+        for (int w = 1; w < 3; w++) Saved("_savePlayers0.saveWeapons" + w + ".isHave", 1);
+        for (int p = 0; p < 5; p++) Saved("savePetLevels" + p, 1);
+        Launch();
+        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
+        Tap(Chapters + "chapter3");
+        CapterPanel.BossChapter boss = UiMgr.Self.CapterPanelTF.capterTF.bossChapter;
+        Assert.Equal("8元", TextOf(Boss + "BuyBtn/moneyText"));
+        Assert.DoesNotContain(boss.Pets, pet => pet.gameObject.activeInHierarchy);
+        BillingSDKAPI.answerPaid = true;
+        Tap(Boss + "BuyBtn/buy");
+        Driver.Run(1.5f);
+        Assert.True(Data.self._savePlayers[0].saveWeapons[3].isHave);
+
+        Tap(Boss + "close");
+        Tap(Chapters + "chapter3");
+        Assert.False(boss.buy.activeInHierarchy || boss.moneyText.gameObject.activeInHierarchy);
+        Assert.Single(boss.Pets, pet => pet.gameObject.activeInHierarchy);
     }
 
     [Fact]
