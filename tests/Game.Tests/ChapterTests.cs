@@ -52,7 +52,9 @@ public class ChapterTests : GameTest
         Saved("saveIsPlayerUp", 1);
         Launch();
         Tap(StartBtn);
-        Tap("UiRoot/roleSelectPanel/next");
+        Driver.Frame();
+        Tap("UiRoot/teachPanel/head1");
+        Tap("UiRoot/teachPanel/next");
         Assert.True(Shown("UiRoot/CapterPanelTF"));
         Assert.True(Shown(Chapters + "chapter1"));
         Assert.False(Shown(Chapters + "chapter2"));
@@ -65,6 +67,8 @@ public class ChapterTests : GameTest
         Assert.False(Shown("UiRoot/CapterPanelTF"));
         Assert.True(Shown("UiRoot/gamePanel"));
         Assert.NotNull(GameObject.Find("WinPoint"));
+        Assert.False(UiMgr.Self.teachPanel.isTeaching);
+        Assert.Same(UiMgr.Self.roleSelectPanel.transform, UiMgr.Self.roleSelectPanel.next.transform.parent);
     }
 
     [Fact]
@@ -286,9 +290,13 @@ public class ChapterTests : GameTest
         Saved("saveUpdateVersion", 1);
         Launch();
         Tap(StartBtn);
-        Tap("UiRoot/roleSelectPanel/next");
+        Driver.Frame();
+        Tap("UiRoot/teachPanel/head3");
+        Tap("UiRoot/teachPanel/next");
         Tap(Chapters + "chapter5");
         WaitForControl();
+        Assert.False(UiMgr.Self.teachPanel.isTeaching);
+        Assert.Same(UiMgr.Self.roleSelectPanel.transform, UiMgr.Self.roleSelectPanel.next.transform.parent);
         Assert.Equal(3, Player.self.id);
         Assert.Single(Driver.Screen(), shown => shown == "Hero3(Clone)");
         Assert.True(GameObject.Find("StartPoint").transform.position == Player.self.myTF.position);   // resting on the ground, within float error

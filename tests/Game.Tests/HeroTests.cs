@@ -90,6 +90,7 @@ public class HeroTests : ScreenTest
         Tap("UiRoot/teachPanel/Upgrade");
         Assert.Equal(2, (int)Data.self._savePlayers[0].level);
         Assert.True(Shown(Role + "upgradeBtn/Upgrade"));
+        Assert.Equal("点击香橙战宝，换他出战", TextOf("UiRoot/teachPanel/explainText"));
         Restart();
         Assert.True(Data.self.saveIsPlayerUp);
     }
@@ -251,7 +252,9 @@ public class HeroTests : ScreenTest
         Saved("savePassChapterI", 0);
         Saved("saveIsPlayerUp", 1);
         OpenHeroes();
-        Tap(Role + "next");
+        TapAndWait("UiRoot/teachPanel/head1");
+        Assert.Equal(("香橙战宝", "点击下一步，开始第二关"), (TextOf(Role + "pro/Name"), TextOf("UiRoot/teachPanel/explainText")));
+        Tap("UiRoot/teachPanel/next");
         Assert.True(Shown("UiRoot/CapterPanelTF"));
         Assert.False(Shown("UiRoot/roleSelectPanel"));
         Restart();
@@ -263,7 +266,9 @@ public class HeroTests : ScreenTest
     {
         Saved("savePassChapterI", 4);
         OpenHeroes();
-        Tap(Role + "next");
+        TapAndWait("UiRoot/teachPanel/head3");
+        Assert.Equal(("果宝战神", "点击下一步，带果宝战神闯关"), (TextOf(Role + "pro/Name"), TextOf("UiRoot/teachPanel/explainText")));
+        Tap("UiRoot/teachPanel/next");
         Assert.True(Shown("UiRoot/CapterPanelTF"));
         Assert.False(Shown("UiRoot/roleSelectPanel"));
         Assert.Equal((3, 3), (Data.self.curPlayerI, (int)Data.self._savePlayers[3].weaponI));

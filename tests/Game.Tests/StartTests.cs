@@ -46,8 +46,8 @@ public class StartTests : GameTest
     [Fact]
     public void BackKeyClosesTheTopPanelButNotDuringAPayment()
     {
-        Saved("savePassChapterI", 0);
-        Saved("saveIsPlayerUp", 1);
+        Saved("savePassChapterI", 4);       // the hero screen with no tutorial and no gift
+        Saved("_savePlayers3.level", 1);
         Launch();
         Tap(StartBtn);
         Tap("UiRoot/roleSelectPanel/bagsCtl/MaoTF");

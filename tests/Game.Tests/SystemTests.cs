@@ -71,8 +71,8 @@ public class SystemTests : GameTest
     [Fact]
     public void StartScreenPopsItsGiftsOncePerSession()
     {
-        Saved("savePassChapterI", 0);
-        Saved("saveIsPlayerUp", 1);
+        Saved("savePassChapterI", 4);       // the hero screen with no tutorial and no gift
+        Saved("_savePlayers3.level", 1);
         Launch();
         Tap("UiRoot/startPanel/StartBtn/Button");
         Driver.Key(KeyCode.Escape);
