@@ -294,6 +294,22 @@ public class CombatTests : GameTest
     }
 
     [Theory]
+    [InlineData(2)]
+    [InlineData(5)]
+    public void SprintingPastTheEnemiesDoesNotWinAKillGoalChapter(int chapter)
+    {
+        Saved("savePassChapterI", 4);
+        Saved("saveUpdateVersion", 1);
+        Launch();
+        Enter(chapter);
+        for (int i = 0; i < 14; i++) { Tap(Panel + "attackModeTF/right"); Driver.Frame(); Tap(Panel + "attackModeTF/right"); Driver.Run(0.6f); }
+        Driver.Run(4);
+        Assert.True(Z > 45);
+        Assert.False(Data.self.isGameWin || Shown("UiRoot/GameWinPanelTF"));
+        Assert.Equal(4, (int)Data.self.savePassChapterI);
+    }
+
+    [Theory]
     [InlineData(false, false, -1, 1)]
     [InlineData(true, false, -1, 1.5f)]
     [InlineData(false, true, -1, 1.5f)]
