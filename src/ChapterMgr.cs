@@ -93,7 +93,7 @@ public class ChapterMgr : MonoBehaviour
         data.curWaveI = 0;
         data.curCoinGetNum = 0;
         data.curReviveNum = 0;
-        data.curVipReviveNum = 0;
+        data.curVipReviveNum = data.saveIsVip3 ? 1 : 0;    // 至尊VIP每局自带一次复活
         data.curAttackModeEnemyNum = 0;
         data.curAttackModeEnemyBionts.Clear();
         // 复活类宠物的复活次数

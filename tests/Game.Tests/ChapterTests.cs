@@ -168,6 +168,46 @@ public class ChapterTests : GameTest
     }
 
     [Fact]
+    public void AVipStartsEachRunWithARevive()
+    {
+        Saved("savePassChapterI", 1);
+        Saved("saveIsVip3", 1);
+        Launch();
+        Enter(1);
+        Kill();
+        Driver.Run(1.2f);
+        Assert.False(Shown("UiRoot/deadTop"));
+        Assert.True(Shown("UiRoot/gamePanel/vipReliveTF"));
+        Assert.Equal(Player.self.maxHp, Player.self.curHp);
+    }
+
+    [Fact]
+    public void BuyingTheVipOnTheDeadScreenRevivesTheHero()
+    {
+        Saved("savePassChapterI", 1);
+        Saved("saveIsTeachWeaponSelect", 1);
+        Launch();
+        Tap(StartBtn);
+        Tap("UiRoot/roleSelectPanel/next");
+        Tap("UiRoot/weaponSelectPanel/next");
+        Tap("UiRoot/tipMessage/close");     // no to the weapon it offers
+        Tap(Chapters + "chapter1");
+        WaitForControl();
+        Kill();
+        Driver.Run(1.2f);
+        Tap("UiRoot/deadTop/revive");
+        Tap("UiRoot/vipPanel/buy");
+        Driver.Run(1.5f);
+        Assert.True(Shown("UiRoot/deadTop"));
+        BillingSDKAPI.answerPaid = true;
+        Tap("UiRoot/vipPanel/buy");
+        Driver.Run(1.5f);
+        Assert.False(Shown("UiRoot/deadTop") || Shown("UiRoot/vipPanel"));
+        Assert.True(Data.self.saveIsVip3);
+        Assert.Equal((1, Player.self.maxHp), (Data.self.curVipReviveNum, Player.self.curHp));
+    }
+
+    [Fact]
     public void StoryDialogueAndPauseStopTheRunUntilTheyEnd()
     {
         Saved("savePassChapterI", 0);
