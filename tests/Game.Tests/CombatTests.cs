@@ -221,7 +221,7 @@ public class CombatTests : GameTest
         Assert.Equal(1, Time.timeScale);
         Assert.True(Shown(Panel + "freeUseTF"));
         Driver.Run(19);
-        Assert.Equal("1", TextOf(Panel + "freeUseText"));
+        Assert.Equal("1", TextOf(Panel + "freeUseTF/freeUseText"));
         Driver.Run(1.5f);
         Assert.True(Shown(PickUp + "buy"));
         Assert.Equal("<size=36>8</size>元", TextOf(PickUp + "price"));
