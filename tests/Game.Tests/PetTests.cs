@@ -5,9 +5,9 @@ using Xunit;
 // P1-P4: browse and send to fight, buy, upgrade with coins and food or diamonds, one-key.
 public class PetTests : ScreenTest
 {
-    void OpenPets()
+    void OpenPets(int passed = 1)
     {
-        Saved("savePassChapterI", 1);
+        Saved("savePassChapterI", passed);
         OpenHeroes();
         TapAndWait(Role + "PetBtn");
     }
@@ -85,7 +85,7 @@ public class PetTests : ScreenTest
         Saved("savePetLevels4", 2);
         Saved("saveCoin", 2000);
         Saved("saveDiamond", 20);
-        OpenPets();
+        OpenPets(2);    // the boss chapter (4) is unlocked
         ShowPet(4);
         Tap(PetPanel + "petCtlBtn/upLevelTF");
         Assert.True(Shown(PetPanel + "upgradepanel"));
@@ -97,7 +97,8 @@ public class PetTests : ScreenTest
         Tap(PetPanel + "petCtlBtn/upLevelTF");
         Tap(PetPanel + "upgradepanel/goCapter");
         Assert.False(Shown("UiRoot/petSelectPanel"));
-        Assert.True(Shown("UiRoot/CapterPanelTF"));
+        Assert.Equal("第4关", TextOf("UiRoot/CapterPanelTF/capterTF/bossChapter/theChapterNum"));
+        Assert.True(Shown("UiRoot/CapterPanelTF/capterTF/bossChapter"));
     }
 
     [Fact]
