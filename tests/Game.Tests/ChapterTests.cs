@@ -186,11 +186,11 @@ public class ChapterTests : GameTest
     {
         Saved("savePassChapterI", 1);
         Saved("saveIsTeachWeaponSelect", 1);
+        for (int w = 1; w < 4; w++) Saved("_savePlayers0.saveWeapons" + w + ".isHave", 1);     // whichever weapon the screen shows goes on
         Launch();
         Tap(StartBtn);
         Tap("UiRoot/roleSelectPanel/next");
         Tap("UiRoot/weaponSelectPanel/next");
-        Tap("UiRoot/tipMessage/close");     // no to the weapon it offers
         Tap(Chapters + "chapter1");
         WaitForControl();
         Kill();
