@@ -52,7 +52,9 @@ public class ChapterTests : GameTest
         Saved("saveStrengthAddTm", (Now - 3600).ToString());   // full stamina: the spend restarts the regeneration
         Launch();
         Tap(StartBtn);
-        Tap("UiRoot/roleSelectPanel/next");
+        Driver.Frame();
+        Tap("UiRoot/teachPanel/head1");
+        Tap("UiRoot/teachPanel/next");
         Assert.True(Shown("UiRoot/CapterPanelTF"));
         Assert.True(Shown(Chapters + "chapter1"));
         Assert.False(Shown(Chapters + "chapter2"));
@@ -65,6 +67,8 @@ public class ChapterTests : GameTest
         Assert.False(Shown("UiRoot/CapterPanelTF"));
         Assert.True(Shown("UiRoot/gamePanel"));
         Assert.NotNull(GameObject.Find("WinPoint"));
+        Assert.False(UiMgr.Self.teachPanel.isTeaching);
+        Assert.Same(UiMgr.Self.roleSelectPanel.transform, UiMgr.Self.roleSelectPanel.next.transform.parent);
     }
 
     [Fact]
@@ -164,6 +168,46 @@ public class ChapterTests : GameTest
     }
 
     [Fact]
+    public void AVipStartsEachRunWithARevive()
+    {
+        Saved("savePassChapterI", 1);
+        Saved("saveIsVip3", 1);
+        Launch();
+        Enter(1);
+        Kill();
+        Driver.Run(1.2f);
+        Assert.False(Shown("UiRoot/deadTop"));
+        Assert.True(Shown("UiRoot/gamePanel/vipReliveTF"));
+        Assert.Equal(Player.self.maxHp, Player.self.curHp);
+    }
+
+    [Fact]
+    public void BuyingTheVipOnTheDeadScreenRevivesTheHero()
+    {
+        Saved("savePassChapterI", 1);
+        Saved("saveIsTeachWeaponSelect", 1);
+        for (int w = 1; w < 4; w++) Saved("_savePlayers0.saveWeapons" + w + ".isHave", 1);     // whichever weapon the screen shows goes on
+        Launch();
+        Tap(StartBtn);
+        Tap("UiRoot/roleSelectPanel/next");
+        Tap("UiRoot/weaponSelectPanel/next");
+        Tap(Chapters + "chapter1");
+        WaitForControl();
+        Kill();
+        Driver.Run(1.2f);
+        Tap("UiRoot/deadTop/revive");
+        Tap("UiRoot/vipPanel/buy");
+        Driver.Run(1.5f);
+        Assert.True(Shown("UiRoot/deadTop"));
+        BillingSDKAPI.answerPaid = true;
+        Tap("UiRoot/vipPanel/buy");
+        Driver.Run(1.5f);
+        Assert.False(Shown("UiRoot/deadTop") || Shown("UiRoot/vipPanel"));
+        Assert.True(Data.self.saveIsVip3);
+        Assert.Equal((1, Player.self.maxHp), (Data.self.curVipReviveNum, Player.self.curHp));
+    }
+
+    [Fact]
     public void StoryDialogueAndPauseStopTheRunUntilTheyEnd()
     {
         Saved("savePassChapterI", 0);
@@ -212,12 +256,12 @@ public class ChapterTests : GameTest
         Assert.Equal("+4", TextOf("UiRoot/achievePanel/petFood/num"));
         Assert.False(Shown("UiRoot/achievePanel/diamond"));
 
-        Assert.Equal("6元", TextOf(Boss + "moneyText"));
-        Tap(Boss + "buy");
+        Assert.Equal("6元", TextOf(Boss + "BuyBtn/moneyText"));
+        Tap(Boss + "BuyBtn/buy");
         Driver.Run(1.5f);
         Assert.Equal(0, (int)Data.self.savePetLevels[0]);
         BillingSDKAPI.answerPaid = true;
-        Tap(Boss + "buy");
+        Tap(Boss + "BuyBtn/buy");
         Driver.Run(1.5f);
         Assert.Equal(1, (int)Data.self.savePetLevels[0]);
         Assert.True(Shown(Boss + "Buied"));
@@ -227,6 +271,29 @@ public class ChapterTests : GameTest
         Assert.Equal(15, Data.self.saveStrength);
         Assert.False(Shown(Boss) || Shown("UiRoot/CapterPanelTF"));
         Assert.NotNull(GameObject.Find("Boss"));
+    }
+
+    [Fact]
+    public void BossChapterOffersAWeaponWithoutPetImagesAndOnceAllIsOwnedHasNoBuyButton()
+    {
+        Saved("savePassChapterI", 3);
+        for (int w = 1; w < 3; w++) Saved("_savePlayers0.saveWeapons" + w + ".isHave", 1);
+        for (int p = 0; p < 5; p++) Saved("savePetLevels" + p, 1);
+        Launch();
+        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
+        Tap(Chapters + "chapter3");
+        CapterPanel.BossChapter boss = UiMgr.Self.CapterPanelTF.capterTF.bossChapter;
+        Assert.Equal("8元", TextOf(Boss + "BuyBtn/moneyText"));
+        Assert.DoesNotContain(boss.Pets, pet => pet.gameObject.activeInHierarchy);
+        BillingSDKAPI.answerPaid = true;
+        Tap(Boss + "BuyBtn/buy");
+        Driver.Run(1.5f);
+        Assert.True(Data.self._savePlayers[0].saveWeapons[3].isHave);
+
+        Tap(Boss + "close");
+        Tap(Chapters + "chapter3");
+        Assert.False(boss.buy.activeInHierarchy || boss.moneyText.gameObject.activeInHierarchy);
+        Assert.Single(boss.Pets, pet => pet.gameObject.activeInHierarchy);
     }
 
     [Fact]
@@ -272,9 +339,13 @@ public class ChapterTests : GameTest
         Saved("saveUpdateVersion", 1);
         Launch();
         Tap(StartBtn);
-        Tap("UiRoot/roleSelectPanel/next");
+        Driver.Frame();
+        Tap("UiRoot/teachPanel/head3");
+        Tap("UiRoot/teachPanel/next");
         Tap(Chapters + "chapter5");
         WaitForControl();
+        Assert.False(UiMgr.Self.teachPanel.isTeaching);
+        Assert.Same(UiMgr.Self.roleSelectPanel.transform, UiMgr.Self.roleSelectPanel.next.transform.parent);
         Assert.Equal(3, Player.self.id);
         Assert.Single(Driver.Screen(), shown => shown.StartsWith("Hero3(Clone) at "));
         Assert.True(GameObject.Find("StartPoint").transform.position == Player.self.myTF.position);   // resting on the ground, within float error

@@ -221,7 +221,7 @@ public class CombatTests : GameTest
         Assert.Equal(1, Time.timeScale);
         Assert.True(Shown(Panel + "freeUseTF"));
         Driver.Run(19);
-        Assert.Equal("1", TextOf(Panel + "freeUseText"));
+        Assert.Equal("1", TextOf(Panel + "freeUseTF/freeUseText"));
         Driver.Run(1.5f);
         Assert.True(Shown(PickUp + "buy"));
         Assert.Equal("<size=36>8</size>元", TextOf(PickUp + "price"));
@@ -291,6 +291,22 @@ public class CombatTests : GameTest
         Assert.Equal(3, Data.self.curAttackModeEnemyNum);
         Assert.True(Time.time < 20);
         Assert.Equal("(1/3)", TextOf(Panel + "chapterGoal/goal"));
+    }
+
+    [Theory]
+    [InlineData(2)]
+    [InlineData(5)]
+    public void SprintingPastTheEnemiesDoesNotWinAKillGoalChapter(int chapter)
+    {
+        Saved("savePassChapterI", 4);
+        Saved("saveUpdateVersion", 1);
+        Launch();
+        Enter(chapter);
+        for (int i = 0; i < 14; i++) { Tap(Panel + "attackModeTF/right"); Driver.Frame(); Tap(Panel + "attackModeTF/right"); Driver.Run(0.6f); }
+        Driver.Run(4);
+        Assert.True(Z > 45);
+        Assert.False(Data.self.isGameWin || Shown("UiRoot/GameWinPanelTF"));
+        Assert.Equal(4, (int)Data.self.savePassChapterI);
     }
 
     [Theory]

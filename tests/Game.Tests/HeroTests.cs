@@ -70,12 +70,12 @@ public class HeroTests : ScreenTest
         Saved("savePassChapterI", 1);
         Saved("saveCoin", 1000);
         OpenHeroes();
-        Assert.Equal("150", TextOf(Role + "upgradeBtn/NeedText"));
+        Assert.Equal("150", TextOf(Role + "upgradeBtn/Upgrade/NeedText"));
         Tap(Role + "upgradeBtn/Upgrade");
         Assert.Equal((850, 2), ((int)Data.self.saveCoin, (int)Data.self._savePlayers[0].level));
         Assert.True(Shown("UiRoot/upSuccessPanel"));
         Driver.Run(0.5f);
-        Assert.Equal(("2/50", "200"), (TextOf(Role + "pro/level"), TextOf(Role + "upgradeBtn/NeedText")));
+        Assert.Equal(("2/50", "200"), (TextOf(Role + "pro/level"), TextOf(Role + "upgradeBtn/Upgrade/NeedText")));
         Restart();
         Assert.Equal((850, 2), ((int)Data.self.saveCoin, (int)Data.self._savePlayers[0].level));
     }
@@ -90,6 +90,7 @@ public class HeroTests : ScreenTest
         Tap("UiRoot/teachPanel/Upgrade");
         Assert.Equal(2, (int)Data.self._savePlayers[0].level);
         Assert.True(Shown(Role + "upgradeBtn/Upgrade"));
+        Assert.Equal("点击香橙战宝，换他出战", TextOf("UiRoot/teachPanel/explainText"));
         Restart();
         Assert.True(Data.self.saveIsPlayerUp);
     }
@@ -106,7 +107,7 @@ public class HeroTests : ScreenTest
         OpenHeroes();
         Tap(Role + "upgradeBtn/Upgrade");
         Assert.Equal((5000 - coins, 100 - diamonds, level + 1), ((int)Data.self.saveCoin, (int)Data.self.saveDiamond, (int)Data.self._savePlayers[0].level));
-        Assert.Equal(level + 1 < 20, Shown(Role + "upgradeBtn/CoinIma"));
+        Assert.Equal(level + 1 < 20, Shown(Role + "upgradeBtn/Upgrade/CoinIma"));
     }
 
     [Theory]
@@ -164,7 +165,7 @@ public class HeroTests : ScreenTest
         Saved("savePassChapterI", 1);
         OpenHeroes();
         ShowHero(3);
-        Assert.Equal("购买<size=33>15</size>元", TextOf(Role + "upgradeBtn/lockCost"));
+        Assert.Equal("购买<size=33>15</size>元", TextOf(Role + "upgradeBtn/Unlock/lockCost"));
         TapAndWait(Role + "upgradeBtn/Unlock", 1.5f);
         Assert.Contains("Payment sdkId 15: unpaid", log.ToString());
         Assert.Equal(0, (int)Data.self._savePlayers[3].level);
@@ -185,7 +186,7 @@ public class HeroTests : ScreenTest
         Saved("savePassChapterI", 1);
         OpenHeroes();
         ShowHero(hero);
-        Assert.Equal("购买<size=33>29</size>元", TextOf(Role + "upgradeBtn/lockCost"));
+        Assert.Equal("购买<size=33>29</size>元", TextOf(Role + "upgradeBtn/Unlock/lockCost"));
         Tap(Role + "upgradeBtn/Unlock");
         Assert.True(Shown(bag));
     }
@@ -250,7 +251,9 @@ public class HeroTests : ScreenTest
         Saved("savePassChapterI", 0);
         Saved("saveIsPlayerUp", 1);
         OpenHeroes();
-        Tap(Role + "next");
+        TapAndWait("UiRoot/teachPanel/head1");
+        Assert.Equal(("香橙战宝", "点击下一步，开始第二关"), (TextOf(Role + "pro/Name"), TextOf("UiRoot/teachPanel/explainText")));
+        Tap("UiRoot/teachPanel/next");
         Assert.True(Shown("UiRoot/CapterPanelTF"));
         Assert.False(Shown("UiRoot/roleSelectPanel"));
         Restart();
@@ -262,7 +265,9 @@ public class HeroTests : ScreenTest
     {
         Saved("savePassChapterI", 4);
         OpenHeroes();
-        Tap(Role + "next");
+        TapAndWait("UiRoot/teachPanel/head3");
+        Assert.Equal(("果宝战神", "点击下一步，带果宝战神闯关"), (TextOf(Role + "pro/Name"), TextOf("UiRoot/teachPanel/explainText")));
+        Tap("UiRoot/teachPanel/next");
         Assert.True(Shown("UiRoot/CapterPanelTF"));
         Assert.False(Shown("UiRoot/roleSelectPanel"));
         Assert.Equal((3, 3), (Data.self.curPlayerI, (int)Data.self._savePlayers[3].weaponI));
