@@ -1,3 +1,4 @@
+using System;
 using com.quatanex.billingsdk.api;
 using UnityEngine;
 using Xunit;
@@ -192,6 +193,7 @@ public class WeaponTests : ScreenTest
         Saved("savePassChapterI", 1);
         Saved("_savePlayers1.level", 1);
         Saved("saveIsTeachWeaponSelect", 1);
+        Saved("saveSevenLastDay", DateTime.Now.DayOfYear);   // today's seven-day reward taken
         OpenHeroes();
         Tap("UiRoot/doubleGift/freeBag0/get");      // the free bags hold the back key while they show
         Tap("UiRoot/doubleGift/freeBag1/get");
