@@ -11,8 +11,6 @@ public class CzPanel : MonoBehaviour
     public GameObject close;
     public GameObject buy;
 
-    bool isPopOther;
-
     void Awake()
     {
         EventTriggerListener.Get(close).SetEventHandle(EnumTouchEventType.OnClick, Back);
@@ -22,10 +20,6 @@ public class CzPanel : MonoBehaviour
     void OnEnable()
     {
         UiMgr.Self.PanelAction.Add(() => { Back(gameObject, null); });
-        if (!isPopOther)
-        {
-            Data.self.SetPlaySpeakAC(UiMgr.Self.BagAudioClip);
-        }
     }
 
     void OnDisable()
@@ -72,16 +66,12 @@ public class CzPanel : MonoBehaviour
     void Back(GameObject _listener, object _args, params object[] _params)
     {
         gameObject.SetActive(false);
-        if (isPopOther)
-        {
-            UiMgr.Self.ShowGift(false);
-        }
+        UiMgr.Self.ShowGift(false);
     }
 
     /// <summary>礼包弹出（GiftController）或点角色界面的超值礼包图标打开，关闭后接着弹下一个</summary>
     public void openPanel()
     {
-        isPopOther = true;
         PageLog log = new PageLog();
         log.type = 2;
         log.OriPage = UiMgr.Self.GetCurPage();
