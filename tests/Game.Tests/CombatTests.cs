@@ -29,19 +29,31 @@ public class CombatTests : GameTest
         Assert.True(done());
     }
 
-    // A finger put on a button and lifted later (the driver taps only: down, up and click in one frame).
+    // A finger put on a button and lifted after other steps; Hold is the driver's finger held for a time.
     static void Press(string path)
     {
         Assert.True(Shown(path), "not on screen: " + path);
         ExecuteEvents.Execute(Driver.Find(path), new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
     }
     static void Release(string path) { ExecuteEvents.Execute(Driver.Find(path), new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler); }
-    static void Hold(string path, float seconds) { Press(path); Driver.Run(seconds); Release(path); }
+    static void Hold(string path, float seconds) { Assert.True(Driver.Hold(path, seconds), "not on screen: " + path); }
 
     static NormalEnemy Enemy(string name) { return GameObject.Find(name).GetComponent<NormalEnemy>(); }
     static bool InReach(NormalEnemy enemy) { return Mathf.Abs(enemy.myTF.position.z - Z) < 1.6f; }
     static int Numbers(string prefab) { return Data.self.uiPool.GetComponentsInChildren<UINumber>().Count(n => n.name.StartsWith(prefab)); }
     static void Hit(int attack, DeBuff deBuff = DeBuff.Null) { Hero.SetReceiveAttack(attack, Vector3.zero, false, hurtEffectType.Normal, deBuff); }
+
+    // Chapter 1 with one be-strong charge, used when strong, and the given pet at level 1 fighting (-1: none).
+    void EnterWithPet(int pet, bool strong)
+    {
+        Saved("savePassChapterI", 1);
+        Saved("saveBeStrongNum", 1);
+        Saved("savePetI", pet);
+        if (pet >= 0) Saved("savePetLevels" + pet, 1);
+        Launch();
+        Enter(1);
+        if (strong) { Tap(Panel + "beStrongBtn"); Driver.Run(1.2f); }
+    }
 
     [Fact]
     public void RunnerStopsAtAWallAndTheJumpButtonLiftsItOverOntoTheGroundBeyond()
@@ -316,13 +328,7 @@ public class CombatTests : GameTest
     [InlineData(true, true, 2, 1.72f * 1.5f)]   // the crit pet's multiple replaces the 1.5
     public void HitsDealTheWeaponsAttackTimesCritAndBeStrongMultiples(bool crit, bool strong, int pet, float multiple)
     {
-        Saved("savePassChapterI", 1);
-        Saved("saveBeStrongNum", 1);
-        Saved("savePetI", pet);
-        if (pet >= 0) Saved("savePetLevels" + pet, 1);
-        Launch();
-        Enter(1);
-        if (strong) { Tap(Panel + "beStrongBtn"); Driver.Run(1.2f); }
+        EnterWithPet(pet, strong);
         Hero.curCritRate = crit ? 1 : 0;
         Hold(Panel + "attackModeTF/right", 2);
         NormalEnemy enemy = Enemy("Enemy");
@@ -342,13 +348,7 @@ public class CombatTests : GameTest
     [InlineData(true, true, 1, 55)]
     public void HitsTakenAreHalvedWhenStrongRaisedByArpAndScaledByThePet(bool strong, bool arp, int pet, int lost)
     {
-        Saved("savePassChapterI", 1);
-        Saved("saveBeStrongNum", 1);
-        Saved("savePetI", pet);
-        if (pet >= 0) Saved("savePetLevels" + pet, 1);
-        Launch();
-        Enter(1);
-        if (strong) { Tap(Panel + "beStrongBtn"); Driver.Run(1.2f); }
+        EnterWithPet(pet, strong);
         if (arp) Hit(1, DeBuff.Arp);
         int hp = Hero.curHp;
         Hit(100);
