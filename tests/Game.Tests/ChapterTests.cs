@@ -102,7 +102,7 @@ public class ChapterTests : GameTest
     }
 
     [Fact]
-    public void ReachingTheWinPointSavesTheWinAndLeadsBackToTheHeroScreen()
+    public void ReachingTheWinPointSavesTheWinAndItsCoinsPayTheTaughtFirstUpgrade()
     {
         Saved("_savePlayers0.saveWeapons0.isTempUse", 1);
         Launch();
@@ -114,17 +114,20 @@ public class ChapterTests : GameTest
         Assert.True(Shown("UiRoot/GameWinPanelTF"));
         Assert.False(Shown("UiRoot/gamePanel"));
         Driver.Run(6);
-        Assert.Equal("100", TextOf("UiRoot/GameWinPanelTF/dropedThings/coin/num"));
+        Assert.Equal("150", TextOf("UiRoot/GameWinPanelTF/dropedThings/coin/num"));
         Assert.Equal("10", TextOf("UiRoot/GameWinPanelTF/dropedThings/diamond/num"));
         Tap("UiRoot/GameWinPanelTF/goNextBtn");
         Driver.Run(0.1f);
         Assert.True(Shown("UiRoot/roleSelectPanel"));
         Assert.False(Shown("UiRoot/GameWinPanelTF"));
         Assert.Null(GameObject.Find("WinPoint"));
+        Tap("UiRoot/teachPanel/Upgrade");       // the won coins pay the first upgrade the tutorial asks for
+        Assert.Equal(2, (int)Data.self._savePlayers[0].level);
+        Assert.False(Shown("UiRoot/secondSurePanel"));
 
         Restart();
         Data d = Data.self;
-        Assert.Equal((0, 3, 100, 10), ((int)d.savePassChapterI, (int)d.saveMissions[0], (int)d.saveCoin, (int)d.saveDiamond));
+        Assert.Equal((0, 3, 0, 10), ((int)d.savePassChapterI, (int)d.saveMissions[0], (int)d.saveCoin, (int)d.saveDiamond));
         Assert.False(d._savePlayers[0].saveWeapons[0].isTempUse);
     }
 

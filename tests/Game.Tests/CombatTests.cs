@@ -321,6 +321,23 @@ public class CombatTests : GameTest
         Assert.Equal(4, (int)Data.self.savePassChapterI);
     }
 
+    [Fact]
+    public void TheBossKnocksTheHeroBackToTheEndOfTheGroundWhereItStays()
+    {
+        Saved("savePassChapterI", 3);
+        Launch();
+        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
+        Tap(Chapters + "chapter3");
+        Tap(Chapters + "bossChapter/start");
+        RunUntil(() => Hero != null && Hero.robotTF.gameObject.activeSelf && !Hero.IsDisControl, 10);
+        Hold(Panel + "attackModeTF/right", 4);
+        Press(Panel + "attackModeTF/attack");
+        RunUntil(() => Z < -9.4f, 30);      // the ground ends at -10
+        Driver.Run(3);
+        Release(Panel + "attackModeTF/attack");
+        Assert.True(Hero.myTF.position.y > -0.05f && Z > -10);     // on the ground or thrown up from it, not falling past its end
+    }
+
     [Theory]
     [InlineData(false, false, -1, 1)]
     [InlineData(true, false, -1, 1.5f)]
