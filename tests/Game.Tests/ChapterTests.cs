@@ -13,14 +13,6 @@ public class ChapterTests : GameTest
     const string Chapters = "UiRoot/CapterPanelTF/capterTF/";
     const string Boss = Chapters + "bossChapter/";
 
-    // Runs until the hero has come on stage and the player has control.
-    static void WaitForControl()
-    {
-        for (int i = 0; i < 300 && (Player.self == null || !Player.self.robotTF.gameObject.activeSelf || Player.self.IsDisControl); i++)
-            Driver.Frame();
-        Assert.False(Player.self.IsDisControl);
-    }
-
     // Enters a chapter from the chapter screen, as the weapon screen's next button opens it.
     static void Enter(int chapter)
     {

@@ -20,7 +20,7 @@ public class CombatTests : GameTest
     {
         UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
         Tap(Chapters + "chapter" + chapter);
-        RunUntil(() => Hero != null && Hero.robotTF.gameObject.activeSelf && !Hero.IsDisControl, 10);
+        WaitForControl();
     }
 
     static void RunUntil(Func<bool> done, float seconds)
@@ -329,7 +329,7 @@ public class CombatTests : GameTest
         UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
         Tap(Chapters + "chapter3");
         Tap(Chapters + "bossChapter/start");
-        RunUntil(() => Hero != null && Hero.robotTF.gameObject.activeSelf && !Hero.IsDisControl, 10);
+        WaitForControl();
         Hold(Panel + "attackModeTF/right", 4);
         Press(Panel + "attackModeTF/attack");
         RunUntil(() => Z < -9.4f, 30);      // the ground ends at -10

@@ -56,4 +56,12 @@ public abstract class GameTest : IDisposable
     protected static string TextOf(string path) { return Driver.Find(path).GetComponent<Text>().text; }
     protected static LogUiPos Page { get { return UiMgr.Self.UiPos[UiMgr.Self.UiPos.Count - 1]; } }
     protected static long Now { get { return DateTime.Now.Ticks / 10000000; } }
+
+    // Runs until the hero has come on stage and the player has control.
+    protected static void WaitForControl()
+    {
+        for (int i = 0; i < 300 && !HasControl; i++) Driver.Frame();
+        Assert.True(HasControl);
+    }
+    static bool HasControl { get { return Player.self != null && Player.self.robotTF.gameObject.activeSelf && !Player.self.IsDisControl; } }
 }
