@@ -2788,9 +2788,9 @@ public class Player : Biont
     /// </summary>
     private void setFireDebuff()
     {
-        // Burning deals damage every ReducingIntervalTm. Death from fire is detected on a later
-        // tick, once HP is below 0, and exactly 0 keeps burning.
-        if (curHp < 0)
+        // Burning deals damage every ReducingIntervalTm; a tick that leaves 0 HP or less kills at
+        // once, as a hit does, even when it is the burn's last.
+        if (curHp <= 0)
         {
             if (!isDead) { setDead(); }
         }
@@ -2803,6 +2803,7 @@ public class Player : Biont
                     UiMgr.Self.gamePanel.taskShow.CheckHp();
                 
                 ReducingTm = Tool.time;
+                if (curHp <= 0) { setDead(); }
             }
         }
     }

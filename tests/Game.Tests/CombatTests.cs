@@ -405,6 +405,20 @@ public class CombatTests : GameTest
     }
 
     [Fact]
+    public void ABurnTickThatLeavesNoHpKillsTheHero()
+    {
+        Saved("savePassChapterI", 1);
+        Launch();
+        Enter(1);
+        Hit(10, DeBuff.Firing);
+        int hp = Hero.curHp;
+        RunUntil(() => Hero.curHp < hp, 1);
+        Hero.curHp = hp - Hero.curHp;       // one more tick burns it to exactly 0
+        RunUntil(() => Hero.curHp <= 0, 1);
+        Assert.True(Hero.isDead);
+    }
+
+    [Fact]
     public void ShieldTurnsHitsAwayForEightSeconds()
     {
         Saved("savePassChapterI", 1);
