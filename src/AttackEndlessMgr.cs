@@ -87,8 +87,8 @@ public class AttackEndlessMgr : MonoBehaviour {
 		if(curWaitTime <= Tool.time) //如果可以生成怪物
 		{
 			Data.self.curWaveI = curWaveI; //已过的波数
-			// Past the last wave the chapter index advances, clamped to the last chapter, and
-			// spawning stops for good because isChapterOver is never reset here.
+			// Past the last wave the next chapter's waves follow; past the last chapter the index
+			// stays on it and spawning stops for good.
 			if(curWaveI >= attackEndlessChapters[curChapterI].waves.Length) //时候当前章节生成波数大于等于最大波数
 			{
 				
@@ -97,9 +97,8 @@ public class AttackEndlessMgr : MonoBehaviour {
 				if(curChapterI >= attackEndlessChapters.Length) // 如果游戏结束吧
 				{
 					curChapterI = attackEndlessChapters.Length - 1;
-					
+					isChapterOver = true;
 				}
-				isChapterOver = true;
 			}
 			else //生成怪物
 			{

@@ -468,4 +468,21 @@ public class CombatTests : GameTest
         Assert.True(Data.self.isGameWin);
         Assert.Equal("(3/3)", TextOf(Panel + "chapterGoal/goal"));
     }
+
+    [Fact]
+    public void EndlessWavesGoOnWithTheNextChapterOfWaves()
+    {
+        Saved("savePassChapterI", 4);
+        Saved("saveUpdateVersion", 1);
+        Launch();
+        Enter(5);
+        AttackEndlessMgr mgr = GameObject.Find("AttackEndlessMgr").GetComponent<AttackEndlessMgr>();
+        mgr.attackEndlessChapters = new[] { mgr.attackEndlessChapters[0], mgr.attackEndlessChapters[0] };    // two chapters of waves
+        for (int wave = 0; wave < 3; wave++)
+        {
+            foreach (Biont enemy in Data.self.curAttackModeEnemyBionts.ToList()) enemy.SetReceiveAttack(1000, Vector3.zero);
+            Driver.Run(0.2f);
+        }
+        Assert.Equal(2, Data.self.curAttackModeEnemyNum);     // the second chapter's first wave
+    }
 }
