@@ -93,6 +93,7 @@ public class SpringWJG : MonoBehaviour {
 				other.transform.parent = move.transform;
 				move.GetComponent<ropeMove>().curTime = 0;
 				move.GetComponent<ropeMove>().child = other.transform;
+				move.GetComponent<ropeMove>().spline.Init();
 				move.GetComponent<ropeMove>().pause = false;
 			}
 			else if(spring_type == SpringType.rope){

@@ -30,10 +30,10 @@ public class yunsuSpline : MonoBehaviour
 		sForSpline = 0;
 		curSForSpline = 0;
 		// Entry i holds the distance from sample i-1 to sample i; entry 0 is zero and sForSpline
-		// sums them. Count 4 samples parameters 0, 0.25, 0.5 and 0.75.
-		curSplinePoint = new float[splinePointCount];
+		// sums them. Count 4 samples parameters 0, 0.25, 0.5, 0.75 and 1.
+		curSplinePoint = new float[splinePointCount+1];
 		index = 0;
-		for(int i=0;i<splinePointCount;i++){
+		for(int i=0;i<=splinePointCount;i++){
 			if(i!=0){
 				curSplinePoint[i]= Vector3.Distance(spline.getPoint(1.0f/splinePointCount*i),spline.getPoint(1.0f/splinePointCount*(i-1)));
 				sForSpline+=curSplinePoint[i];
@@ -46,7 +46,7 @@ public class yunsuSpline : MonoBehaviour
 	/// 获取 基于样条线的点
 	/// </summary>
 	public Vector3 GetPositionKeepSpline(float curS){
-		while(index<splinePointCount){
+		while(index<=splinePointCount){
 			//判断长度是否大于当前计算长度
 			if(curSForSpline+curSplinePoint[index]>curS){
 				// Entry index spans samples index-1 to index, so the parameter is
@@ -57,7 +57,7 @@ public class yunsuSpline : MonoBehaviour
 			}else{
 				while(true){
 					// Past the last entry the end of the spline is returned.
-					if(index>splinePointCount-1){
+					if(index>splinePointCount){
 						curPosition = spline.getPoint(spline.Duration);
 						return curPosition;
 					}
@@ -75,16 +75,16 @@ public class yunsuSpline : MonoBehaviour
 	/// 获取 基于速率的点
 	/// </summary>
 	Vector3 GetPositionKeepSpeed(float curS){
-		while(index<splinePointCount){
+		while(index<=splinePointCount){
 			//判断长度是否大于当前计算长度
 			if(curSForSpline+curSplinePoint[index]>curS){
 				//求余数
-				curPosition = ((spline.getPoint(1f/splinePointCount *(index+1)) - spline.getPoint(1f/splinePointCount * index)).normalized 
-				               * (curS-curSForSpline) + spline.getPoint(1f/splinePointCount * index));
+				curPosition = ((spline.getPoint(1f/splinePointCount * index) - spline.getPoint(1f/splinePointCount *(index-1))).normalized 
+				               * (curS-curSForSpline) + spline.getPoint(1f/splinePointCount *(index-1)));
 				break;
 			}else{
 				while(true){
-					if(index>splinePointCount-1){
+					if(index>splinePointCount){
 						curPosition = spline.getPoint(spline.Duration);
 						return curPosition;
 					}

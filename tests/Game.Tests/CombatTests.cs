@@ -285,6 +285,30 @@ public class CombatTests : GameTest
         Assert.True(Z > 136 && Hero.isCollideGround);
     }
 
+    [Theory]
+    [InlineData(yunsuSpline.KeepKind.Spline)]
+    [InlineData(yunsuSpline.KeepKind.Speed)]
+    public void TheSpringCarriesTheHeroFromWhereItMeetsItToThePathsEndWithoutAJump(yunsuSpline.KeepKind kind)
+    {
+        Saved("savePassChapterI", 4);
+        Saved("saveUpdateVersion", 1);
+        Launch();
+        Enter(4);
+        GameObject.Find("SpringMove").GetComponent<yunsuSpline>().keepKind = kind;
+        Tap(Panel + "runnerModeTF/jump");
+        RunUntil(() => Z > 76, 15);
+        Vector3 last = Hero.myTF.position;
+        float step = 0;
+        for (int i = 0; i < 90 && (Z < 85 || Hero.IsDisControl); i++)
+        {
+            Driver.Frame();
+            step = Mathf.Max(step, Vector3.Distance(last, Hero.myTF.position));
+            last = Hero.myTF.position;
+        }
+        Assert.InRange(Z, 89, 91);
+        Assert.InRange(step, 0, 0.45f);     // at most two fixed steps of the ride's 10 a second a frame
+    }
+
     [Fact]
     public void EndlessWavesComeAtTheSpawnPointsAndTheNextComesOnceAllAreDead()
     {
