@@ -2218,7 +2218,7 @@ public class Player : Biont
                     // Knockback in z is scaled by distance: from maxForceZ at 0 to minForceZ at
                     // Distance, pointing away from the player. Lerp clamps, so more distant
                     // colliders get minForceZ.
-                    tempV3_4 = new Vector3(0, attacks[index].ForceY, Mathf.Sign(tempz) * Mathf.Lerp(attacks[index].maxForceZ, attacks[index].minForceZ, tempz / attacks[index].Distance));
+                    tempV3_4 = new Vector3(0, attacks[index].ForceY, Mathf.Sign(tempz) * Mathf.Lerp(attacks[index].maxForceZ, attacks[index].minForceZ, Mathf.Abs(tempz) / attacks[index].Distance));
                     if (Data.self.curGameMode == GameMode.Attack)
                     {
                         isCrit = GetIsCrit(enemy.curDebuffType == DeBuff.Arp);

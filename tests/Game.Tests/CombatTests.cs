@@ -110,6 +110,22 @@ public class CombatTests : GameTest
     }
 
     [Fact]
+    public void KnockBackShrinksWithTheEnemysDistanceWhenTheHeroFacesLeftToo()
+    {
+        Saved("savePassChapterI", 1);
+        Launch();
+        Enter(1);
+        Hold(Panel + "attackModeTF/right", 4);      // past the enemy
+        NormalEnemy enemy = Enemy("Enemy");
+        Tap(Panel + "attackModeTF/left");
+        RunUntil(() => InReach(enemy), 2);
+        Assert.False(Hero.isLookRight);
+        Tap(Panel + "attackModeTF/attack");
+        RunUntil(() => enemy.curHp < 300, 1);
+        Assert.InRange(enemy.thisRigidbody.velocity.z, -3, -1.9f);     // maxForceZ 4 close up, down to minForceZ 2 at reach's end
+    }
+
+    [Fact]
     public void SkillButtonsHitWhatIsInReachThenCoolDownAndBeStrongUsesAPowerUp()
     {
         Saved("savePassChapterI", 1);
