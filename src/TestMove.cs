@@ -35,10 +35,10 @@ public class TestMove : MonoBehaviour {
 			t = frame * 0.01f;
 		}
 		else if(Vector3.Distance(thisTF.position,spline1.mTransforms[spline1.mTransforms.Length-1].position) >= 0.01f){
-			t-= Time.fixedDeltaTime;
+			t-= Time.deltaTime;
 		}
 		
-		curTime+=Time.fixedDeltaTime;
+		curTime+=Time.deltaTime;
 		thisTF.position = spline.GetPositionWithSpeedAndTime(speeds,curTime);
 	}
 }

@@ -230,6 +230,28 @@ public class CombatTests : GameTest
     }
 
     [Fact]
+    public void ACoinTrailRunsAlongItsPathAtItsSpeedInGameTime()
+    {
+        Saved("savePassChapterI", 1);
+        Launch();
+        Enter(1);
+        GameObject trail = new GameObject("CoinTrail");
+        trail.SetActive(false);
+        SplineController path = trail.AddComponent<SplineController>();
+        path.mTransforms = new[] { new GameObject("From").transform, new GameObject("To").transform };
+        path.mTransforms[1].position = new Vector3(0, 0, 60);
+        yunsuSpline spline = trail.AddComponent<yunsuSpline>();
+        spline.spline = path;
+        spline.splinePointCount = 10;
+        TestMove mover = trail.AddComponent<TestMove>();
+        (mover.spline, mover.spline1, mover.speeds, mover.frame) = (spline, path, 30, 20);
+        mover.goldCoin = mover.silverCoin = new GameObject("Coin");
+        trail.SetActive(true);
+        Driver.Run(1);
+        Assert.InRange(trail.transform.position.z, 29, 31);
+    }
+
+    [Fact]
     public void AWeaponFoundInTheLevelIsLentForItsTimeThenSoldThroughBilling()
     {
         Saved("savePassChapterI", 1);
