@@ -2774,9 +2774,8 @@ public class Player : Biont
         for (int j = 0; j < weapons[curWeaponI].TFs.Length; j++)
         {
             weapons[curWeaponI].TFs[j].GetComponent<Renderer>().material = curMaterial;
-            // The offset animation comes back only at weapon level 2 or higher, even though
-            // SetWeaponEffects enables it by weapon stage.
-            if (curWeaponsLevel >= 2)
+            // The offset animation comes back from weapon stage 1 on, as SetWeaponEffects enables it.
+            if (curWeaponStageI >= 1)
             {
                 weapons[curWeaponI].TFs[j].GetComponent<ChangeMaterialOffest>().enabled = true;
             }

@@ -277,6 +277,7 @@ public class TeachPanel : MonoBehaviour
         {
             case HandEnum.Click:
                 HandRTF.localPosition = new Vector3(20, -53, 0);
+                HandParentRTF.localScale = Vector3.one;
                 handDoScale.enabled = true;
                 if (teachStage.FingerUp)
                 {
@@ -288,8 +289,7 @@ public class TeachPanel : MonoBehaviour
                 }
                 break;
             case HandEnum.Drag:
-                // Drag shrinks the hand to 0.65 and the Click branch never resets the scale, so a
-                // later Click stage keeps it.
+                // Drag shrinks the hand to 0.65; the Click branch sets it back to 1.
                 HandParentRTF.localScale = new Vector3(0.65f, 0.65f, 1);
                 handDoScale.enabled = false;
                 if (teachStage.FingerUp)

@@ -17,9 +17,9 @@ namespace GamePanel
         public GameObject alreadyAuto;
 
         /// <summary>
-        /// Fly works as a sentinel that forces the first Update to apply the current mode.
+        /// -1, no mode, works as a sentinel that forces the first Update to apply the current mode.
         /// </summary>
-        GameMode OldGameMode = GameMode.Fly;
+        GameMode OldGameMode = (GameMode)(-1);
 
         void Awake()
         {
@@ -29,7 +29,7 @@ namespace GamePanel
 
         void OnEnable()
         {
-            OldGameMode = GameMode.Fly;
+            OldGameMode = (GameMode)(-1);
             if ((int)Data.self.savePassChapterI >= 2)
             {
                 ChildrenTF.gameObject.SetActive(true);

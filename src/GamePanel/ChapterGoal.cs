@@ -86,9 +86,8 @@ namespace GamePanel
                     colon.gameObject.SetActive(true);
                     s.gameObject.SetActive(true);
                     float remainTime = UiMgr.Self.curRemainGameTime;
-                    // Minutes get one leading zero, so 125 s gives "02"; exactly 60 s shows "00"
-                    // minutes.
-                    string minutesStr = remainTime > 60 ? ("0" + ((int)remainTime / 60).ToString()) : "00";
+                    // Minutes are zero-padded to two digits, e.g. 125 s gives "02" and 600 s "10".
+                    string minutesStr = (int)remainTime / 60 >= 10 ? ((int)remainTime / 60).ToString() : "0" + ((int)remainTime / 60).ToString();
                     // Seconds are zero-padded to two digits, e.g. 125 s gives "05".
                     string secondsStr = (int)remainTime % 60 >= 10 ? ((int)remainTime % 60).ToString() : "0" + ((int)remainTime % 60).ToString();
                     // Negative time would give a "-" in the modulo, so it is forced to 00:00.

@@ -59,7 +59,7 @@ namespace WinPanel
 					{
 						Data coinData = Data.self;
 						coinData.saveCoin = (int)coinData.saveCoin + amount;
-						dropedNum[0] = amount;
+						dropedNum[0] += amount;
 					}
 					break;
 				case ChapterMgr.Chapter.ThingType.Diamond:
@@ -67,7 +67,7 @@ namespace WinPanel
 					{
 						Data diamondData = Data.self;
 						diamondData.saveDiamond = (int)diamondData.saveDiamond + amount;
-						dropedNum[1] = amount;
+						dropedNum[1] += amount;
 					}
 					break;
 				case ChapterMgr.Chapter.ThingType.PetFood:
@@ -75,7 +75,7 @@ namespace WinPanel
 					{
 						Data petFoodData = Data.self;
 						petFoodData.savePetFood = (int)petFoodData.savePetFood + amount;
-						dropedNum[2] = amount;
+						dropedNum[2] += amount;
 					}
 					break;
 				}
