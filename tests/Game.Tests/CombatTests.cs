@@ -435,7 +435,7 @@ public class CombatTests : GameTest
     }
 
     [Fact]
-    public void FireBurnsInTicksForItsTimeFrostStopsTheHeroAndArpThawsIt()
+    public void FireBurnsInTicksForItsTimeAndKillsAtNoHpFrostStopsTheHeroAndArpThawsIt()
     {
         Saved("savePassChapterI", 1);
         Launch();
@@ -464,16 +464,9 @@ public class CombatTests : GameTest
         Driver.Run(5.2f);
         Assert.Equal(DeBuff.Null, Hero.curDebuffType);
         Assert.False(Hero.IsDisControl);
-    }
 
-    [Fact]
-    public void ABurnTickThatLeavesNoHpKillsTheHero()
-    {
-        Saved("savePassChapterI", 1);
-        Launch();
-        Enter(1);
         Hit(10, DeBuff.Firing);
-        int hp = Hero.curHp;
+        hp = Hero.curHp;
         RunUntil(() => Hero.curHp < hp, 1);
         Hero.curHp = hp - Hero.curHp;       // one more tick burns it to exactly 0
         RunUntil(() => Hero.curHp <= 0, 1);
