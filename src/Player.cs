@@ -2218,7 +2218,7 @@ public class Player : Biont
                     // Knockback in z is scaled by distance: from maxForceZ at 0 to minForceZ at
                     // Distance, pointing away from the player. Lerp clamps, so more distant
                     // colliders get minForceZ.
-                    tempV3_4 = new Vector3(0, attacks[index].ForceY, Mathf.Sign(tempz) * Mathf.Lerp(attacks[index].maxForceZ, attacks[index].minForceZ, tempz / attacks[index].Distance));
+                    tempV3_4 = new Vector3(0, attacks[index].ForceY, Mathf.Sign(tempz) * Mathf.Lerp(attacks[index].maxForceZ, attacks[index].minForceZ, Mathf.Abs(tempz) / attacks[index].Distance));
                     if (Data.self.curGameMode == GameMode.Attack)
                     {
                         isCrit = GetIsCrit(enemy.curDebuffType == DeBuff.Arp);
@@ -2774,9 +2774,8 @@ public class Player : Biont
         for (int j = 0; j < weapons[curWeaponI].TFs.Length; j++)
         {
             weapons[curWeaponI].TFs[j].GetComponent<Renderer>().material = curMaterial;
-            // The offset animation comes back only at weapon level 2 or higher, even though
-            // SetWeaponEffects enables it by weapon stage.
-            if (curWeaponsLevel >= 2)
+            // The offset animation comes back from weapon stage 1 on, as SetWeaponEffects enables it.
+            if (curWeaponStageI >= 1)
             {
                 weapons[curWeaponI].TFs[j].GetComponent<ChangeMaterialOffest>().enabled = true;
             }
@@ -2788,9 +2787,9 @@ public class Player : Biont
     /// </summary>
     private void setFireDebuff()
     {
-        // Burning deals damage every ReducingIntervalTm. Death from fire is detected on a later
-        // tick, once HP is below 0, and exactly 0 keeps burning.
-        if (curHp < 0)
+        // Burning deals damage every ReducingIntervalTm; a tick that leaves 0 HP or less kills at
+        // once, as a hit does, even when it is the burn's last.
+        if (curHp <= 0)
         {
             if (!isDead) { setDead(); }
         }
@@ -2803,6 +2802,7 @@ public class Player : Biont
                     UiMgr.Self.gamePanel.taskShow.CheckHp();
                 
                 ReducingTm = Tool.time;
+                if (curHp <= 0) { setDead(); }
             }
         }
     }

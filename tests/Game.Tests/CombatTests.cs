@@ -110,6 +110,22 @@ public class CombatTests : GameTest
     }
 
     [Fact]
+    public void KnockBackShrinksWithTheEnemysDistanceWhenTheHeroFacesLeftToo()
+    {
+        Saved("savePassChapterI", 1);
+        Launch();
+        Enter(1);
+        Hold(Panel + "attackModeTF/right", 4);      // past the enemy
+        NormalEnemy enemy = Enemy("Enemy");
+        Tap(Panel + "attackModeTF/left");
+        RunUntil(() => InReach(enemy), 2);
+        Assert.False(Hero.isLookRight);
+        Tap(Panel + "attackModeTF/attack");
+        RunUntil(() => enemy.curHp < 300, 1);
+        Assert.InRange(enemy.thisRigidbody.velocity.z, -3, -1.9f);     // maxForceZ 4 close up, down to minForceZ 2 at reach's end
+    }
+
+    [Fact]
     public void SkillButtonsHitWhatIsInReachThenCoolDownAndBeStrongUsesAPowerUp()
     {
         Saved("savePassChapterI", 1);
@@ -214,6 +230,28 @@ public class CombatTests : GameTest
     }
 
     [Fact]
+    public void ACoinTrailRunsAlongItsPathAtItsSpeedInGameTime()
+    {
+        Saved("savePassChapterI", 1);
+        Launch();
+        Enter(1);
+        GameObject trail = new GameObject("CoinTrail");
+        trail.SetActive(false);
+        SplineController path = trail.AddComponent<SplineController>();
+        path.mTransforms = new[] { new GameObject("From").transform, new GameObject("To").transform };
+        path.mTransforms[1].position = new Vector3(0, 0, 60);
+        yunsuSpline spline = trail.AddComponent<yunsuSpline>();
+        spline.spline = path;
+        spline.splinePointCount = 10;
+        TestMove mover = trail.AddComponent<TestMove>();
+        (mover.spline, mover.spline1, mover.speeds, mover.frame) = (spline, path, 30, 20);
+        mover.goldCoin = mover.silverCoin = new GameObject("Coin");
+        trail.SetActive(true);
+        Driver.Run(1);
+        Assert.InRange(trail.transform.position.z, 29, 31);
+    }
+
+    [Fact]
     public void AWeaponFoundInTheLevelIsLentForItsTimeThenSoldThroughBilling()
     {
         Saved("savePassChapterI", 1);
@@ -283,6 +321,30 @@ public class CombatTests : GameTest
         Driver.Run(1.5f);
         Assert.Equal(-5.5f, falling.position.y, 2);
         Assert.True(Z > 136 && Hero.isCollideGround);
+    }
+
+    [Theory]
+    [InlineData(yunsuSpline.KeepKind.Spline)]
+    [InlineData(yunsuSpline.KeepKind.Speed)]
+    public void TheSpringCarriesTheHeroFromWhereItMeetsItToThePathsEndWithoutAJump(yunsuSpline.KeepKind kind)
+    {
+        Saved("savePassChapterI", 4);
+        Saved("saveUpdateVersion", 1);
+        Launch();
+        Enter(4);
+        GameObject.Find("SpringMove").GetComponent<yunsuSpline>().keepKind = kind;
+        Tap(Panel + "runnerModeTF/jump");
+        RunUntil(() => Z > 76, 15);
+        Vector3 last = Hero.myTF.position;
+        float step = 0;
+        for (int i = 0; i < 90 && (Z < 85 || Hero.IsDisControl); i++)
+        {
+            Driver.Frame();
+            step = Mathf.Max(step, Vector3.Distance(last, Hero.myTF.position));
+            last = Hero.myTF.position;
+        }
+        Assert.InRange(Z, 89, 91);
+        Assert.InRange(step, 0, 0.45f);     // at most two fixed steps of the ride's 10 a second a frame
     }
 
     [Fact]
@@ -373,7 +435,7 @@ public class CombatTests : GameTest
     }
 
     [Fact]
-    public void FireBurnsInTicksForItsTimeFrostStopsTheHeroAndArpThawsIt()
+    public void FireBurnsInTicksForItsTimeAndKillsAtNoHpFrostStopsTheHeroAndArpThawsIt()
     {
         Saved("savePassChapterI", 1);
         Launch();
@@ -402,6 +464,13 @@ public class CombatTests : GameTest
         Driver.Run(5.2f);
         Assert.Equal(DeBuff.Null, Hero.curDebuffType);
         Assert.False(Hero.IsDisControl);
+
+        Hit(10, DeBuff.Firing);
+        hp = Hero.curHp;
+        RunUntil(() => Hero.curHp < hp, 1);
+        Hero.curHp = hp - Hero.curHp;       // one more tick burns it to exactly 0
+        RunUntil(() => Hero.curHp <= 0, 1);
+        Assert.True(Hero.isDead);
     }
 
     [Fact]
@@ -453,5 +522,22 @@ public class CombatTests : GameTest
         Assert.Equal(3, Data.self.curWaveI);
         Assert.True(Data.self.isGameWin);
         Assert.Equal("(3/3)", TextOf(Panel + "chapterGoal/goal"));
+    }
+
+    [Fact]
+    public void EndlessWavesGoOnWithTheNextChapterOfWaves()
+    {
+        Saved("savePassChapterI", 4);
+        Saved("saveUpdateVersion", 1);
+        Launch();
+        Enter(5);
+        AttackEndlessMgr mgr = GameObject.Find("AttackEndlessMgr").GetComponent<AttackEndlessMgr>();
+        mgr.attackEndlessChapters = new[] { mgr.attackEndlessChapters[0], mgr.attackEndlessChapters[0] };    // two chapters of waves
+        for (int wave = 0; wave < 3; wave++)
+        {
+            foreach (Biont enemy in Data.self.curAttackModeEnemyBionts.ToList()) enemy.SetReceiveAttack(1000, Vector3.zero);
+            Driver.Run(0.2f);
+        }
+        Assert.Equal(2, Data.self.curAttackModeEnemyNum);     // the second chapter's first wave
     }
 }
