@@ -122,13 +122,19 @@ namespace PetSelect
         }
         public void CoinBuy(int sdkId)
         {
+            // The pet and its costs are captured now because the player may swipe to another pet
+            // before the payment returns.
+            int petI = tempSelectNum, coinCost = upCostCoin, petFoodCost = upCostPetFood;
             Payment.self.SetBuy(sdkId, delegate ()
             {
                 UiMgr.Self.mallCenter.commonGoods.CoinDiamondBuyBack(sdkId);
                 ChargeLog chargeLog = new ChargeLog(sdkId, 0);
                 Logment.self.setCharge(chargeLog);
-                // Retries the upgrade after the coins are bought; if it still fails, nothing else
-                // happens.
+                // Retries the upgrade of that pet after the coins are bought; if it still fails,
+                // nothing else happens.
+                tempSelectNum = petI;
+                upCostCoin = coinCost;
+                upCostPetFood = petFoodCost;
                 ConsumeCoinCost();
             });
         }
@@ -174,14 +180,15 @@ namespace PetSelect
         }
         void DiamondBuy(int sdkId)
         {
+            // The pet and its cost are captured now, as in CoinBuy.
+            int petI = tempSelectNum, diamondCost = upGradeDiomandCost;
             Payment.self.SetBuy(sdkId, delegate ()
             {
                 UiMgr.Self.mallCenter.commonGoods.CoinDiamondBuyBack(sdkId);
                 ChargeLog chargeLog = new ChargeLog(sdkId, 0);
                 Logment.self.setCharge(chargeLog);
-                // Uses the cost field at the moment the payment returns. GetValue or showBtn may
-                // have changed it by then.
-                ConsumeDiamondCost(upGradeDiomandCost, false);
+                tempSelectNum = petI;
+                ConsumeDiamondCost(diamondCost, false);
             });
         }
         private bool ConsumeDiamondCost(int diamondCost, bool isOneKey)
@@ -233,9 +240,10 @@ namespace PetSelect
         {
             if (!ConsumeDiamondCost(OneKeyCost, true))
             {
-                // Shortfall against the fixed OneKeyCost. The purchase callback retries once and
-                // does not loop.
+                // Shortfall against the fixed OneKeyCost. The purchase callback retries once, for
+                // the pet selected now, and does not loop.
                 int sdkId = UiMgr.Self.mallCenter.commonGoods.GetDiamondSdkId(OneKeyCost - (int)Data.self.saveDiamond);
+                int petI = tempSelectNum;
                 if (UiMgr.Self.IsSecondSure)
                 {
                     UiMgr.Self.secondSurePanel.gameObject.SetActive(true);
@@ -246,6 +254,7 @@ namespace PetSelect
                             UiMgr.Self.mallCenter.commonGoods.CoinDiamondBuyBack(sdkId);
                             ChargeLog chargeLog = new ChargeLog(sdkId, 0);
                             Logment.self.setCharge(chargeLog);
+                            tempSelectNum = petI;
                             ConsumeDiamondCost(OneKeyCost, true);
                         });
                     });
@@ -257,6 +266,7 @@ namespace PetSelect
                         UiMgr.Self.mallCenter.commonGoods.CoinDiamondBuyBack(sdkId);
                         ChargeLog chargeLog = new ChargeLog(sdkId, 0);
                         Logment.self.setCharge(chargeLog);
+                        tempSelectNum = petI;
                         ConsumeDiamondCost(OneKeyCost, true);
                     });
                 }

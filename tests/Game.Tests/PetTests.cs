@@ -116,6 +116,24 @@ public class PetTests : ScreenTest
     }
 
     [Theory]
+    [InlineData("upLevelTF", 2)]    // short of coins: the coin pack, then the upgrade
+    [InlineData("OneKeyTF", 15)]    // short of diamonds: the diamond pack, then one-key
+    public void APaidTopUpUpgradesThePetItWasForThoughThePlayerSwipedToAnother(string button, int levelAfter)
+    {
+        Saved("savePetLevels0", 1);
+        Saved("savePetFood", 5);
+        Saved("saveDiamond", 600);
+        OpenPets();
+        ShowPet(0);
+        Tap(PetPanel + "petCtlBtn/" + button);
+        BillingSDKAPI.answerPaid = true;
+        Tap("UiRoot/secondSurePanel/sure");
+        ShowPet(1);     // not owned
+        Driver.Run(1);
+        Assert.Equal((levelAfter, 0), (Level(0), Level(1)));
+    }
+
+    [Theory]
     [InlineData(900, false, 12, 15)]   // enough diamonds: 888 spent
     [InlineData(600, true, 12, 15)]    // 288 short: the 300 pack, then the retry
     [InlineData(0, true, 300, 2)]      // no pack covers 888: the biggest one, and the retry still falls short
