@@ -20,12 +20,12 @@ namespace RoleSelect
         /// </summary>
         private IEnumerator Move()
         {
-            // SetUpdate(true) makes the tween ignore time scale, so it still plays while the game
-            // is paused.
+            // SetUpdate(true) makes the tween ignore time scale, and the waits are in real time, so
+            // it still plays while the game is paused.
             WeaponImg.DOScale(Vector3.one,1f).SetUpdate(true);
-            yield return new WaitForSeconds(2.5f);
+            yield return new WaitForSecondsRealtime(2.5f);
             WeaponImg.GetComponent<DoScaleMove>().enabled = true;
-            yield return new WaitForSeconds(1f);
+            yield return new WaitForSecondsRealtime(1f);
             // The flag is saved as false so the animation is not shown again on the next load.
             Data.self.saveIsWeaponUnlock = false;
             Data.self.SetSaveData();

@@ -300,6 +300,23 @@ public class HeroTests : ScreenTest
         Restart();
         Assert.False(Data.self.saveIsWeaponUnlock);
     }
+
+    [Fact]
+    public void TheWeaponUnlockAnimationAlsoEndsOnTheHeroScreenThatTheDeadScreenOpens()
+    {
+        Saved("savePassChapterI", 1);
+        Saved("saveIsWeaponUnlock", 1);
+        Launch();
+        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
+        Tap("UiRoot/CapterPanelTF/capterTF/chapter1");
+        WaitForControl();
+        Player.self.SetReceiveAttack(100000, Vector3.zero, false, hurtEffectType.Normal, DeBuff.Null);
+        Driver.Run(1.2f);
+        Tap("UiRoot/deadTop/strong");   // the game stays paused under the hero screen
+        Driver.Run(4);
+        Assert.False(Shown(Role + "WeaponUnlock"));
+        Assert.False(Data.self.saveIsWeaponUnlock);
+    }
 }
 
 // M4, M6: the be-stronger hint and panel, the confirm and tip dialogs.
