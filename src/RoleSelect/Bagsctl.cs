@@ -34,7 +34,8 @@ public class BagsCtl : MonoBehaviour {
         }
 
         // Only the first unbought entry out of Mao, Th and Cz is shown, in that order of priority,
-        // because each one returns as soon as it is shown.
+        // because each one returns as soon as it is shown. An unassigned Th or Cz badge is passed
+        // over.
         if (!Data.self.saveYiMao&& UiMgr.Self.roleSelectPanel.gameObject.activeSelf)
         {
             num++;
@@ -43,7 +44,7 @@ public class BagsCtl : MonoBehaviour {
                 return;
         }
    
-        if (!Data.self.saveBuyThLib && UiMgr.Self.roleSelectPanel.gameObject.activeSelf)
+        if (!Data.self.saveBuyThLib && ThTF && UiMgr.Self.roleSelectPanel.gameObject.activeSelf)
         {
             num++;
             ThTF.gameObject.SetActive(true);
@@ -51,7 +52,7 @@ public class BagsCtl : MonoBehaviour {
                 return;
         }
 
-        if (!Data.self.saveBuyCzLib && UiMgr.Self.roleSelectPanel.gameObject.activeSelf)
+        if (!Data.self.saveBuyCzLib && CzTF && UiMgr.Self.roleSelectPanel.gameObject.activeSelf)
         {
             num++;
             CzTF.gameObject.SetActive(true);
