@@ -297,9 +297,9 @@ namespace RoleSelect
                     tempX = touch.position.x - LastMousePositionX;
 
 
-                    // A move of 100 pixels or more counts as one step. Because the start X resets
-                    // after every drag event, a fast long swipe still moves only one fighter per
-                    // event.
+                    // A move of 100 pixels or more counts as one step. The start X resets only
+                    // after a step, so a slow swipe builds the distance up over many drag events,
+                    // and a fast long swipe still moves only one fighter per event.
                     if (tempX >= 100)
                     {
                         selectLeft(this.gameObject, null);
@@ -309,7 +309,8 @@ namespace RoleSelect
                         selectRight(this.gameObject, null);
                     }
 
-                    LastMousePositionX = Input.GetTouch(0).position.x;
+                    if (Mathf.Abs(tempX) >= 100)
+                        LastMousePositionX = Input.GetTouch(0).position.x;
                 }
             }
             else
@@ -324,7 +325,8 @@ namespace RoleSelect
                     selectRight(this.gameObject, null);
                 }
 
-                LastMousePositionX = Input.mousePosition.x;
+                if (Mathf.Abs(tempX) >= 100)
+                    LastMousePositionX = Input.mousePosition.x;
             }
 
             Data.self.SetPlaySpeakAC(UiMgr.Self.FruitAudioClip[Data.self.curPlayerI]);

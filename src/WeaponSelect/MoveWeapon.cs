@@ -218,7 +218,7 @@ public class MoveWeapon : MonoBehaviour {
 					a=Mo.position.x-LastMousePositionX;
 					print(a);
 					// A swipe of 100 pixels or more moves one weapon. The reference point resets
-					// after every move event, so the distance must build up between moves.
+					// only after a move, so a slow swipe builds the distance up over many events.
 					if(a>=100)
 					{
 						selectLeft(this.gameObject,null,null);
@@ -227,7 +227,8 @@ public class MoveWeapon : MonoBehaviour {
 					{
 						selectRight(this.gameObject,null,null);
 					}
-					LastMousePositionX=Input.GetTouch(0).position.x;
+					if(Mathf.Abs(a)>=100)
+						LastMousePositionX=Input.GetTouch(0).position.x;
 				}
 			}
 			else
@@ -241,7 +242,8 @@ public class MoveWeapon : MonoBehaviour {
 				{
 				selectRight(this.gameObject,null,null);
 				}
-				LastMousePositionX=Input.mousePosition.x;
+				if(Mathf.Abs(a)>=100)
+					LastMousePositionX=Input.mousePosition.x;
 			}
 		}
 }

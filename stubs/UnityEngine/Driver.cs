@@ -79,8 +79,8 @@ namespace UnityEngine
             return true;
         }
 
-        // A swipe of dx pixels across the object: press, one move, release, over three frames.
-        public static bool Drag(string path, float dx)
+        // A swipe of dx pixels across the object: press, one move (or that many even moves, a slow swipe), release, a frame each.
+        public static bool Drag(string path, float dx, int moves = 1)
         {
             if (!Shown(path, out GameObject go)) return false;
             Vector2 start = ScreenPoint(go), end = start + new Vector2(dx, 0);
@@ -88,12 +88,19 @@ namespace UnityEngine
             var down = new Input.FrameInput { touch = new Touch { position = start } };
             down.pointer.Add((go, "down", data));
             down.pointer.Add((go, "beginDrag", data));
-            var move = new Input.FrameInput { touch = new Touch { position = end } };
-            move.pointer.Add((go, "drag", new PointerEventData(EventSystem.current) { position = end }));
+            var frames = new List<Input.FrameInput> { down };
+            for (int i = 1; i <= moves; i++)
+            {
+                Vector2 at = start + new Vector2(dx * i / moves, 0);
+                var move = new Input.FrameInput { touch = new Touch { position = at } };
+                move.pointer.Add((go, "drag", new PointerEventData(EventSystem.current) { position = at }));
+                frames.Add(move);
+            }
             var up = new Input.FrameInput { touch = new Touch { position = end } };
             up.pointer.Add((go, "endDrag", data));
             up.pointer.Add((go, "up", data));
-            foreach (var f in new[] { down, move, up }) { Input.queued.Enqueue(f); Frame(); }
+            frames.Add(up);
+            foreach (var f in frames) { Input.queued.Enqueue(f); Frame(); }
             return true;
         }
 

@@ -45,6 +45,17 @@ public class WeaponTests : ScreenTest
     }
 
     [Fact]
+    public void ASlowSwipeMovesToTheNextWeaponOnceItHasCoveredTheDistance()
+    {
+        Saved("saveIsTeachWeaponSelect", 1);
+        OpenWeapons();
+        ShowWeapon(1);
+        Assert.True(Driver.Drag(Weapon + "dragArea", -150, 5));    // five moves of 30 pixels
+        Driver.Run(0.5f);
+        Assert.Equal(2, (int)Data.self._savePlayers[0].weaponI);
+    }
+
+    [Fact]
     public void FirstUnlockOffersTheWeaponBagThenDiamondsBuyTheWeapon()
     {
         Saved("saveIsTeachWeaponSelect", 1);
