@@ -53,8 +53,9 @@ namespace PetSelect
         {
             for (int i = 0; i < childCount; ++i)
             {
-                // Resets every head to its layout position before raising one, so only one head is
-                // ever up.
+                // Stops a raise still running and resets every head to its layout position before
+                // raising one, so only one head is ever up.
+                HeadImg[i].GetComponent<RectTransform>().DOKill();
                 HeadImg[i].GetComponent<RectTransform>().anchoredPosition3D = InitPoss[i];
                 HeadImg[i].transform.GetChild(0).gameObject.SetActive(false);
             }

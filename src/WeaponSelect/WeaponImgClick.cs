@@ -90,8 +90,9 @@ public class WeaponImgClick : MonoBehaviour {
 			for(int i=0;i<childCount;i++)
 			{
 
-				// Returns every image to its rest position and clears its marker before one image
-				// is raised, so only one is ever highlighted.
+				// Stops a raise still running, returns every image to its rest position and clears
+				// its marker before one image is raised, so only one is ever highlighted.
+				WeaponImg[i].GetComponent<RectTransform>().DOKill();
 				WeaponImg[i].GetComponent<RectTransform>().anchoredPosition3D=InitPoss[i];
 					WeaponImg[i].transform.GetChild(0).gameObject.SetActive(false);
 			}

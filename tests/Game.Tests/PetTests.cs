@@ -46,6 +46,16 @@ public class PetTests : ScreenTest
     }
 
     [Fact]
+    public void PickingAnotherPetWhileAHeadRisesLeavesOnlyTheNewHeadRaised()
+    {
+        OpenPets();
+        Tap(PetPanel + "heads/head1");
+        TapAndWait(PetPanel + "heads/head2");
+        Assert.Equal((0f, 20f), (Driver.Find(PetPanel + "heads/head1").transform.GetChild(0).localPosition.y,
+            Driver.Find(PetPanel + "heads/head2").transform.GetChild(0).localPosition.y));
+    }
+
+    [Fact]
     public void APetIsBoughtThroughBillingAndGoesToFight()
     {
         OpenPets();
