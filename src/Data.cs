@@ -79,7 +79,7 @@ public class Data : MonoBehaviour
     [NonSerialized] public ObscuredInt savePetI;                //出战的宠物，-1 为没有
     [NonSerialized] public ObscuredInt saveUpdateVersion;
     [NonSerialized] public bool saveIsVip3;
-    [NonSerialized] public int saveGotVipAwardDay;              //领取 VIP 每日奖励的日子（DayOfYear）
+    [NonSerialized] public int saveGotVipAwardDay;              //领取 VIP 每日奖励的日子（年*1000+DayOfYear）
     [NonSerialized] public bool saveYiMao;
     [NonSerialized] public bool saveBuyThLib;
     [NonSerialized] public bool saveBuyCzLib;

@@ -324,6 +324,8 @@ public class UpPanel : MonoBehaviour
             lightSatrs[i].gameObject.SetActive(false);
         }
         showStarNum = 0;
+        showNum = 0;
+        showPlayerExceedNum = false;
         isShowAdvance = false;
         exceedPanel.gameObject.SetActive(false);
     }

@@ -141,16 +141,16 @@ namespace RoleSelect
         }
 
         /// <summary>
-        /// Daily VIP diamonds are keyed on DayOfYear. Only the same day number blocks a repeat, so
-        /// the same date one year later blocks the claim. isVipReward is saved before
-        /// showLoadReward consumes it.
+        /// Daily VIP diamonds are keyed on the year and DayOfYear (year * 1000 + day), so only the
+        /// same date of the same year blocks a repeat. isVipReward is saved before showLoadReward
+        /// consumes it.
         /// </summary>
         public void ShowVipAward()
         {
             if (Data.self.savePassChapterI >= (int)CapterLevel.First)
                 if (Data.self.saveIsVip3)
                     if (!UiMgr.Self.gamePanel.gameObject.activeSelf && Data.self.savePassChapterI != 4)
-                        if (Data.self.saveGotVipAwardDay != DateTime.Now.DayOfYear)
+                        if (Data.self.saveGotVipAwardDay != DateTime.Now.Year * 1000 + DateTime.Now.DayOfYear)
                         {
                             Data.self.isVipReward = true;
                             Data.self.SetSaveData();
@@ -477,7 +477,7 @@ namespace RoleSelect
             if (!Data.self.isVipReward)
                 return;
             Data.self.isVipReward = false;
-            Data.self.saveGotVipAwardDay = DateTime.Now.DayOfYear;
+            Data.self.saveGotVipAwardDay = DateTime.Now.Year * 1000 + DateTime.Now.DayOfYear;
             Data.self.saveDiamond += 50;
             Data.self.SetSaveData();
 

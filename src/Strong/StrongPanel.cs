@@ -114,7 +114,7 @@ namespace Strong
             curPlayerI = Data.self.curPlayerI;
             for (int i = 3; i > 0; --i)
             {
-                if (Data.self._savePlayers[curPlayerI].saveWeapons[Data.self._savePlayers[curPlayerI].weaponI].isHave)
+                if (Data.self._savePlayers[curPlayerI].saveWeapons[i].isHave)
                 {
                     return i;
                 }
