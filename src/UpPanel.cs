@@ -296,7 +296,7 @@ public class UpPanel : MonoBehaviour
     {
         for (int i = 0; i < bigPowerIma.Length; i++)
         {
-            bigPowerIma[i].DOColor(new Color(255, 255, 255, 0), 0.2f).OnComplete(() =>
+            bigPowerIma[i].DOColor(new Color(255, 255, 255, 0), 0.2f).SetUpdate(true).OnComplete(() =>
             {
                 bigPower.gameObject.SetActive(false);
             });
@@ -306,7 +306,7 @@ public class UpPanel : MonoBehaviour
         {
             for (int j = 0; j < powerNumIma[i].childCount; j++)
             {
-                powerNumIma[i].GetChild(j).GetComponent<Image>().DOColor(new Color(255, 255, 255, 0), 0.2f);
+                powerNumIma[i].GetChild(j).GetComponent<Image>().DOColor(new Color(255, 255, 255, 0), 0.2f).SetUpdate(true);
             }
         }
     }
@@ -324,6 +324,8 @@ public class UpPanel : MonoBehaviour
             lightSatrs[i].gameObject.SetActive(false);
         }
         showStarNum = 0;
+        showNum = 0;
+        showPlayerExceedNum = false;
         isShowAdvance = false;
         exceedPanel.gameObject.SetActive(false);
     }

@@ -46,6 +46,16 @@ public class PetTests : ScreenTest
     }
 
     [Fact]
+    public void PickingAnotherPetWhileAHeadRisesLeavesOnlyTheNewHeadRaised()
+    {
+        OpenPets();
+        Tap(PetPanel + "heads/head1");
+        TapAndWait(PetPanel + "heads/head2");
+        Assert.Equal((0f, 20f), (Driver.Find(PetPanel + "heads/head1").transform.GetChild(0).localPosition.y,
+            Driver.Find(PetPanel + "heads/head2").transform.GetChild(0).localPosition.y));
+    }
+
+    [Fact]
     public void APetIsBoughtThroughBillingAndGoesToFight()
     {
         OpenPets();
@@ -113,6 +123,24 @@ public class PetTests : ScreenTest
         Tap(PetPanel + "petCtlBtn/upLevelTF");
         Pay(true);
         Assert.Equal((1400, 0, 2), ((int)Data.self.saveCoin, (int)Data.self.savePetFood, Level(0)));
+    }
+
+    [Theory]
+    [InlineData("upLevelTF", 2)]    // short of coins: the coin pack, then the upgrade
+    [InlineData("OneKeyTF", 15)]    // short of diamonds: the diamond pack, then one-key
+    public void APaidTopUpUpgradesThePetItWasForThoughThePlayerSwipedToAnother(string button, int levelAfter)
+    {
+        Saved("savePetLevels0", 1);
+        Saved("savePetFood", 5);
+        Saved("saveDiamond", 600);
+        OpenPets();
+        ShowPet(0);
+        Tap(PetPanel + "petCtlBtn/" + button);
+        BillingSDKAPI.answerPaid = true;
+        Tap("UiRoot/secondSurePanel/sure");
+        ShowPet(1);     // not owned
+        Driver.Run(1);
+        Assert.Equal((levelAfter, 0), (Level(0), Level(1)));
     }
 
     [Theory]
