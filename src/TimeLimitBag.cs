@@ -40,10 +40,11 @@ public class TimeLimitBag : MonoBehaviour {
 	{
 		if((Tool.unscaledTime-LastTime)>=0.1f)
 		{
-			// Counts 10 down to 0 each 0.1 s of unscaled time, then wraps to 10. ShowTime only
-			// takes off a second when it reads 10.
-			Msecond=Msecond>=1?--Msecond:10;
-			LastTime=Tool.unscaledTime;
+			// Counts 10 down to 1 each 0.1 s of unscaled time, then wraps to 10, so ten steps make a
+			// second. ShowTime only takes off a second when it reads 10. LastTime moves on by the
+			// step itself, so a late frame doesn't put the countdown behind the clock.
+			Msecond=Msecond>=2?--Msecond:10;
+			LastTime+=0.1f;
 			ShowTime();
 		}
 	}
@@ -59,6 +60,10 @@ public class TimeLimitBag : MonoBehaviour {
 		// The hour of day chooses among the bags still unbought, so the offer changes every hour.
 		// With 3 bags, hour 14 gives index 2.
 		BagI=DateTime.Now.Hour%UnBuiedBagsNum;
+		xcTF.gameObject.SetActive(false);
+		xgTF.gameObject.SetActive(false);
+		petTF.gameObject.SetActive(false);
+		vipTF.gameObject.SetActive(false);
 		switch(bagTypes[BagI])
 		{
 		case BagType.XC:

@@ -265,6 +265,34 @@ public class BagTests : GameTest
         Assert.InRange((3600 - now.Minute * 60 - now.Second - shown) % 3600, 0, 3);   // the hour the game read may have ended since
         Driver.Run(5);
         Assert.InRange(SecondsShown(), Math.Max(shown - 5, 0), Math.Max(shown - 3, 0));   // at zero the bag hides
+        shown = SecondsShown();
+        Driver.Run(30);
+        Assert.InRange(SecondsShown(), Math.Max(shown - 31, 0), Math.Max(shown - 29, 0));   // a second a second, as the clock
+    }
+
+    [Fact]
+    public void TimeLimitBagShowsOnlyItsNewOfferAfterAnotherBagIsBought()
+    {
+        string[] bags = { "xcTF", "xgTF", "petTF", "vipTF" }, buttons = { "xcBtn", "xgBtn", "petBagBtn", "vipBtn" };
+        Saved("_savePlayers3.level", 1);
+        Saved("saveSevenLastDay", DateTime.Now.DayOfYear);
+        HeroScreen(4);   // the hero screen with no tutorial and no gift
+        int hour = DateTime.Now.AddSeconds(SecondsShown() - 1800).Hour;
+        string offered = bags[hour % 4];
+        // a bag whose purchase moves the offer among the three left off the one shown (there is none at hours 0 and 12)
+        int bought = Array.FindIndex(bags, b => b != offered && Array.FindAll(bags, x => x != b)[hour % 3] != offered);
+        string button = buttons[bought < 0 ? (hour + 1) % 4 : bought];
+        BillingSDKAPI.answerPaid = true;
+        Tap(Badges + "mallBtn");
+        Tap("UiRoot/czPanel/close");
+        Tap(Mall + button);
+        Tap("UiRoot/" + button.Replace("Btn", "Panel") + "/buy");
+        Driver.Run(3);
+        Tap(Mall + "close");
+        Driver.Key(KeyCode.Escape);
+        Driver.Run(3);
+        Tap(StartBtn);
+        Assert.Single(bags, b => Shown(TimeLimit + "/" + b));
     }
 
     static int SecondsShown()
