@@ -18,6 +18,7 @@ public class GameRewardPanel : MonoBehaviour
     public Transform XGZBTF;
 
     private Vector3 initPoint;
+    private bool isStarted;
     private Temp_reward temp_type;
     private Transform spMoveTF;
     private Action moveaction;
@@ -28,11 +29,12 @@ public class GameRewardPanel : MonoBehaviour
     };
     /// <summary>
     /// Captures the resting position once so setInit can put rewardTF back after a fly-out tween
-    /// has moved it.
+    /// has moved it; until then rewardTF has not moved and setInit leaves it where it is.
     /// </summary>
     void Start()
     {
         initPoint = new Vector3(rewardTF.transform.localPosition.x, rewardTF.transform.localPosition.y, rewardTF.transform.localPosition.z);
+        isStarted = true;
     }
     void OnEnable()
     {
@@ -64,7 +66,8 @@ public class GameRewardPanel : MonoBehaviour
 
         // Restores the start position, since the SP path moves rewardTF toward spMoveTF and would
         // otherwise reopen at the old target.
-        rewardTF.transform.localPosition = new Vector3(initPoint.x, initPoint.y, initPoint.z);
+        if (isStarted)
+            rewardTF.transform.localPosition = new Vector3(initPoint.x, initPoint.y, initPoint.z);
         // Clearing spMoveTF and moveaction here means callers must call setSpMoveTF or
         // setPlayerOverAction after the set* methods, never before.
         spMoveTF = null;

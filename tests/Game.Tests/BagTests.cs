@@ -300,6 +300,15 @@ public class BagTests : GameTest
         return int.Parse(TextOf(TimeLimit + "/Minute").TrimEnd('〞')) * 60 + int.Parse(TextOf(TimeLimit + "/Second").TrimEnd('′'));
     }
 
+    [Fact]
+    public void RewardPopUpOpensWhereItIsPlaced()
+    {
+        Saved("saveIsVip3", 1);
+        HeroScreen(1);   // the daily VIP diamonds are the panel's first showing
+        Assert.True(Shown("UiRoot/gamerewardPanel"));
+        Assert.Equal(new Vector3(0, 60, 0), Driver.Find("UiRoot/gamerewardPanel/rewardTF").transform.localPosition);
+    }
+
     [Theory]
     [InlineData(2, "香橙碎片", "UiRoot/xcPanel")]
     [InlineData(6, "葡萄碎片", "UiRoot/xgPanel")]
