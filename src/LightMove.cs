@@ -23,6 +23,12 @@ public class LightMove : MonoBehaviour
         LightTF.DOLocalPath(ThreePos, IntervalTime, PathType.Linear).SetLoops(-1, LoopType.Restart);
     }
 
+    void OnDisable()
+    {
+        // The next enable starts the path again, so this one is killed rather than left looping.
+        LightTF.DOKill();
+    }
+
     private void GetPos()
     {
         ThreePos[0] = OriPos;

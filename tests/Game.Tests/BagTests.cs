@@ -1,5 +1,6 @@
 using System;
 using com.quatanex.billingsdk.api;
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -307,6 +308,23 @@ public class BagTests : GameTest
         HeroScreen(1);   // the daily VIP diamonds are the panel's first showing
         Assert.True(Shown("UiRoot/gamerewardPanel"));
         Assert.Equal(new Vector3(0, 60, 0), Driver.Find("UiRoot/gamerewardPanel/rewardTF").transform.localPosition);
+    }
+
+    [Fact]
+    public void LightSweepRunsOnceAfterItIsShownAgain()
+    {
+        GameObject go = new GameObject("light");
+        go.SetActive(false);
+        LightMove light = go.AddComponent<LightMove>();
+        light.LightTF = new GameObject("spot").transform;
+        light.OriPos = new Vector3(100, 50, 0);
+        light.IntervalTime = 2;
+        light.ShowLight();
+        Driver.Run(1);
+        go.SetActive(false);
+        light.ShowLight();
+        Driver.Run(1);
+        Assert.Equal(1, light.LightTF.DOKill());
     }
 
     [Theory]
