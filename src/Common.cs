@@ -34,6 +34,6 @@ public static class Common {
         CryptoStream cs = new CryptoStream(ms, des.CreateDecryptor(), CryptoStreamMode.Write);
         cs.Write(inputByteArray, 0, inputByteArray.Length);
         cs.FlushFinalBlock();
-        return System.Text.Encoding.Default.GetString(ms.ToArray());
+        return System.Text.Encoding.UTF8.GetString(ms.ToArray());
     }
 }
