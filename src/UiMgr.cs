@@ -565,9 +565,9 @@ public class UiMgr : MonoBehaviour
             if (IntervalTime >= 300)
             {
                 int tempVit = (int)(IntervalTime / 300);
-                // Resetting the timestamp to now discards the leftover seconds. Example: 700 s
-                // gives 2 points, and the remaining 100 s are lost.
-                Data.self.saveStrengthAddTm = NowTime.ToString();
+                // The timestamp moves on by the points given, so the leftover seconds count
+                // towards the next one. Example: 700 s gives 2 points and keeps the last 100 s.
+                Data.self.saveStrengthAddTm = (NowTime - IntervalTime % 300).ToString();
                 Data.self.saveStrength += tempVit;
 
                 if (Data.self.saveIsVip3)

@@ -7,17 +7,20 @@ using Xunit;
 public class SystemTests : GameTest
 {
     [Theory]
-    [InlineData(10, 0, 700, 12)]   // two points; the 100 s left over are lost with the new time
+    [InlineData(10, 0, 700, 12)]   // two points; the 100 s left over count towards the next
     [InlineData(19, 0, 3000, 20)]  // capped at 20
     [InlineData(38, 1, 3000, 40)]  // a VIP is capped at 40
     public void StaminaComesBackOnePointEveryFiveMinutes(int strength, int vip, int secondsAgo, int expected)
     {
+        long saved = Now - secondsAgo;
         Saved("saveStrength", strength);
         Saved("saveIsVip3", vip);
-        Saved("saveStrengthAddTm", (Now - secondsAgo).ToString());
+        Saved("saveStrengthAddTm", saved.ToString());
         Launch(1);
         Assert.Equal(expected, Data.self.saveStrength);
-        Assert.InRange(Now - Convert.ToInt64((string)Data.self.saveStrengthAddTm), 0, 2);
+        long added = Convert.ToInt64((string)Data.self.saveStrengthAddTm);
+        Assert.Equal(0, (added - saved) % 300);   // moved on by whole points
+        Assert.InRange(Now - added, 0, 299);
         Restart(1);
         Assert.Equal(expected, Data.self.saveStrength);
     }
