@@ -26,6 +26,8 @@ public class StartBtnMove : MonoBehaviour
     void OnEnable()
     {
         intervalCreatTime = Time.time;
+        i = 0;
+        isShow = false;
         transform.DOLocalMoveX(0, 1).OnComplete(() =>
         {
             isTrans = true;

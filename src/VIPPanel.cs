@@ -84,6 +84,7 @@ public class VIPPanel : MonoBehaviour
 
             if (UiMgr.Self.roleSelectPanel.gameObject.activeSelf)
             {
+                IsVIP = false;
                 UiMgr.Self.roleSelectPanel.ShowVipAward();
             }
         }
