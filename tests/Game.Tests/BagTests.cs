@@ -1,5 +1,6 @@
 using System;
 using com.quatanex.billingsdk.api;
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -265,11 +266,65 @@ public class BagTests : GameTest
         Assert.InRange((3600 - now.Minute * 60 - now.Second - shown) % 3600, 0, 3);   // the hour the game read may have ended since
         Driver.Run(5);
         Assert.InRange(SecondsShown(), Math.Max(shown - 5, 0), Math.Max(shown - 3, 0));   // at zero the bag hides
+        shown = SecondsShown();
+        Driver.Run(30);
+        Assert.InRange(SecondsShown(), Math.Max(shown - 31, 0), Math.Max(shown - 29, 0));   // a second a second, as the clock
+    }
+
+    [Fact]
+    public void TimeLimitBagShowsOnlyItsNewOfferAfterAnotherBagIsBought()
+    {
+        string[] bags = { "xcTF", "xgTF", "petTF", "vipTF" }, buttons = { "xcBtn", "xgBtn", "petBagBtn", "vipBtn" };
+        Saved("_savePlayers3.level", 1);
+        Saved("saveSevenLastDay", DateTime.Now.DayOfYear);
+        HeroScreen(4);   // the hero screen with no tutorial and no gift
+        int hour = DateTime.Now.AddSeconds(SecondsShown() - 1800).Hour;
+        string offered = bags[hour % 4];
+        // a bag whose purchase moves the offer among the three left off the one shown (there is none at hours 0 and 12)
+        int bought = Array.FindIndex(bags, b => b != offered && Array.FindAll(bags, x => x != b)[hour % 3] != offered);
+        string button = buttons[bought < 0 ? (hour + 1) % 4 : bought];
+        BillingSDKAPI.answerPaid = true;
+        Tap(Badges + "mallBtn");
+        Tap("UiRoot/czPanel/close");
+        Tap(Mall + button);
+        Tap("UiRoot/" + button.Replace("Btn", "Panel") + "/buy");
+        Driver.Run(3);
+        Tap(Mall + "close");
+        Driver.Key(KeyCode.Escape);
+        Driver.Run(3);
+        Tap(StartBtn);
+        Assert.Single(bags, b => Shown(TimeLimit + "/" + b));
     }
 
     static int SecondsShown()
     {
         return int.Parse(TextOf(TimeLimit + "/Minute").TrimEnd('〞')) * 60 + int.Parse(TextOf(TimeLimit + "/Second").TrimEnd('′'));
+    }
+
+    [Fact]
+    public void RewardPopUpOpensWhereItIsPlaced()
+    {
+        Saved("saveIsVip3", 1);
+        HeroScreen(1);   // the daily VIP diamonds are the panel's first showing
+        Assert.True(Shown("UiRoot/gamerewardPanel"));
+        Assert.Equal(new Vector3(0, 60, 0), Driver.Find("UiRoot/gamerewardPanel/rewardTF").transform.localPosition);
+    }
+
+    [Fact]
+    public void LightSweepRunsOnceAfterItIsShownAgain()
+    {
+        GameObject go = new GameObject("light");
+        go.SetActive(false);
+        LightMove light = go.AddComponent<LightMove>();
+        light.LightTF = new GameObject("spot").transform;
+        light.OriPos = new Vector3(100, 50, 0);
+        light.IntervalTime = 2;
+        light.ShowLight();
+        Driver.Run(1);
+        go.SetActive(false);
+        light.ShowLight();
+        Driver.Run(1);
+        Assert.Equal(1, light.LightTF.DOKill());
     }
 
     [Theory]
