@@ -145,10 +145,10 @@ namespace PetSelect
                         selectRight(this.gameObject, null);
                     }
 
-                    // The reference point is reset on every drag event, so the 100-pixel threshold
-                    // applies per event rather than to the whole drag. A slow drag may never
-                    // switch pets.
-                    LastMousePositionX = Input.GetTouch(0).position.x;
+                    // The reference point is reset only after a swipe, so a slow drag builds the
+                    // 100 pixels up over many drag events.
+                    if (Mathf.Abs(sliderTemp) >= 100)
+                        LastMousePositionX = Input.GetTouch(0).position.x;
                 }
             }
             else
@@ -164,7 +164,8 @@ namespace PetSelect
                     selectRight(this.gameObject, null);
                 }
 
-                LastMousePositionX = Input.mousePosition.x;
+                if (Mathf.Abs(sliderTemp) >= 100)
+                    LastMousePositionX = Input.mousePosition.x;
             }
         }
     }

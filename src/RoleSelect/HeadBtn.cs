@@ -60,6 +60,8 @@ public class HeadBtn : MonoBehaviour {
     {
         for (int i = 0; i < childCount; i++)
         {
+            // A raise still running is stopped before the reset, so only the new portrait ends up raised.
+            HeadImg[i].GetComponent<RectTransform>().DOKill();
             HeadImg[i].GetComponent<RectTransform>().anchoredPosition3D = InitPoss[i];
             HeadImg[i].GetChild(0).gameObject.SetActive(false);
         }

@@ -62,6 +62,10 @@ public class HeroTests : ScreenTest
         Assert.Equal((0, "菠萝超星"), (Data.self.curPlayerI, TextOf(Role + "pro/Name")));
         TapAndWait(Role + "movePlayer/left");
         Assert.Equal(3, Data.self.curPlayerI);
+        Tap(Role + "heads/head1");
+        TapAndWait(Role + "heads/head2");   // picked while the first head still rises
+        Assert.Equal((0f, 20f), (Driver.Find(Role + "heads/head1").transform.GetChild(0).localPosition.y,
+            Driver.Find(Role + "heads/head2").transform.GetChild(0).localPosition.y));
     }
 
     [Fact]

@@ -39,6 +39,9 @@ public class PetTests : ScreenTest
         Assert.Equal(4, UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum);
         TapAndWait(PetPanel + "midPetCtl/left");
         Assert.Equal("菠萝战宝", TextOf(PetPanel + "petProperty/nameText"));
+        Assert.True(Driver.Drag(PetPanel + "dragArea", -150, 5));    // a slow swipe: five moves of 30 pixels
+        Driver.Run(0.5f);
+        Assert.Equal(4, UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum);
         Tap(PetPanel + "close");
         Assert.True(Shown("UiRoot/roleSelectPanel"));
         Restart();
