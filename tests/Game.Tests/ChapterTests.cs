@@ -13,14 +13,6 @@ public class ChapterTests : GameTest
     const string Chapters = "UiRoot/CapterPanelTF/capterTF/";
     const string Boss = Chapters + "bossChapter/";
 
-    // Enters a chapter from the chapter screen, as the weapon screen's next button opens it.
-    static void Enter(int chapter)
-    {
-        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
-        Tap(Chapters + "chapter" + chapter);
-        WaitForControl();
-    }
-
     static void Win()
     {
         Player.self.myTF.position = GameObject.Find("WinPoint").transform.position;

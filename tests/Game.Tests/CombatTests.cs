@@ -15,14 +15,6 @@ public class CombatTests : GameTest
     static Player Hero { get { return Player.self; } }
     static float Z { get { return Player.self.myTF.position.z; } }
 
-    // Enters a chapter from the chapter screen and runs until the player has control.
-    static void Enter(int chapter)
-    {
-        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
-        Tap(Chapters + "chapter" + chapter);
-        WaitForControl();
-    }
-
     static void RunUntil(Func<bool> done, float seconds)
     {
         for (int i = 0; i < seconds * 30 && !done(); i++) Driver.Frame();

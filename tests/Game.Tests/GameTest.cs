@@ -57,6 +57,14 @@ public abstract class GameTest : IDisposable
     protected static LogUiPos Page { get { return UiMgr.Self.UiPos[UiMgr.Self.UiPos.Count - 1]; } }
     protected static long Now { get { return DateTime.Now.Ticks / 10000000; } }
 
+    // Enters a chapter from the chapter screen, as the weapon screen's next button opens it, and runs until the player has control.
+    protected static void Enter(int chapter)
+    {
+        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
+        Tap("UiRoot/CapterPanelTF/capterTF/chapter" + chapter);
+        WaitForControl();
+    }
+
     // Runs until the hero has come on stage and the player has control.
     protected static void WaitForControl()
     {

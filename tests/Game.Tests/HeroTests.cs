@@ -311,9 +311,7 @@ public class HeroTests : ScreenTest
         Saved("savePassChapterI", 1);
         Saved("saveIsWeaponUnlock", 1);
         Launch();
-        UiMgr.Self.CapterPanelTF.capterTF.goSelectChapter();
-        Tap("UiRoot/CapterPanelTF/capterTF/chapter1");
-        WaitForControl();
+        Enter(1);
         Player.self.SetReceiveAttack(100000, Vector3.zero, false, hurtEffectType.Normal, DeBuff.Null);
         Driver.Run(1.2f);
         Tap("UiRoot/deadTop/strong");   // the game stays paused under the hero screen
