@@ -14,7 +14,7 @@ public class yunsuSpline : MonoBehaviour
 	}
 	public KeepKind keepKind = KeepKind.Spline;
 	public int splinePointCount = 0;
-	private float[] curSplinePoint;
+	private float[] segmentLengths;
 	public SplineController spline;
 	[NonSerialized]
 	public float sForSpline = 0;
@@ -31,14 +31,14 @@ public class yunsuSpline : MonoBehaviour
 		curSForSpline = 0;
 		// Entry i holds the distance from sample i-1 to sample i; entry 0 is zero and sForSpline
 		// sums them. Count 4 samples parameters 0, 0.25, 0.5, 0.75 and 1.
-		curSplinePoint = new float[splinePointCount+1];
+		segmentLengths = new float[splinePointCount+1];
 		index = 0;
 		for(int i=0;i<=splinePointCount;i++){
 			if(i!=0){
-				curSplinePoint[i]= Vector3.Distance(spline.getPoint(1.0f/splinePointCount*i),spline.getPoint(1.0f/splinePointCount*(i-1)));
-				sForSpline+=curSplinePoint[i];
+				segmentLengths[i]= Vector3.Distance(spline.getPoint(1.0f/splinePointCount*i),spline.getPoint(1.0f/splinePointCount*(i-1)));
+				sForSpline+=segmentLengths[i];
 			}else{
-				curSplinePoint[i] = 0;
+				segmentLengths[i] = 0;
 			}
 		}
 	}
@@ -48,10 +48,10 @@ public class yunsuSpline : MonoBehaviour
 	public Vector3 GetPositionKeepSpline(float curS){
 		while(index<=splinePointCount){
 			//判断长度是否大于当前计算长度
-			if(curSForSpline+curSplinePoint[index]>curS){
+			if(curSForSpline+segmentLengths[index]>curS){
 				// Entry index spans samples index-1 to index, so the parameter is
 				// (index-1+nextV)/count: count 4, index 2, nextV 0.5 gives 0.375.
-				float nextV = (curS - curSForSpline)/curSplinePoint[index];
+				float nextV = (curS - curSForSpline)/segmentLengths[index];
 				curPosition = spline.getPoint(1f/splinePointCount *(index-1 + nextV));
 				break;
 			}else{
@@ -61,10 +61,10 @@ public class yunsuSpline : MonoBehaviour
 						curPosition = spline.getPoint(spline.Duration);
 						return curPosition;
 					}
-					if(curSForSpline+curSplinePoint[index]>curS){
+					if(curSForSpline+segmentLengths[index]>curS){
 						break;
 					}
-					curSForSpline+=curSplinePoint[index];
+					curSForSpline+=segmentLengths[index];
 					index++;
 				}
 			}
@@ -77,7 +77,7 @@ public class yunsuSpline : MonoBehaviour
 	Vector3 GetPositionKeepSpeed(float curS){
 		while(index<=splinePointCount){
 			//判断长度是否大于当前计算长度
-			if(curSForSpline+curSplinePoint[index]>curS){
+			if(curSForSpline+segmentLengths[index]>curS){
 				//求余数
 				curPosition = ((spline.getPoint(1f/splinePointCount * index) - spline.getPoint(1f/splinePointCount *(index-1))).normalized 
 				               * (curS-curSForSpline) + spline.getPoint(1f/splinePointCount *(index-1)));
@@ -88,10 +88,10 @@ public class yunsuSpline : MonoBehaviour
 						curPosition = spline.getPoint(spline.Duration);
 						return curPosition;
 					}
-					if(curSForSpline+curSplinePoint[index]>curS){
+					if(curSForSpline+segmentLengths[index]>curS){
 						break;
 					}
-					curSForSpline+=curSplinePoint[index];
+					curSForSpline+=segmentLengths[index];
 					index++;
 				}
 			}
