@@ -107,18 +107,15 @@ namespace WinPanel
 			getCoinTF.gameObject.SetActive(winGetCoin > 0);
 			getDiamondTF.gameObject.SetActive(winGetDiamond > 0);
 			getPetFoodTF.gameObject.SetActive(winGetPetFood > 0);
-			Data coinData = Data.self;
-			coinData.saveCoin = (int)coinData.saveCoin + winGetCoin;
-			Data diamondData = Data.self;
-			diamondData.saveDiamond = (int)diamondData.saveDiamond + winGetDiamond;
-			Data petFoodData = Data.self;
-			petFoodData.savePetFood = (int)petFoodData.savePetFood + winGetPetFood;
+			Data.self.saveCoin += winGetCoin;
+			Data.self.saveDiamond += winGetDiamond;
+			Data.self.savePetFood += winGetPetFood;
 			Data.self.SetSaveData();
 		}
 
 		private void OnDisable()
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 			BoxAwardEffect.gameObject.SetActive(false);
 		}
 	}
