@@ -21,7 +21,7 @@ namespace WinPanel
 		{
 			for (int i = 0; i < 3; i++)
 			{
-				dropedThings[i] = base.transform.GetChild(i);
+				dropedThings[i] = transform.GetChild(i);
 				// Each row needs a Text on its second child.
 				NumText[i] = dropedThings[i].GetChild(1).GetComponent<Text>();
 			}
@@ -57,24 +57,21 @@ namespace WinPanel
 				case ChapterMgr.Chapter.ThingType.Coin:
 					if (JudgeDropThing(i))
 					{
-						Data coinData = Data.self;
-						coinData.saveCoin = (int)coinData.saveCoin + amount;
+						Data.self.saveCoin += amount;
 						dropedNum[0] += amount;
 					}
 					break;
 				case ChapterMgr.Chapter.ThingType.Diamond:
 					if (JudgeDropThing(i))
 					{
-						Data diamondData = Data.self;
-						diamondData.saveDiamond = (int)diamondData.saveDiamond + amount;
+						Data.self.saveDiamond += amount;
 						dropedNum[1] += amount;
 					}
 					break;
 				case ChapterMgr.Chapter.ThingType.PetFood:
 					if (JudgeDropThing(i))
 					{
-						Data petFoodData = Data.self;
-						petFoodData.savePetFood = (int)petFoodData.savePetFood + amount;
+						Data.self.savePetFood += amount;
 						dropedNum[2] += amount;
 					}
 					break;
@@ -104,7 +101,7 @@ namespace WinPanel
 			{
 				return true;
 			}
-			if ((float)roll <= ChapterMgr.self.mainChapters[selectLevel].winGains[i].achiveMultiple * 100f)
+			if (roll <= ChapterMgr.self.mainChapters[selectLevel].winGains[i].achiveMultiple * 100f)
 			{
 				return true;
 			}
