@@ -78,7 +78,7 @@ namespace WinPanel
 			int curChapterI = Data.self.curChapterI;
 			// This is read before savePassChapterI is raised below. Checked after that, a first
 			// clear would never count.
-			if (curChapterI > (int)Data.self.savePassChapterI)
+			if (curChapterI > Data.self.savePassChapterI)
 			{
 				IsFirstAchieve = true;
 			}
@@ -87,12 +87,12 @@ namespace WinPanel
 			// Truncation turns a small remaining fraction into 0, for example 5/1000 HP. The text
 			// then shows 1 so a winner never sees 0%.
 			int hpPercent = (int)(hpRatio * 100f);
-			if ((int)Data.self.savePassChapterI < curChapterI)
+			if (Data.self.savePassChapterI < curChapterI)
 			{
 				Data.self.saveIsShowNewChapter = true;
 				Data.self.savePassChapterI = curChapterI;
 				// Clearing chapter 1 for the first time also unlocks weapons.
-				if ((int)Data.self.savePassChapterI == 1)
+				if (Data.self.savePassChapterI == 1)
 				{
 					Data.self.saveIsWeaponUnlock = true;
 				}
@@ -117,15 +117,15 @@ namespace WinPanel
 			DataTF.gameObject.SetActive(true);
 			dropedThings.gameObject.SetActive(true);
 			goNextBtn.gameObject.SetActive(true);
-			if ((int)Data.self.savePassChapterI > 0)
+			if (Data.self.savePassChapterI > 0)
 			{
 				becomeStrong.gameObject.SetActive(true);
 			}
-			if (UiMgr.Self.isShowBtnInWin && (int)Data.self.savePassChapterI > 0)
+			if (UiMgr.Self.isShowBtnInWin && Data.self.savePassChapterI > 0)
 			{
 				bagsCtl.gameObject.SetActive(true);
 			}
-			if ((int)Data.self.savePassChapterI > 0 && UiMgr.Self.isShowBtnInWin)
+			if (Data.self.savePassChapterI > 0 && UiMgr.Self.isShowBtnInWin)
 			{
 				sg_petbagsTF.gameObject.SetActive(true);
 			}
@@ -177,7 +177,7 @@ namespace WinPanel
 				int j = i;
 				// Clones left from an earlier showing are destroyed before new ones are made, so
 				// each slot holds exactly one.
-				if ((bool)FruitClones[j])
+				if (FruitClones[j])
 				{
 					Object.Destroy(FruitClones[j].gameObject);
 				}
@@ -235,7 +235,7 @@ namespace WinPanel
 			for (int i = 0; i < InitPos.Length; i++)
 			{
 				FruitPos[i].GetComponent<RectTransform>().anchoredPosition3D = InitPos[i];
-				if ((bool)FruitClones[i])
+				if (FruitClones[i])
 				{
 					Object.Destroy(FruitClones[i].gameObject);
 				}
