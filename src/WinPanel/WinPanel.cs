@@ -174,15 +174,14 @@ namespace WinPanel
 		{
 			for (int i = 0; i < FruitPos.Length; i++)
 			{
-				int j = i;
 				// Clones left from an earlier showing are destroyed before new ones are made, so
 				// each slot holds exactly one.
-				if (FruitClones[j])
+				if (FruitClones[i])
 				{
-					Object.Destroy(FruitClones[j].gameObject);
+					Object.Destroy(FruitClones[i].gameObject);
 				}
-				FruitClones[j] = Object.Instantiate(UiMgr.Self.FruitPre[j]) as Transform;
-				FruitClones[j].SetParent(FruitPos[j], false);
+				FruitClones[i] = Object.Instantiate(UiMgr.Self.FruitPre[i]) as Transform;
+				FruitClones[i].SetParent(FruitPos[i], false);
 				UiDepth.self.SetChangeRendersDepth(GetComponent<RectTransform>(), FruitClones[i].GetComponentsInChildren<Renderer>());
 			}
 			// The side characters are turned sideways to walk in and face forward when their
@@ -265,7 +264,7 @@ namespace WinPanel
 			Data.self.objectPool.SetHideAll();
 			Data.self.uiPool.SetHideAll();
 			yield return StartCoroutine(UiMgr.Self.loadPanel.StartLoadScene("Clear"));
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 			UiMgr.Self.roleSelectPanel.gameObject.SetActive(true);
 			Data.self.SetPlayBgAC(UiMgr.Self.uiBgAudioClip);
 		}
@@ -294,7 +293,7 @@ namespace WinPanel
 			Data.self.uiPool.SetHideAll();
 			UiMgr.Self.loadPanel.gameObject.SetActive(true);
 			yield return StartCoroutine(UiMgr.Self.loadPanel.StartLoadScene("Clear"));
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 			UiMgr.Self.petSelectPanel.gameObject.SetActive(true);
 			// A negative saved pet index means none is chosen, so the first avatar is shown.
 			UiMgr.Self.petSelectPanel.midPetCtl.showAvatar(((int)Data.self.savePetI >= 0) ? ((int)Data.self.savePetI) : 0);
