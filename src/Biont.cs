@@ -39,12 +39,12 @@ public class Biont : MonoBehaviour
 
 	public void SetShadow()
 	{
-		if (!(shadowTF == null))
+		if (shadowTF != null)
 		{
 			RaycastHit hitInfo;
 			// The ray is cast down from the body centre up to 300 units, hitting only the scene
 			// layers.
-			if (Physics.Raycast(bodyCenterV3, -Vector3.up, out hitInfo, 300f, (int)Data.self.sceneLayerMask))
+			if (Physics.Raycast(bodyCenterV3, -Vector3.up, out hitInfo, 300f, Data.self.sceneLayerMask))
 			{
 				// The shadow is lifted 0.03 units so it does not clip into the ground.
 				shadowTF.position = hitInfo.point + Vector3.up * 0.03f;
