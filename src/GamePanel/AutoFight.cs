@@ -30,7 +30,7 @@ namespace GamePanel
         void OnEnable()
         {
             OldGameMode = (GameMode)(-1);
-            if ((int)Data.self.savePassChapterI >= 2)
+            if (Data.self.savePassChapterI >= 2)
             {
                 ChildrenTF.gameObject.SetActive(true);
             }
