@@ -22,7 +22,7 @@ namespace WinPanel
 			int curChapterI = Data.self.curChapterI;
 			starsNum = UiMgr.Self.gamePanel.taskShow.starNum;
 			// Only a higher count is stored, so replaying with fewer stars keeps the old best.
-			if ((int)Data.self.saveMissions[curChapterI] < starsNum)
+			if (Data.self.saveMissions[curChapterI] < starsNum)
 			{
 				Data.self.saveMissions[curChapterI] = starsNum;
 			}
