@@ -1998,14 +1998,14 @@ public class Player : Biont
             curWeaponsLevel = weaponLevel;
             curWeaponStageI = weaponStageI;
         }
-        // temp[1] needs at least two materials on each weapon-1 renderer. Renderer.materials
+        // materials[1] needs at least two materials on each weapon-1 renderer. Renderer.materials
         // returns instances, so writing the texture changes those renderers.
         if (curWeaponI == 1&&isNewSkin)
         {
             for (int i = 0; i < weapons[1].TFs.Length; i++)
             {
-                Material[] temp = weapons[1].TFs[i].GetComponent<Renderer>().materials;
-                temp[1].mainTexture=skins[1];
+                Material[] materials = weapons[1].TFs[i].GetComponent<Renderer>().materials;
+                materials[1].mainTexture=skins[1];
             }
         }
 
@@ -2127,12 +2127,12 @@ public class Player : Biont
     {
         if (id == 3)
         { return; }
-        int temp = isNewSkin ? 1 : 0;
+        int skinI = isNewSkin ? 1 : 0;
         for (int i = 0; i < bodyTFs.Length; i++)
         {
-            bodyTFs[i].GetComponent<Renderer>().material.mainTexture=skins[temp];
+            bodyTFs[i].GetComponent<Renderer>().material.mainTexture=skins[skinI];
         }
-        piFeng.GetComponent<Renderer>().material.mainTexture = piFengSkins[temp];
+        piFeng.GetComponent<Renderer>().material.mainTexture = piFengSkins[skinI];
     }
     #endregion
     #region//设置连击
@@ -2211,25 +2211,25 @@ public class Player : Biont
                 // Only enemies in the forward half-space, less than 90° from the facing, are hit.
                 if (Vector3.Angle(enemy.myTF.position - RevisedAttackPoint, myTF.forward) < 90)
                 {
-                    float tempz;
-                    Vector3 tempV3_4;
+                    float enemyOffsetZ;
+                    Vector3 hitForceV3;
                     bool isCrit;
-                    tempz = enemy.myTF.position.z - myTF.position.z;
+                    enemyOffsetZ = enemy.myTF.position.z - myTF.position.z;
                     // Knockback in z is scaled by distance: from maxForceZ at 0 to minForceZ at
                     // Distance, pointing away from the player. Lerp clamps, so more distant
                     // colliders get minForceZ.
-                    tempV3_4 = new Vector3(0, attacks[index].ForceY, Mathf.Sign(tempz) * Mathf.Lerp(attacks[index].maxForceZ, attacks[index].minForceZ, Mathf.Abs(tempz) / attacks[index].Distance));
+                    hitForceV3 = new Vector3(0, attacks[index].ForceY, Mathf.Sign(enemyOffsetZ) * Mathf.Lerp(attacks[index].maxForceZ, attacks[index].minForceZ, Mathf.Abs(enemyOffsetZ) / attacks[index].Distance));
                     if (Data.self.curGameMode == GameMode.Attack)
                     {
                         isCrit = GetIsCrit(enemy.curDebuffType == DeBuff.Arp);
                         //前端攻击对信息的随机浮动显示，如攻击内容50，防止显示的不为50
-                        enemy.SetReceiveAttack(Tool.GetAddRandom(getRealAttack((int)((curWeaponAttack + curAttackAttach) * attacks[index].attackMultiple * (isCrit ? curCritDamageMultiple : 1)))), tempV3_4, isCrit, weapons[curWeaponI].hurtType, DeBuff.Null);
+                        enemy.SetReceiveAttack(Tool.GetAddRandom(getRealAttack((int)((curWeaponAttack + curAttackAttach) * attacks[index].attackMultiple * (isCrit ? curCritDamageMultiple : 1)))), hitForceV3, isCrit, weapons[curWeaponI].hurtType, DeBuff.Null);
                     }
                     else if (!isCurRobot || (isCurRobot && isRobotUse))
                     {
                         // Outside Attack mode hits always deal 1. The robot body deals them only
                         // when isRobotUse is set.
-                        enemy.SetReceiveAttack(1, tempV3_4);
+                        enemy.SetReceiveAttack(1, hitForceV3);
                     }
                     for (int j = 0; j < attackEnemyEffectObjs.Length; j++)
                     {
