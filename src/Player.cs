@@ -1735,7 +1735,7 @@ public class Player : Biont
             {
                 if (UiMgr.Self.gamePanel.skillIsInCD[i] <= 0)
                 {
-                    UiMgr.Self.gamePanel.SetReleaseSkills(this.gameObject, null, new object[] { i });
+                    UiMgr.Self.gamePanel.SetReleaseSkills(gameObject, null, new object[] { i });
                     break;
                 }
                 if (i == UiMgr.Self.gamePanel.skillIsInCD.Count - 1)
@@ -2870,7 +2870,7 @@ public class Player : Biont
         }
         else
         {
-            Tool.SetPositionY(myTF.transform, myTF.position.y + jieTiAboveGround);
+            Tool.SetPositionY(myTF, myTF.position.y + jieTiAboveGround);
             thisRigidbody.useGravity = false;
             SetState(StateEnum.JieTi);
         }
