@@ -7,7 +7,7 @@ public class TestMove : MonoBehaviour {
 	public yunsuSpline spline;
 	public SplineController spline1;
 	public float frame;
-	float t;
+	float coinSpawnCD;
 	public float curTime;
 	public  bool isGold;
 	public GameObject goldCoin;
@@ -24,7 +24,7 @@ public class TestMove : MonoBehaviour {
 		if(Player.self == null ||  thisTF.position.z > Player.self.myTF.position.z + 50){
 			return;
 		}
-		if(t <= 0){
+		if(coinSpawnCD <= 0){
 			if(isGold){
 				Data.self.objectPool.SetSpawn(goldCoin,thisTF.position,Quaternion.identity,null,true);
 			}else{
@@ -32,10 +32,10 @@ public class TestMove : MonoBehaviour {
 			}
 			
 			// frame is in hundredths of a second: frame 20 spawns a coin every 0.2 seconds.
-			t = frame * 0.01f;
+			coinSpawnCD = frame * 0.01f;
 		}
 		else if(Vector3.Distance(thisTF.position,spline1.mTransforms[spline1.mTransforms.Length-1].position) >= 0.01f){
-			t-= Time.deltaTime;
+			coinSpawnCD-= Time.deltaTime;
 		}
 		
 		curTime+=Time.deltaTime;
