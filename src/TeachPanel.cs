@@ -227,10 +227,10 @@ public class TeachPanel : MonoBehaviour
                 // The hand flies from its start position to the first element; keeping its own z
                 // avoids depth changes, and SetUpdate(true) lets the tween run while time is
                 // paused.
-                Vector3 t = teachStage._teachMoves[i].TeachTF.position;
-                t.z = HandParentRTF.position.z;
+                Vector3 handTargetV3 = teachStage._teachMoves[i].TeachTF.position;
+                handTargetV3.z = HandParentRTF.position.z;
                 HandParentRTF.position = initHandTFV3;
-                HandParentRTF.DOMove(t, 0.3f).SetUpdate(true);
+                HandParentRTF.DOMove(handTargetV3, 0.3f).SetUpdate(true);
                 HandParentRTF.gameObject.SetActive(true);
             }
             if (teachStage._teachMoves[i].TargetTopTF == null)
