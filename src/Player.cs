@@ -603,13 +603,13 @@ public class Player : Biont
         //if y < 0.1  or y>0.9
         if (tempPos.y < 0.1f || tempPos.y > 0.9f || tempPos.x > 0.8f)
         { return; }
-        var V3 = CameraMgr.self.thisCamera.ScreenPointToRay(Input.mousePosition).direction;
-        V3.z = 0;
+        var rayDirV3 = CameraMgr.self.thisCamera.ScreenPointToRay(Input.mousePosition).direction;
+        rayDirV3.z = 0;
         tempPos = myTF.position;
-        var tempV3 = CameraMgr.self.thisTF.position;
+        var cameraV3 = CameraMgr.self.thisTF.position;
         // Places the player on the screen-height line under the pointer. Tangent of the ray angle
         // times the horizontal camera distance gives the y offset from the camera.
-        tempPos.y = tempV3.y - capsuleColliderCenterV3.y + (CameraMgr.self.thisTF.position.x - myTF.position.x) * Mathf.Sign(V3.y) * Mathf.Tan(Tool.GetAngleToRadian(Vector3.Angle(CameraMgr.self.thisTF.forward, V3)));
+        tempPos.y = cameraV3.y - capsuleColliderCenterV3.y + (CameraMgr.self.thisTF.position.x - myTF.position.x) * Mathf.Sign(rayDirV3.y) * Mathf.Tan(Tool.GetAngleToRadian(Vector3.Angle(CameraMgr.self.thisTF.forward, rayDirV3)));
         myTF.position = tempPos;
     }
 
@@ -1754,8 +1754,8 @@ public class Player : Biont
             }
             // With no enemy in reach it walks toward the nearest one in range, or stops
             // auto-attacking when there is none.
-            Vector3 V3 = autoAttackTargetBiont.myTF.position;
-            if (V3.z - myTF.position.z > 0) { SetControlMove(true, true); } else { SetControlMove(true, false); }
+            Vector3 targetV3 = autoAttackTargetBiont.myTF.position;
+            if (targetV3.z - myTF.position.z > 0) { SetControlMove(true, true); } else { SetControlMove(true, false); }
         }
         
     }
