@@ -26,9 +26,9 @@ public class AnZhi : MonoBehaviour {
 			mJavaClass = new AndroidJavaClass ("com.quatanex.anzhisdk.AnZhiSDK");
 			// The SDK init takes the current Unity activity; both Java handles are disposed after
 			// the call.
-			using (AndroidJavaClass androidJavaClass = new AndroidJavaClass ("com.unity3d.player.UnityPlayer")) {
-				using (AndroidJavaObject jo2 = androidJavaClass.GetStatic<AndroidJavaObject> ("currentActivity")) {
-					mJavaClass.CallStatic ("init", jo2);
+			using (AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer")) {
+				using (AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity")) {
+					mJavaClass.CallStatic ("init", activity);
 				}
 			}
 		}

@@ -28,10 +28,10 @@ public class BaiduInit : MonoBehaviour {
 		if (Application.platform == RuntimePlatform.Android) {
 			Debug.Log ("Baiduint Initialize");
 			mJavaClass = new AndroidJavaClass ("com.quatanex.baidusdk.api.BaiDuSDKAPI");
-			using (AndroidJavaClass androidJavaClass = new AndroidJavaClass ("com.unity3d.player.UnityPlayer")) {
-				using (AndroidJavaObject jo2 = androidJavaClass.GetStatic<AndroidJavaObject> ("currentActivity")) {
+			using (AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer")) {
+				using (AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity")) {
 					// The SDK init receives the current Unity activity plus a true flag.
-					mJavaClass.CallStatic ("init", jo2 ,true);
+					mJavaClass.CallStatic ("init", activity ,true);
 				}
 			}
 		}

@@ -26,9 +26,9 @@ public class SanLiuLing : MonoBehaviour {
 			Debug.Log ("360 Initialize");
 			mJavaClass = new AndroidJavaClass ("com.dorteza.sdk360.api.SDK360API");
 			// The activity handle is only borrowed for init and released by the using blocks.
-			using (AndroidJavaClass androidJavaClass = new AndroidJavaClass ("com.unity3d.player.UnityPlayer")) {
-				using (AndroidJavaObject jo2 = androidJavaClass.GetStatic<AndroidJavaObject> ("currentActivity")) {
-					mJavaClass.CallStatic ("init", jo2);
+			using (AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer")) {
+				using (AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity")) {
+					mJavaClass.CallStatic ("init", activity);
 				}
 			}
 		}
