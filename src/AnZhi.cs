@@ -16,7 +16,7 @@ public class AnZhi : MonoBehaviour {
 	void Awake()
 	{
 		self = this;
-		this.Initialize ();
+		Initialize ();
 	}
 
 	public void Initialize()

@@ -15,7 +15,7 @@ public class BaiduInit : MonoBehaviour {
 	void Awake()
 	{
 		self = this;
-		this.Initialize ();
+		Initialize ();
 	}
 
 	// Update is called once per frame

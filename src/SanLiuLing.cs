@@ -17,7 +17,7 @@ public class SanLiuLing : MonoBehaviour {
 	void Awake()
 	{
 		self = this;
-		this.Initialize ();
+		Initialize ();
 	}
 
 	public void Initialize()
