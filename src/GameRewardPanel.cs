@@ -145,9 +145,8 @@ public class GameRewardPanel : MonoBehaviour
 
     void SetRewardTFHide()
     {
-        // Cast to int 0 is Temp_reward.SP: only fragments fly to spMoveTF, and only when a target
-        // was given.
-        if ((int)temp_type == 0 && spMoveTF)
+        // Only fragments (Temp_reward.SP) fly to spMoveTF, and only when a target was given.
+        if (temp_type == Temp_reward.SP && spMoveTF)
         {
             rewardTF.DOScale(new Vector3(0.2f, 0.2f, 0.2f), 0.2f).SetUpdate(true);
             rewardTF.DOMove(spMoveTF.position, 0.2f).OnComplete(() =>
@@ -174,7 +173,7 @@ public class GameRewardPanel : MonoBehaviour
 
         // Fragments shrink and fly to the target in 0.2s, then close the panel and run the
         // callback.
-        if ((int)temp_type == 0 && spMoveTF)
+        if (temp_type == Temp_reward.SP && spMoveTF)
         {
             rewardTF.DOScale(new Vector3(0.2f, 0.2f, 0.2f), 0.2f);
             rewardTF.DOMove(spMoveTF.position, 0.2f).OnComplete(() =>
