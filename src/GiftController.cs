@@ -38,10 +38,10 @@ public class GiftController : MonoBehaviour
                 {
                     continue;
                 }
-                // Range with int bounds excludes the max, so nt is 1 to 99; a chance of 99 or more
+                // Range with int bounds excludes the max, so roll is 1 to 99; a chance of 99 or more
                 // always shows, 0 never does.
-                int nt = UnityEngine.Random.Range(1, 100);
-                if (nt > AldeniaManager.self.showGifts[i].three)
+                int roll = UnityEngine.Random.Range(1, 100);
+                if (roll > AldeniaManager.self.showGifts[i].three)
                 {
                     continue;
                 }
