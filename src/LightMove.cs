@@ -12,15 +12,15 @@ public class LightMove : MonoBehaviour
     /// Holds five points: the start, its mirrors across the y axis, the origin and the x axis, then
     /// the start again to close the loop.
     /// </summary>
-    private Vector3[] ThreePos = new Vector3[5];
+    private Vector3[] pathPoints = new Vector3[5];
 
     void OnEnable()
     {
         GetPos();
-        LightTF.localPosition = ThreePos[0];
+        LightTF.localPosition = pathPoints[0];
         LightTF.gameObject.SetActive(true);
         // The path loops forever; each lap takes IntervalTime seconds.
-        LightTF.DOLocalPath(ThreePos, IntervalTime, PathType.Linear).SetLoops(-1, LoopType.Restart);
+        LightTF.DOLocalPath(pathPoints, IntervalTime, PathType.Linear).SetLoops(-1, LoopType.Restart);
     }
 
     void OnDisable()
@@ -31,13 +31,13 @@ public class LightMove : MonoBehaviour
 
     private void GetPos()
     {
-        ThreePos[0] = OriPos;
-        ThreePos[1] = OriPos;
-        ThreePos[1].x = -OriPos.x;
-        ThreePos[2] = -OriPos;
-        ThreePos[3] = OriPos;
-        ThreePos[3].y = -OriPos.y;
-        ThreePos[4] = OriPos;
+        pathPoints[0] = OriPos;
+        pathPoints[1] = OriPos;
+        pathPoints[1].x = -OriPos.x;
+        pathPoints[2] = -OriPos;
+        pathPoints[3] = OriPos;
+        pathPoints[3].y = -OriPos.y;
+        pathPoints[4] = OriPos;
     }
 
     public void ShowLight()
