@@ -46,14 +46,14 @@ public class PetBagPanel : MonoBehaviour
 
 	void BuyBag(GameObject _listener, object _args, params object[] _params)
 	{
-		PageLog date = new PageLog();
+		PageLog pageLog = new PageLog();
 
-		date.type = 2;
-		date.OriPage = "宠物礼包界面";
-		date.GoalPage = "购买按钮";
-		date.remark = UiMgr.Self.uId;
+		pageLog.type = 2;
+		pageLog.OriPage = "宠物礼包界面";
+		pageLog.GoalPage = "购买按钮";
+		pageLog.remark = UiMgr.Self.uId;
 
-		Logment.self.setPageGoto(date);
+		Logment.self.setPageGoto(pageLog);
 
 		Buy();
 
@@ -149,14 +149,14 @@ public class PetBagPanel : MonoBehaviour
 	{
 		this.isPopOther = isPopOther;
 
-		PageLog date = new PageLog();
+		PageLog pageLog = new PageLog();
 
-		date.type = 2;
-		date.OriPage = UiMgr.Self.GetCurPage();
-		date.GoalPage = "宠物礼包";
-		date.remark = UiMgr.Self.uId;
+		pageLog.type = 2;
+		pageLog.OriPage = UiMgr.Self.GetCurPage();
+		pageLog.GoalPage = "宠物礼包";
+		pageLog.remark = UiMgr.Self.uId;
 
-		Logment.self.setPageGoto(date);
+		Logment.self.setPageGoto(pageLog);
 
 		gameObject.SetActive(true);
 	}

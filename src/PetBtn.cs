@@ -22,22 +22,22 @@ public class PetBtn : MonoBehaviour
 
 	void OpenPetPanel(GameObject _listener, object _args, params object[] _params)
 	{
-		PageLog date = new PageLog();
+		PageLog pageLog = new PageLog();
 
-		date.type = 2;
+		pageLog.type = 2;
 		// OriPage stays unset when neither selection panel is active.
 		if (UiMgr.Self.roleSelectPanel.gameObject.activeSelf)
 		{
-			date.OriPage = "选人界面";
+			pageLog.OriPage = "选人界面";
 		}
 		else if (UiMgr.Self.weaponSelectPanel.gameObject.activeSelf)
 		{
-			date.OriPage = "武器选择界面";
+			pageLog.OriPage = "武器选择界面";
 		}
-		date.GoalPage = "宠物选择";
-		date.remark = UiMgr.Self.uId;
+		pageLog.GoalPage = "宠物选择";
+		pageLog.remark = UiMgr.Self.uId;
 
-		Logment.self.setPageGoto(date);
+		Logment.self.setPageGoto(pageLog);
 
 		UiMgr.Self.petSelectPanel.OpenPetSelectPanel(ParentObj);
 

@@ -40,14 +40,14 @@ public class ThPanel : MonoBehaviour
 
 	void BuyBag(GameObject _listener, object _args, params object[] _params)
 	{
-		PageLog date = new PageLog();
+		PageLog pageLog = new PageLog();
 
-		date.type = 2;
-		date.OriPage = "特惠礼包界面";
-		date.GoalPage = "购买按钮";
-		date.remark = UiMgr.Self.uId;
+		pageLog.type = 2;
+		pageLog.OriPage = "特惠礼包界面";
+		pageLog.GoalPage = "购买按钮";
+		pageLog.remark = UiMgr.Self.uId;
 
-		Logment.self.setPageGoto(date);
+		Logment.self.setPageGoto(pageLog);
 
 		Buy();
 
@@ -103,13 +103,13 @@ public class ThPanel : MonoBehaviour
 	{
 		this.isPopOther = isPopOther;
 
-		PageLog date = new PageLog();
-		date.type = 2;
-		date.OriPage = UiMgr.Self.GetCurPage();
-		date.GoalPage = "特惠礼包";
-		date.remark = UiMgr.Self.uId;
+		PageLog pageLog = new PageLog();
+		pageLog.type = 2;
+		pageLog.OriPage = UiMgr.Self.GetCurPage();
+		pageLog.GoalPage = "特惠礼包";
+		pageLog.remark = UiMgr.Self.uId;
 
-		Logment.self.setPageGoto(date);
+		Logment.self.setPageGoto(pageLog);
 
 		gameObject.SetActive(true);
 	}
