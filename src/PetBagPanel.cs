@@ -99,8 +99,8 @@ public class PetBagPanel : MonoBehaviour
 			{
 				Data.self.curPetI = Data.self.savePetI;
 
-				GameObject obj = Instantiate(Data.self.pets[Data.self.curPetI].gameObject) as GameObject;
-				obj.GetComponent<Pet>().SetShowBody(true);
+				GameObject pet = Instantiate(Data.self.pets[Data.self.curPetI].gameObject) as GameObject;
+				pet.GetComponent<Pet>().SetShowBody(true);
 
 				// A revive pet adds baseNum + addNumWithLevel * level revives, e.g. base 1,
 				// per-level 0.5, level 1 gives 1 (cast truncates 1.5).
