@@ -14,7 +14,7 @@ public class StartBtnMove : MonoBehaviour
 
     private bool isTrans;
     private bool isShow;
-    private int i;
+    private int lightIndex;
     private int j;
 
     // Use this for initialization
@@ -26,7 +26,7 @@ public class StartBtnMove : MonoBehaviour
     void OnEnable()
     {
         intervalCreatTime = Time.time;
-        i = 0;
+        lightIndex = 0;
         isShow = false;
         transform.DOLocalMoveX(0, 1).OnComplete(() =>
         {
@@ -39,16 +39,16 @@ public class StartBtnMove : MonoBehaviour
     {
         if (isTrans)
         {
-            if (i < lightTrans.Length)
+            if (lightIndex < lightTrans.Length)
             {
                 if (Time.time > intervalCreatTime + intervalTime)
                 {
-                    lightTrans[i].gameObject.SetActive(true);
-                    if (i > 0)
+                    lightTrans[lightIndex].gameObject.SetActive(true);
+                    if (lightIndex > 0)
                     {
-                        lightTrans[i - 1].gameObject.SetActive(false);
+                        lightTrans[lightIndex - 1].gameObject.SetActive(false);
                     }
-                    i++;
+                    lightIndex++;
                     intervalCreatTime = Time.time;
                 }
             }
@@ -56,20 +56,20 @@ public class StartBtnMove : MonoBehaviour
             {
                 isShow = true;
                 isTrans = false;
-                i = 0;
+                lightIndex = 0;
             }
         }
 
-        if (isShow && i < lightMask.Length)
+        if (isShow && lightIndex < lightMask.Length)
         {
             if (Time.time > intervalCreatTime + intervalTime)
             {
-                lightMask[i].gameObject.SetActive(true);
-                if (i > 0)
+                lightMask[lightIndex].gameObject.SetActive(true);
+                if (lightIndex > 0)
                 {
-                    lightMask[i - 1].gameObject.SetActive(false);
+                    lightMask[lightIndex - 1].gameObject.SetActive(false);
                 }
-                i++;
+                lightIndex++;
                 intervalCreatTime = Time.time;
             }
         }
