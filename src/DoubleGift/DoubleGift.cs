@@ -12,7 +12,7 @@ namespace DoubleGift
         public GameObject freeBag0;
         public GameObject freeBag1;
         public GameObject smallBag;
-        int time;
+        int shownCount;
 
         void OnEnable()
         {
@@ -42,7 +42,7 @@ namespace DoubleGift
                 {
                     // Never shown to payers or owners of the bundle, nor once this session's show
                     // count passes field four.
-                    if (Data.self.savePayNum > 0 || Data.self.saveBuyThLib || time > AldeniaManager.self.doubleGift[i].four)
+                    if (Data.self.savePayNum > 0 || Data.self.saveBuyThLib || shownCount > AldeniaManager.self.doubleGift[i].four)
                     {
                         return false;
                     }
@@ -51,7 +51,7 @@ namespace DoubleGift
                     {
                         return false;
                     }
-                    ++time;
+                    ++shownCount;
                     gameObject.SetActive(true);
                     freeBag0.SetActive(true);
                     return true;
