@@ -127,7 +127,7 @@ public class PickUpPanel : MonoBehaviour
 
     void CloneWeaponAndShowName()
     {
-        string PriceText = string.Empty;
+        string priceText = string.Empty;
         //初始化武器
         if (WeaponClone)
         {
@@ -154,13 +154,13 @@ public class PickUpPanel : MonoBehaviour
             switch (weaponI)
             {
                 case 1:
-                    PriceText = "180钻石";
+                    priceText = "180钻石";
                     diamondnum.text = "180";
                     diamondTF.gameObject.SetActive(true);
                     break;
 
                 case 2:
-                    PriceText = "360钻石";
+                    priceText = "360钻石";
                     diamondnum.text = "360";
                     diamondTF.gameObject.SetActive(true);
                     break;
@@ -168,14 +168,14 @@ public class PickUpPanel : MonoBehaviour
                 case 3:
                     // Weapon 3 shows its real-money price from the SDK item table, for example
                     // "<size=36>30</size>元".
-                    PriceText = ReadData.self.DicData[UiMgr.Self.weaponSelectPanel.WeaponSdkId[playerI]].Price.ToString() + "元";
+                    priceText = ReadData.self.DicData[UiMgr.Self.weaponSelectPanel.WeaponSdkId[playerI]].Price.ToString() + "元";
 
                     price.text = "<size=36>" + ReadData.self.DicData[UiMgr.Self.weaponSelectPanel.WeaponSdkId[playerI]].Price.ToString() + "</size>元";
                     price.gameObject.SetActive(true);
                     break;
             }
 
-            Name.text = PriceText + "购买" + UiMgr.Self.weaponSelectPanel.weaponInfo.Names[playerI].nameStr[weaponI].ToString() + "，是否购买";
+            Name.text = priceText + "购买" + UiMgr.Self.weaponSelectPanel.weaponInfo.Names[playerI].nameStr[weaponI].ToString() + "，是否购买";
         }
     }
 
