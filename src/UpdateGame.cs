@@ -52,7 +52,7 @@ public class UpdateGame : MonoBehaviour
         yield return downloadWWW;
         if (downloadWWW.error == null)
         {
-            Data.self.saveUpdateVersion = (ObscuredInt)Data.self.willUpdateVersion;
+            Data.self.saveUpdateVersion = Data.self.willUpdateVersion;
             isDownload = IsDownload.success;
             Data.self.SetSaveData();
         }
