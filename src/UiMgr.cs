@@ -561,7 +561,7 @@ public class UiMgr : MonoBehaviour
         if ((Data.self.saveIsVip3 && Data.self.saveStrength < 40) || (!Data.self.saveIsVip3 && Data.self.saveStrength < 20))
         {
             NowTime = DateTime.Now.Ticks / 10000000;
-            IntervalTime = NowTime - (long)Convert.ToInt64((string)Data.self.saveStrengthAddTm);
+            IntervalTime = NowTime - Convert.ToInt64((string)Data.self.saveStrengthAddTm);
             if (IntervalTime >= 300)
             {
                 int tempVit = (int)(IntervalTime / 300);
