@@ -471,39 +471,39 @@ public class UiMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// i must be 0..9, and each sprite array needs ten entries indexed by digit.
+    /// digit must be 0..9, and each sprite array needs ten entries indexed by digit.
     /// </summary>
-    Sprite GetnumberSprite(NumSpriteEnum numSpriteType, int i)
+    Sprite GetnumberSprite(NumSpriteEnum numSpriteType, int digit)
     {
         switch (numSpriteType)
         {
             case NumSpriteEnum.Yellow:
                 {
-                    return YellowNumSprites[i];
+                    return YellowNumSprites[digit];
                 }
             case NumSpriteEnum.Red:
                 {
-                    return RedNumSprites[i];
+                    return RedNumSprites[digit];
                 }
             case NumSpriteEnum.White:
                 {
-                    return WhiteNumSprites[i];
+                    return WhiteNumSprites[digit];
                 }
             case NumSpriteEnum.Green:
                 {
-                    return GreenNumSprites[i];
+                    return GreenNumSprites[digit];
                 }
             case NumSpriteEnum.Yellow_2:
                 {
-                    return YellowNum2Sprites[i];
+                    return YellowNum2Sprites[digit];
                 }
             case NumSpriteEnum.Purple:
                 {
-                    return PurpleNumSprites[i];
+                    return PurpleNumSprites[digit];
                 }
             default:
                 {
-                    return YellowNumSprites[i];
+                    return YellowNumSprites[digit];
                 }
         }
     }
