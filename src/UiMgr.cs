@@ -142,7 +142,7 @@ public class UiMgr : MonoBehaviour
     public bool isRoleShowSgPanal, isShowPetBag, isShowWeaponBag, isLevelShowSgPanal, isShowSmallPriceBag, isStringentPrice;
 
     [NonSerialized]
-    public savaData[] uselessData = new savaData[4];
+    public savaData[] playerStats = new savaData[4];
     [Serializable]
     public class savaData
     {
@@ -267,18 +267,18 @@ public class UiMgr : MonoBehaviour
         DontDestroyOnLoad(gameObject);
         Self = this;
 
-        for (int i = 0; i < uselessData.Length; i++)
+        for (int i = 0; i < playerStats.Length; i++)
         {
-            uselessData[i] = new savaData();
+            playerStats[i] = new savaData();
         }
 
         // Power must be computed before playerOldPower is filled, or the snapshot would hold
         // zeros.
         setFightingPower();
-        playerOldPower = new float[uselessData.Length];
-        for (int i = 0; i < uselessData.Length; i++)
+        playerOldPower = new float[playerStats.Length];
+        for (int i = 0; i < playerStats.Length; i++)
         {
-            playerOldPower[i] = uselessData[i].FightingPower;
+            playerOldPower[i] = playerStats[i].FightingPower;
         }
 
         IsAutoFight = false;
@@ -288,26 +288,26 @@ public class UiMgr : MonoBehaviour
     /// </summary>
     public void setFightingPower()
     {
-        for (int i = 0; i < uselessData.Length; i++)
+        for (int i = 0; i < playerStats.Length; i++)
         {
             int tempLvl = Data.self._savePlayers[i].level;
             int hpItem = Data.self.players[i].maxHpAddWithLevel;
-            uselessData[i].curHp = Data.self.players[i].maxHpBase + tempLvl * hpItem;
+            playerStats[i].curHp = Data.self.players[i].maxHpBase + tempLvl * hpItem;
             float[] weaponPropertys = getWeaponProperty(i, Data.self._savePlayers[i].weaponI, Data.self._savePlayers[i].saveWeapons[Data.self._savePlayers[i].weaponI].weaponLevel, false);
             // The pet total does not depend on the hero, so every hero gets the same pet bonus.
             float[] petPropertys = getAllPetPrperty(false);
 
 
             // The pet array order is hp, attack, crit, defense, as returned by getPetProperty.
-            uselessData[i].curHp += (int)petPropertys[0];
-            uselessData[i].damage = weaponPropertys[0] + petPropertys[1];
-            uselessData[i].critical = weaponPropertys[1] + petPropertys[2];
-            uselessData[i].defense =
+            playerStats[i].curHp += (int)petPropertys[0];
+            playerStats[i].damage = weaponPropertys[0] + petPropertys[1];
+            playerStats[i].critical = weaponPropertys[1] + petPropertys[2];
+            playerStats[i].defense =
                 PlayerProperty[i].maxDefenseBase + tempLvl * PlayerProperty[i].DefenseAddWithLevel + petPropertys[3];
             // Skill hurt is stored but does not feed FightingPower.
-            uselessData[i].curSkillHurt = PlayerProperty[i].maxSkillHurtBase + tempLvl * PlayerProperty[i].SkillHurtAddWithLevel;
-            uselessData[i].arp = weaponPropertys[2];
-            uselessData[i].FightingPower = (int)((uselessData[i].curHp * 0.5f + uselessData[i].damage + uselessData[i].defense + uselessData[i].arp) * PlayerProperty[i].powerCoeffi);
+            playerStats[i].curSkillHurt = PlayerProperty[i].maxSkillHurtBase + tempLvl * PlayerProperty[i].SkillHurtAddWithLevel;
+            playerStats[i].arp = weaponPropertys[2];
+            playerStats[i].FightingPower = (int)((playerStats[i].curHp * 0.5f + playerStats[i].damage + playerStats[i].defense + playerStats[i].arp) * PlayerProperty[i].powerCoeffi);
         }
     }
 

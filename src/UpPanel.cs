@@ -79,7 +79,7 @@ public class UpPanel : MonoBehaviour
 
     void showRolePower()
     {
-        rolePower = UiMgr.Self.uselessData[Data.self.curPlayerI].FightingPower;
+        rolePower = UiMgr.Self.playerStats[Data.self.curPlayerI].FightingPower;
         int firstNum = rolePower / 1000;
         int secondNum = (rolePower % 1000) / 100;
         int thirdNum = ((rolePower % 1000) % 100) / 10;
@@ -315,9 +315,9 @@ public class UpPanel : MonoBehaviour
         successEffect.gameObject.SetActive(false);
         left.gameObject.SetActive(false);
         right.gameObject.SetActive(false);
-        for (int i = 0; i < UiMgr.Self.uselessData.Length; i++)
+        for (int i = 0; i < UiMgr.Self.playerStats.Length; i++)
         {
-            UiMgr.Self.playerOldPower[i] = UiMgr.Self.uselessData[i].FightingPower;
+            UiMgr.Self.playerOldPower[i] = UiMgr.Self.playerStats[i].FightingPower;
         }
         for (int i = 0; i < lightSatrs.Length; i++)
         {

@@ -52,7 +52,7 @@ namespace PetSelect
             level.text = tempLevel.ToString() + "/15";
 
 
-            int showPower = UiMgr.Self.uselessData[roleNum].FightingPower;
+            int showPower = UiMgr.Self.playerStats[roleNum].FightingPower;
             PowerText.text = showPower.ToString();
             //技能
             float maxSkillNum = Data.self.pets[temSelectNum].buffs[1].numBase + Data.self.pets[temSelectNum].buffs[1].numAddWithLevel * 15f + 15f;

@@ -72,7 +72,7 @@ namespace RoleSelect
             }
             // The cap shown is always 50, independent of RoleMaxlevel.
             level.text = curPlayerLevel.ToString() + "/" + 50;
-            var PowerNum = UiMgr.Self.uselessData[curPlayerI].FightingPower;
+            var PowerNum = UiMgr.Self.playerStats[curPlayerI].FightingPower;
             if (Data.self.isCurNew)
             {
                 // New form shows 10% more power, truncated: 1234 becomes 1357.

@@ -72,7 +72,7 @@ public class WeaponInfo : MonoBehaviour {
 		ShowRank(curWeaponI);
 		SetWeaponStage();
 		nameText.text=Names[curPlayerI].nameStr[curWeaponI].ToString();
-		int maxPower=UiMgr.Self.uselessData[curPlayerI].FightingPower;
+		int maxPower=UiMgr.Self.playerStats[curPlayerI].FightingPower;
 		PowerText.text=maxPower.ToString();
 		// The bar's full length is level-5 attack plus 50, so the bar never fills. With base 100
 		// and 20 per level, max = 250 and level 3 gives 160/250 = 0.64.

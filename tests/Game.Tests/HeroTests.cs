@@ -52,7 +52,7 @@ public class HeroTests : ScreenTest
         Assert.True(Driver.Drag(Role + "dragArea", -150));
         Driver.Run(0.5f);
         Assert.Equal((2, "小果战宝", "6/50", "雷霆一击"), (Data.self.curPlayerI, TextOf(Role + "pro/Name"), TextOf(Role + "pro/level"), TextOf(Role + "pro/SkillName")));
-        Assert.Equal(UiMgr.Self.uselessData[2].FightingPower.ToString(), TextOf(Role + "pro/FightPower"));
+        Assert.Equal(UiMgr.Self.playerStats[2].FightingPower.ToString(), TextOf(Role + "pro/FightPower"));
         Assert.True(Driver.Drag(Role + "dragArea", 150));
         Driver.Run(0.5f);
         Assert.Equal(1, Data.self.curPlayerI);

@@ -163,13 +163,13 @@ public class SystemTests : GameTest
     public void FightingPowerFollowsLevelWeaponAndPetsAndTheUpgradePanelRollsIt()
     {
         Launch();
-        Assert.Equal(627, UiMgr.Self.uselessData[0].FightingPower);
+        Assert.Equal(627, UiMgr.Self.playerStats[0].FightingPower);
         Data.self._savePlayers[0].level = 10;
         Data.self.savePetLevels[0] = 1;
         UiMgr.Self.setFightingPower();
         // hp (1000 + 10*50 + 120) / 2 + attack 40 + defense (50 + 10*2) + arp 10
         int power = 810 + 40 + 70 + 10;
-        Assert.Equal(power, UiMgr.Self.uselessData[0].FightingPower);
+        Assert.Equal(power, UiMgr.Self.playerStats[0].FightingPower);
 
         UiMgr.Self.upSuccessPanel.showUp(false);
         Driver.Run(2);

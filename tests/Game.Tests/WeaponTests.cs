@@ -38,7 +38,7 @@ public class WeaponTests : ScreenTest
         Driver.Drag(Weapon + "dragArea", 150);
         Driver.Run(0.5f);
         Assert.Equal(("寒冰剑", "一段"), (TextOf(Weapon + "weaponInfo/nameText"), TextOf(Weapon + "weaponInfo/StageI")));
-        Assert.Equal(UiMgr.Self.uselessData[0].FightingPower.ToString(), TextOf(Weapon + "weaponInfo/PowerText"));
+        Assert.Equal(UiMgr.Self.playerStats[0].FightingPower.ToString(), TextOf(Weapon + "weaponInfo/PowerText"));
         Restart();
         Assert.Equal(1, (int)Data.self._savePlayers[0].weaponI);
         Assert.True(Data.self.saveIsTeachWeaponSelect);
