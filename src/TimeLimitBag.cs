@@ -54,7 +54,7 @@ public class TimeLimitBag : MonoBehaviour {
 		if(UnBuiedBagsNum<=0)
 		{
 			// Nothing left to sell, so the whole bag widget hides itself.
-			this.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 			return;
 		}
 		// The hour of day chooses among the bags still unbought, so the offer changes every hour.
