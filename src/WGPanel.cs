@@ -29,7 +29,7 @@ public class WGPanel : MonoBehaviour {
 		// Registers a close action on the shared stack; OnDisable pops the last entry, so panels
 		// must close in reverse opening order.
 		UiMgr.Self.PanelAction.Add (()=> {
-			this.Back(this.gameObject, null);
+			Back(gameObject, null);
 		});
     }
     void OnDisable()

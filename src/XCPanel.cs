@@ -26,7 +26,7 @@ public class XCPanel : MonoBehaviour {
         {
             TimeScale.SetPause(true);
         }
-		UiMgr.Self.PanelAction.Add (()=>{  this.Back(this.gameObject, null); });
+		UiMgr.Self.PanelAction.Add (()=>{  Back(gameObject, null); });
 
 		if (!isPopOther) {
 			// The bag voice plays only for manual opens, not automatic popups.

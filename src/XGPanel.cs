@@ -25,7 +25,7 @@ public class XGPanel : MonoBehaviour {
         {
             TimeScale.SetPause(true);
         }
-		UiMgr.Self.PanelAction.Add (()=>{  this.Back(this.gameObject, null); });
+		UiMgr.Self.PanelAction.Add (()=>{  Back(gameObject, null); });
 
 		// The bag voice plays only for manual opens.
 		if (!isPopOther) {
