@@ -209,40 +209,40 @@ public class MoveWeapon : MonoBehaviour {
 		}
 		public void SetDrag(BaseEventData baseEventData)
 		{
-			float a=0.0f;
+			float dragX=0.0f;
 			if(Application.platform==RuntimePlatform.Android)
 			{
 				if(Input.touchCount==1)
 				{
-					Touch Mo=Input.GetTouch(0);
-					a=Mo.position.x-LastMousePositionX;
-					print(a);
+					Touch touch=Input.GetTouch(0);
+					dragX=touch.position.x-LastMousePositionX;
+					print(dragX);
 					// A swipe of 100 pixels or more moves one weapon. The reference point resets
 					// only after a move, so a slow swipe builds the distance up over many events.
-					if(a>=100)
+					if(dragX>=100)
 					{
 						selectLeft(this.gameObject,null,null);
 					}
-					else if(a<=-100)
+					else if(dragX<=-100)
 					{
 						selectRight(this.gameObject,null,null);
 					}
-					if(Mathf.Abs(a)>=100)
+					if(Mathf.Abs(dragX)>=100)
 						LastMousePositionX=Input.GetTouch(0).position.x;
 				}
 			}
 			else
 			{
-				a=Input.mousePosition.x-LastMousePositionX;
-				if(a>=100)
+				dragX=Input.mousePosition.x-LastMousePositionX;
+				if(dragX>=100)
 				{
 				selectLeft(this.gameObject,null,null);
 				}
-				else if(a<=-100)
+				else if(dragX<=-100)
 				{
 				selectRight(this.gameObject,null,null);
 				}
-				if(Mathf.Abs(a)>=100)
+				if(Mathf.Abs(dragX)>=100)
 					LastMousePositionX=Input.mousePosition.x;
 			}
 		}
