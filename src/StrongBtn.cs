@@ -58,14 +58,14 @@ public class StrongBtn : MonoBehaviour
 
         void OpenStrongPanel(GameObject _listener, object _args, params object[] _params)
 	{
-		PageLog date = new PageLog();
+		PageLog pageLog = new PageLog();
 
-		date.type = 2;
-		date.OriPage = "选关界面";
-		date.GoalPage = "变强界面";
-		date.remark = UiMgr.Self.uId;
+		pageLog.type = 2;
+		pageLog.OriPage = "选关界面";
+		pageLog.GoalPage = "变强界面";
+		pageLog.remark = UiMgr.Self.uId;
 
-		Logment.self.setPageGoto(date);
+		Logment.self.setPageGoto(pageLog);
 
 		UiMgr.Self.strongPanel.gameObject.SetActive(true);
 	}
