@@ -144,13 +144,13 @@ namespace PetSelect
             {
                 // The level is raised before logging, so the log records the new level.
                 Data.self.savePetLevels[tempSelectNum]++;
-                int capterLevel = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
+                int itemId = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
                 int consumeType = 2;
                 int consumeCost = upCostCoin; ;
                 int consumeLocation = 4;
                 int issus = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
                 int issusLevel = (int)Data.self.savePetLevels[tempSelectNum];
-                ConsumeLog consumeLog = new ConsumeLog(capterLevel, consumeType, consumeCost, consumeLocation, issus, issusLevel);
+                ConsumeLog consumeLog = new ConsumeLog(itemId, consumeType, consumeCost, consumeLocation, issus, issusLevel);
                 Logment.self.setConsumeLog(consumeLog);
                 Data.self.SetSaveData();
                 showSuccess(false);
@@ -198,13 +198,13 @@ namespace PetSelect
                 if (!isOneKey)
                 {
                     Data.self.savePetLevels[tempSelectNum]++;
-                    int capterLevel = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
+                    int itemId = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
                     int consumeType = 1;
                     int consumeCost = diamondCost;
                     int consumeLocation = 4;
                     int issus = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
                     int issusLevel = (int)Data.self.savePetLevels[tempSelectNum];
-                    ConsumeLog consumeLog = new ConsumeLog(capterLevel, consumeType, consumeCost, consumeLocation, issus, issusLevel);
+                    ConsumeLog consumeLog = new ConsumeLog(itemId, consumeType, consumeCost, consumeLocation, issus, issusLevel);
                     Logment.self.setConsumeLog(consumeLog);
                 }
                 else

@@ -88,13 +88,13 @@ namespace PetSelect
                 // Unlike PetCtlBtn, this saves before logging, and the log records the new level.
                 Data.self.savePetLevels[tempSelectNum]++;
                 Data.self.SetSaveData();
-                int capterLevel = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
+                int itemId = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
                 int consumeType = 1;
                 int consumeCost = upGradeDiomandCost;
                 int consumeLocation = 4;
                 int issus = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
                 int issusLevel = (int)Data.self.savePetLevels[tempSelectNum];
-                ConsumeLog consumeLog = new ConsumeLog(capterLevel, consumeType, consumeCost, consumeLocation, issus, issusLevel);
+                ConsumeLog consumeLog = new ConsumeLog(itemId, consumeType, consumeCost, consumeLocation, issus, issusLevel);
                 Logment.self.setConsumeLog(consumeLog);
                 // Closed before showSuccess so that the success panel appears over the pet screen
                 // rather than this dialog.
