@@ -329,11 +329,11 @@ namespace RoleSelect
 
                 int itemId = UiMgr.Self.roleSelectPanel.skinItemId[curPlayerI];
                 int consumeWay = 1;
-                int num = costDiamond;
+                int consumeNum = costDiamond;
                 int operateType = 1;
                 int operateId = UiMgr.Self.roleSelectPanel.skinItemId[curPlayerI];
                 int operateNum = 1;
-                ConsumeLog cl = new ConsumeLog(itemId, consumeWay, num, operateType, operateId, operateNum);
+                ConsumeLog cl = new ConsumeLog(itemId, consumeWay, consumeNum, operateType, operateId, operateNum);
                 Logment.self.setConsumeLog(cl);
 
                 return true;
@@ -469,11 +469,11 @@ namespace RoleSelect
 
                 int itemId = UiMgr.Self.roleSelectPanel.PlayerItemId[curPlayerI];
                 int consumeWay = 2;
-                int num = upCostCoin;
+                int consumeNum = upCostCoin;
                 int operateType = 4;
                 int operateId = UiMgr.Self.roleSelectPanel.PlayerItemId[curPlayerI];
                 int operateNum = Data.self._savePlayers[Data.self.curPlayerI].level;
-                ConsumeLog cl = new ConsumeLog(itemId, consumeWay, num, operateType, operateId, operateNum);
+                ConsumeLog cl = new ConsumeLog(itemId, consumeWay, consumeNum, operateType, operateId, operateNum);
                 Logment.self.setConsumeLog(cl);
 
                 // Every fifth level is shown as an advance, e.g. reaching level 10 shows the
@@ -493,11 +493,11 @@ namespace RoleSelect
 
                 int itemId = UiMgr.Self.roleSelectPanel.PlayerItemId[curPlayerI];
                 int consumeWay = 1;
-                int num = upCostDiamond;
+                int consumeNum = upCostDiamond;
                 int operateType = 4;
                 int operateId = UiMgr.Self.roleSelectPanel.PlayerItemId[curPlayerI];
                 int operateNum = Data.self._savePlayers[curPlayerI].level;
-                ConsumeLog cl = new ConsumeLog(itemId, consumeWay, num, operateType, operateId, operateNum);
+                ConsumeLog cl = new ConsumeLog(itemId, consumeWay, consumeNum, operateType, operateId, operateNum);
                 Logment.self.setConsumeLog(cl);
 
                 showAdvanceSuccess(Data.self._savePlayers[Data.self.curPlayerI].level % 5 != 0 ? false : true);
