@@ -63,9 +63,9 @@ public class UpPanel : MonoBehaviour
         showBigPower();
     }
 
-    public void showUp(bool b)
+    public void showUp(bool isAdvance)
     {
-        isShowAdvance = b;
+        isShowAdvance = isAdvance;
         if (isShowAdvance == false)
         {
             upIma.gameObject.SetActive(true);
@@ -115,10 +115,10 @@ public class UpPanel : MonoBehaviour
         {
             canShowExceed = true;
             exceedNumber.Clear();
-            int num1 = tempExceed / 10;
-            int num2 = tempExceed % 10;
-            exceedNumber.Add(num1);
-            exceedNumber.Add(num2);
+            int tens = tempExceed / 10;
+            int ones = tempExceed % 10;
+            exceedNumber.Add(tens);
+            exceedNumber.Add(ones);
         }
         else
         {
@@ -264,10 +264,10 @@ public class UpPanel : MonoBehaviour
         }
     }
 
-    IEnumerator ClosePanel(float t)
+    IEnumerator ClosePanel(float delay)
     {
-        float tempTime1 = Tool.unscaledTime + t;
-        while (Tool.unscaledTime < tempTime1)
+        float endTime = Tool.unscaledTime + delay;
+        while (Tool.unscaledTime < endTime)
         {
             yield return null;
         }
