@@ -21,7 +21,7 @@ public class BagsCtl : MonoBehaviour {
 
     public void SetBagShow()
     {
-        int num = 0;
+        int shownNum = 0;
         HideAll();
         // The superbig and weapon bundles are independent of the chain below and can both show.
         if (!Data.self.saveSuperbigBag && UiMgr.Self.roleSelectPanel.gameObject.activeSelf)
@@ -38,25 +38,25 @@ public class BagsCtl : MonoBehaviour {
         // over.
         if (!Data.self.saveYiMao&& UiMgr.Self.roleSelectPanel.gameObject.activeSelf)
         {
-            num++;
+            shownNum++;
             MaoTF.gameObject.SetActive(true);
-            if (num >= 1)
+            if (shownNum >= 1)
                 return;
         }
    
         if (!Data.self.saveBuyThLib && ThTF && UiMgr.Self.roleSelectPanel.gameObject.activeSelf)
         {
-            num++;
+            shownNum++;
             ThTF.gameObject.SetActive(true);
-            if (num >= 1)
+            if (shownNum >= 1)
                 return;
         }
 
         if (!Data.self.saveBuyCzLib && CzTF && UiMgr.Self.roleSelectPanel.gameObject.activeSelf)
         {
-            num++;
+            shownNum++;
             CzTF.gameObject.SetActive(true);
-            if (num >= 1)
+            if (shownNum >= 1)
                 return;
         }
     }
