@@ -110,14 +110,14 @@ public class WeaponSelectPanel : MonoBehaviour {
 				// Weapons below 3, and player 3's weapon 3, cost diamonds from weaponPrices, whose
 				// indices start at weapon 1. Other weapons are paid with money at the price in
 				// ReadData.
-				bool isUnlockHashCond=curWeaponI<3;
+				bool isDiamondPrice=curWeaponI<3;
 				if(curPlayerI==3&&curWeaponI==3)
 				{
-					isUnlockHashCond=true;
+					isDiamondPrice=true;
 				}
-				int Price=!isUnlockHashCond?(int)ReadData.self.DicData[UiMgr.Self.weaponSelectPanel.WeaponSdkId[curPlayerI]].Price:UiMgr.Self.weaponSelectPanel.weaponPrices[curPlayerI].Price[curWeaponI-1];
-				string mainTitle="当前武器未购买，是否花费"+Price+(!isUnlockHashCond?"元":"钻石")+"购买？";
-				string sureTitle=!isUnlockHashCond?"<size=33>"+Price+"</size>元购买":"购买";
+				int Price=!isDiamondPrice?(int)ReadData.self.DicData[UiMgr.Self.weaponSelectPanel.WeaponSdkId[curPlayerI]].Price:UiMgr.Self.weaponSelectPanel.weaponPrices[curPlayerI].Price[curWeaponI-1];
+				string mainTitle="当前武器未购买，是否花费"+Price+(!isDiamondPrice?"元":"钻石")+"购买？";
+				string sureTitle=!isDiamondPrice?"<size=33>"+Price+"</size>元购买":"购买";
 				UiMgr.Self.tipMessage.showTips(mainTitle,sureTitle,()=>{//确定
 
 						btnCtl.UnlockWeapon(this.gameObject,null);
