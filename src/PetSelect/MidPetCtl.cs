@@ -44,7 +44,7 @@ namespace PetSelect
             if (!UiMgr.Self.IsCanPopUp)
                 tempSelectNum =(int)Data.self.savePetI >= 0 ? (int)Data.self.savePetI : 0;
             else
-                tempSelectNum = UnityEngine.Random.Range(0, 4); ;
+                tempSelectNum = UnityEngine.Random.Range(0, 4);
 
             if (IsDoEnable)
             {
