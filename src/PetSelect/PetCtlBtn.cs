@@ -146,7 +146,7 @@ namespace PetSelect
                 Data.self.savePetLevels[tempSelectNum]++;
                 int itemId = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
                 int consumeType = 2;
-                int consumeCost = upCostCoin; ;
+                int consumeCost = upCostCoin;
                 int consumeLocation = 4;
                 int issus = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
                 int issusLevel = (int)Data.self.savePetLevels[tempSelectNum];
