@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 namespace PetSelect
 {
@@ -73,8 +72,8 @@ namespace PetSelect
                 // Food and diamond costs grow geometrically from level 1, e.g. base 10 with
                 // costCliff 1.5 at level 3 gives (int)22.5, which is 22. The cast truncates toward
                 // zero.
-                upCostPetFood = (int)((float)cost.petFoodBase * Mathf.Pow(cost.costCliff, petLevel - 1));
-                upGradeDiomandCost = (int)((float)cost.diamondBase * Mathf.Pow(cost.costCliff, petLevel - 1));
+                upCostPetFood = (int)(cost.petFoodBase * Mathf.Pow(cost.costCliff, petLevel - 1));
+                upGradeDiomandCost = (int)(cost.diamondBase * Mathf.Pow(cost.costCliff, petLevel - 1));
             }
             else
             {
@@ -211,7 +210,7 @@ namespace PetSelect
                 {
                     // A one-tap upgrade sets the level straight to maxLevel instead of adding one,
                     // and logs in its own format.
-                    Data.self.savePetLevels[tempSelectNum] = (ObscuredInt)UiMgr.Self.upPetCost[tempSelectNum].maxLevel;
+                    Data.self.savePetLevels[tempSelectNum] = UiMgr.Self.upPetCost[tempSelectNum].maxLevel;
                     ConsumeLog consumeLog = new ConsumeLog();
                     consumeLog.itemID = 48;
                     // -9999 marks a log made while the game panel is not active.
