@@ -37,9 +37,9 @@ namespace PetSelect
             CoinCost.text = upCostCoin.ToString();
             // Level 1 gives costCliff to the power 0, so the cost equals the base; each later
             // level multiplies it by costCliff.
-            upCostPetFood = (int)((float)cost.petFoodBase * Mathf.Pow(cost.costCliff, petLevel - 1));
+            upCostPetFood = (int)(cost.petFoodBase * Mathf.Pow(cost.costCliff, petLevel - 1));
             FoodCost.text = upCostPetFood.ToString();
-            upGradeDiomandCost = (int)((float)cost.diamondBase * Mathf.Pow(cost.costCliff, petLevel - 1));
+            upGradeDiomandCost = (int)(cost.diamondBase * Mathf.Pow(cost.costCliff, petLevel - 1));
             DiamondCost.text = upGradeDiomandCost.ToString();
         }
         void GoCapter(GameObject _listener, object _args, params object[] _params)
