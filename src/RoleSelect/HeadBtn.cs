@@ -73,7 +73,7 @@ public class HeadBtn : MonoBehaviour {
         InitAllHeadImg();
         // Runs on unscaled time so it still animates while the game is paused. curPlayerI must be
         // lower than the number of children.
-        HeadImg[curPlayerI].GetComponent<RectTransform>().DOLocalMoveY((float)TopPosY, moveTime, false).SetUpdate(true);
+        HeadImg[curPlayerI].GetComponent<RectTransform>().DOLocalMoveY(TopPosY, moveTime, false).SetUpdate(true);
         HeadImg[curPlayerI].GetChild(0).gameObject.SetActive(true);
     }
 }
