@@ -104,7 +104,7 @@ namespace RoleSelect
             RoleMaxlevel = UiMgr.Self.PlayerProperty[curPlayerI].RoleMaxlevel;
             // True when the current level has reached the switch level, so this level is paid in
             // diamonds.
-            isUpTransformLevel = curPlayerLevel < upGradeNeed[curPlayerI].CoinBecomeDiamondLevel ? false : true;
+            isUpTransformLevel = curPlayerLevel >= upGradeNeed[curPlayerI].CoinBecomeDiamondLevel;
             isCurNew = Data.self.isCurNew;
             isBuySkin = Data.self._savePlayers[curPlayerI].isBuySkin;
         }
@@ -478,7 +478,7 @@ namespace RoleSelect
 
                 // Every fifth level is shown as an advance, e.g. reaching level 10 shows the
                 // advance panel, level 11 does not.
-                showAdvanceSuccess(Data.self._savePlayers[Data.self.curPlayerI].level % 5 != 0 ? false : true);
+                showAdvanceSuccess(Data.self._savePlayers[Data.self.curPlayerI].level % 5 == 0);
                 return true;
             }
             return false;
@@ -500,7 +500,7 @@ namespace RoleSelect
                 ConsumeLog cl = new ConsumeLog(itemId, consumeWay, consumeNum, operateType, operateId, operateNum);
                 Logment.self.setConsumeLog(cl);
 
-                showAdvanceSuccess(Data.self._savePlayers[Data.self.curPlayerI].level % 5 != 0 ? false : true);
+                showAdvanceSuccess(Data.self._savePlayers[Data.self.curPlayerI].level % 5 == 0);
                 return true;
             }
             return false;
