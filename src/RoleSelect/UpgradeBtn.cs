@@ -130,7 +130,7 @@ namespace RoleSelect
                 // Only characters 1 and 2 have gift-pack ids, and bagsSdkID is indexed from
                 // character 1, hence the minus one; character 3 always shows its plain purchase
                 // price.
-                if(curPlayerI!=3)
+                if(curPlayerI!=(int)MechaID.Mars)
                 {
                     if (UiMgr.Self.IsCanBuyPlayerGift)
                     {
@@ -203,7 +203,7 @@ namespace RoleSelect
             GetValue();
             // For characters 1 and 2, while the gift offer is open the purchase goes through the
             // gift panel instead of a direct payment.
-            if (curPlayerI == 1)
+            if (curPlayerI == (int)MechaID.XiaoCheng)
             {
                 if (!UiMgr.Self.IsCanBuyPlayerGift)
                 {
@@ -212,7 +212,7 @@ namespace RoleSelect
                 else
                     UiMgr.Self.xcPanel.OpenPanel(false);
             }
-            else if (curPlayerI == 2)
+            else if (curPlayerI == (int)MechaID.XiaoGuo)
             {
                 if (!UiMgr.Self.IsCanBuyPlayerGift)
                 {
@@ -240,30 +240,30 @@ namespace RoleSelect
         }
         private void DataProcess(int playerI)
         {
-            if (playerI == 1)
+            if (playerI == (int)MechaID.XiaoCheng)
             {
                 // Only raises a locked character to level 1, so a repeat purchase never resets an
                 // existing level.
-                if (Data.self._savePlayers[1].level <= 0)
-                    Data.self._savePlayers[1].level = 1;
+                if (Data.self._savePlayers[(int)MechaID.XiaoCheng].level <= 0)
+                    Data.self._savePlayers[(int)MechaID.XiaoCheng].level = 1;
                 Data.self.addSP(Data.Temp_SP.XC);
                 Data.self.addSP(Data.Temp_SP.CM);
-                UiMgr.Self.PlayBuyAudio(1);
+                UiMgr.Self.PlayBuyAudio((int)MechaID.XiaoCheng);
             }
-            else if (playerI == 2)
+            else if (playerI == (int)MechaID.XiaoGuo)
             {
-                if (Data.self._savePlayers[2].level <= 0)
-                    Data.self._savePlayers[2].level = 1;
+                if (Data.self._savePlayers[(int)MechaID.XiaoGuo].level <= 0)
+                    Data.self._savePlayers[(int)MechaID.XiaoGuo].level = 1;
                 Data.self.addSP(Data.Temp_SP.XG);
                 Data.self.addSP(Data.Temp_SP.PT);
-                UiMgr.Self.PlayBuyAudio(2);
+                UiMgr.Self.PlayBuyAudio((int)MechaID.XiaoGuo);
             }
             else
             {
-                if (Data.self._savePlayers[3].level <= 0)
-                    Data.self._savePlayers[3].level = 1;
+                if (Data.self._savePlayers[(int)MechaID.Mars].level <= 0)
+                    Data.self._savePlayers[(int)MechaID.Mars].level = 1;
                 // Character 3's purchase also grants weapon slot 1.
-                Data.self._savePlayers[3].saveWeapons[1].isHave = true;
+                Data.self._savePlayers[(int)MechaID.Mars].saveWeapons[1].isHave = true;
                 if (UiMgr.Self.CapterPanelTF.gameObject.activeSelf)
                     UiMgr.Self.CapterPanelTF.gbzsBtn.showGB();
                 if (UiMgr.Self.roleSelectPanel.gameObject.activeSelf)
