@@ -155,25 +155,25 @@ namespace RoleSelect
 
             ShowRole(i);
         }
-        public void ShowRole(int num)
+        public void ShowRole(int playerI)
         {
-            ShowRole(num, true);
+            ShowRole(playerI, true);
         }
         /// <summary>
         /// The skin roll runs only when the fighter changes. Re-showing the same index keeps the
         /// current isCurNew, which ChangeSkin relies on.
         /// </summary>
-        public void ShowRole(int num, bool isPlayAudio)
+        public void ShowRole(int playerI, bool isPlayAudio)
         {
             IsCanShowEffect = true;
-            if (curPlayerI != num)
+            if (curPlayerI != playerI)
             {
-                curPlayerI = num;
+                curPlayerI = playerI;
                 Data.self.isCurNew = JudgeSkin();
             }
             else
             {
-                curPlayerI = num;
+                curPlayerI = playerI;
             }
 
             if (UiMgr.Self.gamePanel.gameObject.activeSelf)
