@@ -85,10 +85,10 @@ namespace PetSelect
             }
             showAvatar(tempSelectNum);
         }
-        public void showAvatar(int num)
+        public void showAvatar(int petI)
         {
             // Stored before anything else so every refresh triggered below reads the new index.
-            tempSelectNum = num;
+            tempSelectNum = petI;
             hidePetAvatar();
             petAvatar[tempSelectNum].gameObject.SetActive(true);
             UiMgr.Self.petSelectPanel.petProperty.backForthMove.Move();
@@ -98,7 +98,7 @@ namespace PetSelect
             petFather.DOLocalMoveX((showMove * tempSelectNum), moveTm).SetUpdate(true);
             UiMgr.Self.setFightingPower();
             // petAudioClip must have one entry per pet, in the same order as petAvatar.
-            Data.self.SetPlaySpeakAC(UiMgr.Self.petAudioClip[num]);
+            Data.self.SetPlaySpeakAC(UiMgr.Self.petAudioClip[petI]);
         }
         void hidePetAvatar()
         {
