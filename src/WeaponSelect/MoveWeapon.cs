@@ -150,9 +150,9 @@ public class MoveWeapon : MonoBehaviour {
 		/// Single entry point for changing weapon: updates visibility, effects and position, then
 		/// persists the choice and refreshes fighting power.
 		/// </summary>
-		public   void ShowWeapon(int num)
+		public   void ShowWeapon(int weaponI)
 		{
-			curWeaponI=num;
+			curWeaponI=weaponI;
 			hideWeapon();
 			WeaponTFs[curWeaponI].gameObject.SetActive(true);
 			UiMgr.Self.weaponSelectPanel.weaponInfo.backForthMove.Move();
