@@ -32,14 +32,14 @@ public class WeaponImgClick : MonoBehaviour {
 
 				WeaponBtns[i]=transform.GetChild(i).GetComponent<Button>();
 				InitPoss[i]=WeaponImg[i].GetComponent<RectTransform>().anchoredPosition3D;
-				int j=i;
+				int weaponI=i;
 				// Player 3 has two thumbnails that map to weapons 1 and 3, the only indices it
 				// uses.
 				if(Data.self.curPlayerI==3)
 				{
-					j=i==0?1:3;
+					weaponI=i==0?1:3;
 				}
-				EventTriggerListener.Get(WeaponBtns[i].gameObject).SetEventHandle(EnumTouchEventType.OnClick,SelectWeapon,j);
+				EventTriggerListener.Get(WeaponBtns[i].gameObject).SetEventHandle(EnumTouchEventType.OnClick,SelectWeapon,weaponI);
 			}
 		}
 		void OnEnable()
@@ -80,8 +80,8 @@ public class WeaponImgClick : MonoBehaviour {
 		}
 		void SelectWeapon(GameObject _listener, object _args, params object[] _params)
 		{
-			int num=(int)_params[0];
-			UiMgr.Self.weaponSelectPanel.moveWeapon.ShowWeapon(num);
+			int weaponI=(int)_params[0];
+			UiMgr.Self.weaponSelectPanel.moveWeapon.ShowWeapon(weaponI);
 			UiMgr.Self.teachPanel.SetCheckAndNextTeach(TeachPanel.TeachEnum.WeaponFreeAdvance);
 		}
 
@@ -111,9 +111,9 @@ public class WeaponImgClick : MonoBehaviour {
 			{
 				// Maps player 3's weapon index to its two thumbnails: below 3 uses the first,
 				// otherwise the second.
-				int num=curWeaponI<3?0:1;
-				WeaponImg[num].GetComponent<RectTransform>().DOLocalMoveY(TopPosY,moveTime).SetUpdate(true);
-				WeaponImg[num].transform.GetChild(0).gameObject.SetActive(true);
+				int imgI=curWeaponI<3?0:1;
+				WeaponImg[imgI].GetComponent<RectTransform>().DOLocalMoveY(TopPosY,moveTime).SetUpdate(true);
+				WeaponImg[imgI].transform.GetChild(0).gameObject.SetActive(true);
 			}
 		}
 }
