@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 namespace PetSelect
 {
@@ -73,8 +72,8 @@ namespace PetSelect
                 // Food and diamond costs grow geometrically from level 1, e.g. base 10 with
                 // costCliff 1.5 at level 3 gives (int)22.5, which is 22. The cast truncates toward
                 // zero.
-                upCostPetFood = (int)((float)cost.petFoodBase * Mathf.Pow(cost.costCliff, petLevel - 1));
-                upGradeDiomandCost = (int)((float)cost.diamondBase * Mathf.Pow(cost.costCliff, petLevel - 1));
+                upCostPetFood = (int)(cost.petFoodBase * Mathf.Pow(cost.costCliff, petLevel - 1));
+                upGradeDiomandCost = (int)(cost.diamondBase * Mathf.Pow(cost.costCliff, petLevel - 1));
             }
             else
             {
@@ -144,13 +143,13 @@ namespace PetSelect
             {
                 // The level is raised before logging, so the log records the new level.
                 Data.self.savePetLevels[tempSelectNum]++;
-                int capterLevel = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
+                int itemId = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
                 int consumeType = 2;
-                int consumeCost = upCostCoin; ;
+                int consumeCost = upCostCoin;
                 int consumeLocation = 4;
                 int issus = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
                 int issusLevel = (int)Data.self.savePetLevels[tempSelectNum];
-                ConsumeLog consumeLog = new ConsumeLog(capterLevel, consumeType, consumeCost, consumeLocation, issus, issusLevel);
+                ConsumeLog consumeLog = new ConsumeLog(itemId, consumeType, consumeCost, consumeLocation, issus, issusLevel);
                 Logment.self.setConsumeLog(consumeLog);
                 Data.self.SetSaveData();
                 showSuccess(false);
@@ -198,20 +197,20 @@ namespace PetSelect
                 if (!isOneKey)
                 {
                     Data.self.savePetLevels[tempSelectNum]++;
-                    int capterLevel = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
+                    int itemId = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
                     int consumeType = 1;
                     int consumeCost = diamondCost;
                     int consumeLocation = 4;
                     int issus = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
                     int issusLevel = (int)Data.self.savePetLevels[tempSelectNum];
-                    ConsumeLog consumeLog = new ConsumeLog(capterLevel, consumeType, consumeCost, consumeLocation, issus, issusLevel);
+                    ConsumeLog consumeLog = new ConsumeLog(itemId, consumeType, consumeCost, consumeLocation, issus, issusLevel);
                     Logment.self.setConsumeLog(consumeLog);
                 }
                 else
                 {
                     // A one-tap upgrade sets the level straight to maxLevel instead of adding one,
                     // and logs in its own format.
-                    Data.self.savePetLevels[tempSelectNum] = (ObscuredInt)UiMgr.Self.upPetCost[tempSelectNum].maxLevel;
+                    Data.self.savePetLevels[tempSelectNum] = UiMgr.Self.upPetCost[tempSelectNum].maxLevel;
                     ConsumeLog consumeLog = new ConsumeLog();
                     consumeLog.itemID = 48;
                     // -9999 marks a log made while the game panel is not active.
